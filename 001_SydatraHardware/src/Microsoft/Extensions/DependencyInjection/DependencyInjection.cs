@@ -1,0 +1,27 @@
+using Sydatra.Hardware.Printers;
+using Sydatra.Hardware.SerialPort;
+
+namespace Microsoft.Extensions.DependencyInjection;
+
+public static class DependencyInjection
+{
+    public static IServiceCollection AddDefaultSerialTransport(this IServiceCollection services)
+    {
+        return services.AddTransient<ISerialTransportFactory, SerialTransportFactory>();
+    }
+
+    public static IServiceCollection AddSerialPortStreamTransportFactory(this IServiceCollection services)
+    {
+        return services.AddTransient<ISerialTransportFactory, SerialPortStreamTransportFactory>();
+    }
+
+    public static IServiceCollection AddDotLiquidRenderer(this IServiceCollection services)
+    {
+        return services.AddTransient<ITextDocumentRenderer, DotLiquidDocumentRenderer>();
+    }
+
+    public static IServiceCollection AddRazorRenderer(this IServiceCollection services)
+    {
+        return services.AddTransient<ITextDocumentRenderer, RazorDocumentRenderer>();
+    }
+}

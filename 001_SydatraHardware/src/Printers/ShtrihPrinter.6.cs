@@ -1,0 +1,40 @@
+#region using
+
+using RJCP.IO.Ports;
+using System.IO.Ports;
+using System.Threading.Tasks;
+using Atol.Drivers10.Fptr;
+using Sydatra.Hardware.Interfaces.Printers;
+using Sydatra.Hardware.Printers.FiscalDocuments;
+using Microsoft.Extensions.DependencyInjection;
+using System;
+using Microsoft.Extensions.Logging;
+using Sydatra.Hardware.Properties;
+#endregion
+
+namespace Sydatra.Hardware.Printers;
+
+public partial class ShtrihPrinter : TextPrinterBase
+{
+    private async Task SetPrintDocument(bool print)
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            WriteTable(17,1,7,printMode:print?PrintMode.Print:PrintMode.TestPrint);
+            {
+                int res = Driver.ResultCode;
+                if (res == 0) break;
+            }
+            {
+                int res = Driver.ResultCode;
+                if (res == 80 && i < 4) await Task.Delay(1000);
+                else
+                {
+                    if (Driver.ResultCode == 93) break;
+                    AssertResult(string.Format(Resources.ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0, print));
+                }
+            }
+
+        }
+    }
+}

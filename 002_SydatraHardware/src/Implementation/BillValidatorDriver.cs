@@ -1,0 +1,11 @@
+/*
+ * Bill validator drivers; Virtual is 0, so it is the default.
+ */
+namespace Sydatra.Hardware.Implementation
+{
+    public enum BillValidatorDriver
+    {
+        Virtual,
+        CashCode
+    }
+}

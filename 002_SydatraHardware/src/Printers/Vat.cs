@@ -1,0 +1,32 @@
+/*
+ * Tax rate codes passed to IPrinter.AddCheckEntryAsync and exposed through ICheckEntry.Vat,
+ * numbered explicitly from 0 to 14.
+ */
+namespace Sydatra.Hardware.Printers
+{
+    /// <summary>
+    /// Explicit values keep the numbers fixed when members move. IPrinterSettings.VatConvert is an
+    /// integer-to-integer map applied to rate ids.
+    /// </summary>
+    public enum Vat
+    {
+        Vat20000 = 0,   //для ОСНО
+        Vat10000 = 1,   //для ОСНО
+        Vat18118 = 2,
+        Vat10110 = 3,
+        Vat00000 = 4,   //для ОСНО
+        /// <summary>
+        /// None is 5, not 0, so an unset Vat field reads as Vat20000.
+        /// </summary>
+        None = 5,      //без НДС
+        VatA = 6,      //Ставка НДС 10/110 (рекомендованное значение)
+        VatB = 7,      //Ставка НДС 18/118 (рекомендованное значение)
+        VatC = 8,      //Ставка НДС 0% (рекомендованное значение)
+        VatD = 9,      //Ставка НДС 18% для расчетов(рекомендованное значение)
+        VatE = 10,     //Ставка НДС 10% для расчетов (рекомендованное значение)
+        VatF = 11,     //Ставка НДС 18/118 от аванса/предоплаты/задатка (рекомендованное значение)
+        VatG = 12,     //Ставка НДС 10/110 от аванса/предоплаты/задатка (рекомендованное значение)
+        VatH = 13,     //Ставка НДС 0% от аванса/предоплаты/задатка (рекомендованное значение)
+        VatI = 14      //Без НДС от аванса/предоплаты/задатка (рекомендованное значение)
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sydatra
+{
+    /// <summary>
+    /// Устройство
+    /// </summary>
+    public interface IHardware
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Sydatra
+{
+    /// <summary>
+    /// Источник уведомлений
+    /// </summary>
+    public interface INotificator
+    {
+        IObservable<Notification> Notifications { get; }
+    }
+}

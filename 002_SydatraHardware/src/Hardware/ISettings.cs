@@ -1,0 +1,9 @@
+namespace Sydatra
+{
+    /// <summary>
+    /// Настройки устройства
+    /// </summary>
+    public interface ISettings
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sydatra
+{
+    /// <summary>
+    /// Состояние устройства
+    /// </summary>
+    public interface IState
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sydatra.Hardware
+{
+    /// <summary>
+    /// Правила выделения номера карты из данных считывателя
+    /// </summary>
+    public interface IUidExtractSettings
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Sydatra
+{
+    /// <summary>
+    /// Важность уведомления
+    /// </summary>
+    public enum Importance
+    {
+        Low,
+        Medium,
+        Error
+    }
+}

@@ -2,7 +2,7 @@ namespace Sydatra.Hardware.BillValidator
 {
     public class CashCodeBillValidatorFactory : BillValidatorFactoryBase
     {
-        public override bool CanCreate(IBillValidatorSettings settings) => settings.Type == BillValidatorType.CashCode;
+        public override bool CanCreate(IBillValidatorSettings settings) => settings.Driver == BillValidatorDriver.CashCode;
 
         protected override IBillValidator CreateInternal(IBillValidatorSettings settings)
         {

@@ -1,7 +1,7 @@
 /*
  * Bill validator drivers; Virtual is 0, so it is the default.
  */
-namespace Sydatra.Hardware.Implementation
+namespace Sydatra.Hardware.BillValidator
 {
     public enum BillValidatorDriver
     {

@@ -2,7 +2,7 @@
  * Port name, baud rate and driver for a bill validator; unlike the other settings contracts, it
  * does not extend ISettings.
  */
-namespace Sydatra.Hardware.Implementation
+namespace Sydatra.Hardware.BillValidator
 {
     public interface IBillValidatorSettings
     {

@@ -1641,5 +1641,16 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи с купюроприёмником.
+        /// </summary>
+        internal static string NoConnectionToBillValidator
+        {
+            get
+            {
+                return ResourceManager.GetString("NoConnectionToBillValidator", resourceCulture);
+            }
+        }
     }
 }

@@ -11,5 +11,5 @@ public class CreateCashQrResponse : BaseResponse
     /// Gets or sets data about the generated cash QR code.
     /// </summary>
     [JsonProperty("data")]
-    public StatusQrcData Data { get; set; }
+    public QrcCashStatusData Data { get; set; }
 }

@@ -89,6 +89,7 @@ internal class GetQrCodeResponse
     /// Gets or sets QRC/c2bPayment Id in the RS.
     /// </summary>
     [MaxLength(32)]
+    [JsonProperty("operationId")]
     public string operatonId { get; set; }
 
     /// <summary>

@@ -7,9 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Atol.Drivers10.Fptr;
 using Sydatra.Hardware.Properties;
-using Sydatra.Lib.Compatibility;
 using Microsoft.Extensions.Options;
 
 namespace Sydatra.Hardware.Processing
@@ -100,7 +98,7 @@ namespace Sydatra.Hardware.Processing
 
             if (result == 0) return arcusResult;
 
-            throw new ProcessingException(arcusResult.GetValue(TextMessage), ProcessingExceptionReason.PinPadError);
+            throw new ProcessingException(arcusResult.GetValue(TextMessage), ProcessingExceptionReason.TerminalError);
         }
 
         private static ArcusResult RunConsoleTool(string arguments)
@@ -179,6 +177,8 @@ namespace Sydatra.Hardware.Processing
                 }
             }
 
+            public string GetValue(string key) => GetValues(key).FirstOrDefault();
+
             private static readonly HashSet<int> CancellationCodes = new HashSet<int> { 992, 212, 214 };
 
             public int GetResultCode()
@@ -186,10 +186,10 @@ namespace Sydatra.Hardware.Processing
                 var rc = GetValue(Rc);
                 var text = GetValue(TextMessage);
                 if (string.IsNullOrEmpty(rc))
-                    throw new ProcessingException(Resources.Arcus2EmptyResutCode, ProcessingExceptionReason.PinPadError);
+                    throw new ProcessingException(Resources.Arcus2EmptyResutCode, ProcessingExceptionReason.TerminalError);
 
                 if (!int.TryParse(rc, out var res))
-                    throw new ProcessingException(string.Format(Resources.Arcus2UnableRoRecognizeResultCode0, rc), ProcessingExceptionReason.PinPadError);
+                    throw new ProcessingException(string.Format(Resources.Arcus2UnableRoRecognizeResultCode0, rc), ProcessingExceptionReason.TerminalError);
 
                 return res;
             }
@@ -200,7 +200,7 @@ namespace Sydatra.Hardware.Processing
                 if (code != 0)
                 {
                     var text = GetTextMessage(code);
-                    throw new ProcessingException(string.Format(Resources.Arcus2Error01, code, text), CancellationCodes.Contains(code) ? ProcessingExceptionReason.OperationCanceledByCustomer : ProcessingExceptionReason.PinPadError);
+                    throw new ProcessingException(string.Format(Resources.Arcus2Error01, code, text), CancellationCodes.Contains(code) ? ProcessingExceptionReason.UserCancel : ProcessingExceptionReason.TerminalError);
                 }
             }
 
@@ -278,7 +278,7 @@ namespace Sydatra.Hardware.Processing
 
         private void OnStateNotificationEvent(string message)
         {
-            MessageChanged?.Invoke(this, new MessageChangedEventArgs(message));
+            MessageChanged?.Invoke(this, new MessageChangedEventArgs(null, message, null));
         }
 
         #region IProcessingWorker Members

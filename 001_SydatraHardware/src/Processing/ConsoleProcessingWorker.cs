@@ -42,15 +42,15 @@ namespace Sydatra.Hardware.Processing
         {
             switch (_processing)
             {
-                case ProcessingType.TEST:
+                case ProcessingType.UCS:
                     return new UcsProcessingWorker(_loggerFactory);
-                case ProcessingType.SBERPAY:
+                case ProcessingType.Sberbank:
                     return new SberbankProcessingWorker(_loggerFactory);
-                case ProcessingType.VIRTUAL:
+                case ProcessingType.Virtual:
                     return new VirtualProcessingWorker();
-                case ProcessingType.ARCUS_2:
+                case ProcessingType.Arcus:
                     return new Arcus2ProcessingWorker();
-                case ProcessingType.SPILKA:
+                case ProcessingType.SbPilot:
                     return new SbPilotCallerProcessingWorker(null, Path.GetDirectoryName(_toolPath), _exchangePath);
                 default:
                     throw new NotSupportedException(string.Format(Resources.ConsoleProcessingWorker_CreateWorker_01IsNotSupported, _processing, (int)_processing));
@@ -153,7 +153,7 @@ namespace Sydatra.Hardware.Processing
             }
             catch (Exception e)
             {
-                throw new ProcessingException(int.MinValue, e.Message, ProcessingExceptionReason.FATAL, e);
+                throw new ProcessingException(int.MinValue, e.Message, ProcessingExceptionReason.Unknown, e);
             }
             finally
             {

@@ -76,7 +76,7 @@ namespace Sydatra.Hardware.Processing
                 case 'Q':
                     return Resources.Activation_Load;
                 default:
-                    throw new ProcessingException(1, ProcessingExceptionReason.FATAL);
+                    throw new ProcessingException(1, ProcessingExceptionReason.Unknown);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Sydatra.Hardware.Processing
             }
             if (infoIndex == -1)
             {
-                throw new ProcessingException(ParseErrorCode("E1"), ProcessingExceptionReason.FATAL);
+                throw new ProcessingException(ParseErrorCode("E1"), ProcessingExceptionReason.Unknown);
             }
             var infoString = response.ElementAt(infoIndex);
             string rrn = infoString.Substring(59, 12);
@@ -274,7 +274,7 @@ namespace Sydatra.Hardware.Processing
                 case "M5":
                     return Resources.M5;
                 default:
-                    throw new ProcessingException(ParseErrorCode("E1"), ProcessingExceptionReason.FATAL);
+                    throw new ProcessingException(ParseErrorCode("E1"), ProcessingExceptionReason.Unknown);
             }
         }
     }

@@ -65,9 +65,9 @@ public static class SbErrorCodes
     {
         return error switch
         {
-            99 => ProcessingExceptionReason.PinPadNotConnected,
+            99 => ProcessingExceptionReason.ConnectionError,
             // Аннулирование или отмена при считывании карты, которая выполняется клиентом
-            2000 or 2002 or 4117 or 4334 => ProcessingExceptionReason.UserCanceled,
+            2000 or 2002 or 4117 or 4334 => ProcessingExceptionReason.UserCancel,
             _ => ProcessingExceptionReason.Unknown
         };
     }

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Text;
 using Sydatra.Hardware.Processing.SbPilot;
+using Native = Sydatra.Hardware.Processing.SbPilot.Native;
 using Sydatra.Hardware.Properties;
 
 namespace Sydatra.Hardware.Processing;
@@ -261,7 +262,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
         }
         catch (Exception e)
         {
-            throw new ProcessingException(int.MinValue, e.Message, reason: ProcessingExceptionReason.Unknown, innerException: e);
+            throw new ProcessingException(int.MinValue, e.Message, processingExceptionReason: ProcessingExceptionReason.Unknown, innerException: e);
         }
         finally
         {

@@ -24,7 +24,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
     private void OnStateChanged(string message)
     {
         _logger.LogDebug(message);
-        MessageChanged?.Invoke(this, new MessageChangedEventArgs(message));
+        MessageChanged?.Invoke(this, new MessageChangedEventArgs(null, message, null));
     }
     
     public async Task Login()
@@ -58,7 +58,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
             NFun(oleObject, EncashmentFunc);
             // Получить чек.
             var check = (string)GetCheck(oleObject);
-            return new EncashmentResponse(new[] { check });
+            return new EncashmentResponse(new[] { check }, Array.Empty<TransactionDescription>());
         }));
     }
     
@@ -91,7 +91,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         // Передача параметров.
         oleObject.SParam("Amount", amount);
         // Выполняем запрос оплаты (функция 4000).
-        NFun(oleObject, HoldFunc, TryRevertSell);
+        NFun(oleObject, HoldFunc, (Action<dynamic, int>)TryRevertSell);
         // Получить RRN
         rrn = GetTransactionId(oleObject);
         // Получить чек от Банка.
@@ -179,7 +179,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
             // Передача параметров.
             oleObject.SParam("Amount", amount);
             // Выполнить запрос возврата (функция 4002).
-            NFun(oleObject, ReturnFunc, TryRevertReturn);
+            NFun(oleObject, ReturnFunc, (Action<dynamic, int>)TryRevertReturn);
             // Получить код RRN
             var rrn = (string)GetTransactionId(oleObject);
             // Получить чек.

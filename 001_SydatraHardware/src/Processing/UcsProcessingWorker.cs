@@ -58,7 +58,7 @@ namespace Sydatra.Hardware.Processing {
     /// again and repeat the command.
     /// </summary>
     private class RetryException : ProcessingException {
-      public RetryException() : base(Properties.Resources.LoginFailed, ProcessingExceptionReason.None) { }
+      public RetryException() : base(Properties.Resources.LoginFailed, ProcessingExceptionReason.Unknown) { }
     }
 
     public event EventHandler<MessageChangedEventArgs> MessageChanged;
@@ -88,7 +88,7 @@ namespace Sydatra.Hardware.Processing {
         }
 
         if (response.StatusCode == 2) {
-          throw new ProcessingException(Properties.Resources.PaperEnded, ProcessingExceptionReason.None);
+          throw new ProcessingException(Properties.Resources.PaperEnded, ProcessingExceptionReason.Unknown);
         }
 
         return Task.CompletedTask;
@@ -197,7 +197,7 @@ namespace Sydatra.Hardware.Processing {
 
     protected virtual void OnStateNotificationEvent(string messge) {
       _logger.LogDebug(messge);
-      MessageChanged?.Invoke(this, new MessageChangedEventArgs(messge));
+      MessageChanged?.Invoke(this, new MessageChangedEventArgs(null, messge, null));
     }
     #endregion
     
@@ -417,7 +417,7 @@ namespace Sydatra.Hardware.Processing {
         break;
 
       case '4':
-        throw new ProcessingException(Properties.Resources.WrongUrn, ProcessingExceptionReason.None);
+        throw new ProcessingException(Properties.Resources.WrongUrn, ProcessingExceptionReason.Unknown);
 
 
       case '5':

@@ -22,8 +22,8 @@ namespace Sydatra.Hardware.Processing {
     public override bool CanCreate(IProcessingSettings settings) {
       switch (settings.ProcessingType) {
       case ProcessingType.Sberbank:
-      case ProcessingType.Ucs:
-      case ProcessingType.RussianStandard:
+      case ProcessingType.UCS:
+      case ProcessingType.Arcus:
       case ProcessingType.Virtual:
       case ProcessingType.SbPilot:
       case ProcessingType.Inpas:
@@ -55,9 +55,9 @@ namespace Sydatra.Hardware.Processing {
       case ProcessingType.SbPilot:
         // An empty or missing ApplicationPath falls back to the process's current directory.
         return new SbPilotCallerProcessingWorker(null, string.IsNullOrEmpty(_options.ApplicationPath) ? Directory.GetCurrentDirectory() : _options.ApplicationPath, path);
-      case ProcessingType.Ucs:
+      case ProcessingType.UCS:
         return new UcsProcessingWorker(_loggerFactory);
-      case ProcessingType.RussianStandard:
+      case ProcessingType.Arcus:
         return new Arcus2ProcessingWorker();
       case ProcessingType.Virtual:
         return new VirtualProcessingWorker();

@@ -19,6 +19,10 @@ namespace Sydatra.Hardware.Processing
         /// <summary>
         /// Отмена с неизвестной причиной
         /// </summary>
-        Unknown
+        Unknown,
+        /// <summary>
+        /// Ошибка терминала
+        /// </summary>
+        TerminalError
     }
 }

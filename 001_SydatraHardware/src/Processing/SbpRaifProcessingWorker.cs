@@ -1,4 +1,3 @@
-using Atol.Drivers10.Fptr;
 using Sydatra.Hardware.Processing;
 using Sydatra.Hardware.Properties;
 using Sydatra.Hardware.SbpRaif;

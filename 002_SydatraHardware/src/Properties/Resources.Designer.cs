@@ -1641,5 +1641,313 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Активация кассовой ссылки на {0} мин..
+        /// </summary>
+        internal static string ActivateCashLinkFromMin
+        {
+            get
+            {
+                return ResourceManager.GetString("ActivateCashLinkFromMin", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Кассовая ссылка создана. Активация кассовой ссылки на {0} мин..
+        /// </summary>
+        internal static string ActivateCashLinkAfterCreate
+        {
+            get
+            {
+                return ResourceManager.GetString("ActivateCashLinkAfterCreate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат {0} руб. по СБП.
+        /// </summary>
+        internal static string BeginRefund
+        {
+            get
+            {
+                return ResourceManager.GetString("BeginRefund", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Кассовая ссылка не создана. Создание кассовой ссылки.
+        /// </summary>
+        internal static string CashLinkNotCreated
+        {
+            get
+            {
+                return ResourceManager.GetString("CashLinkNotCreated", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Срок действия сертификата СБП истекает%n%{0}.
+        /// </summary>
+        internal static string CertExpireMessage
+        {
+            get
+            {
+                return ResourceManager.GetString("CertExpireMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка оплаты по СБП.
+        /// </summary>
+        internal static string ErrorPayment
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorPayment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка возврата по СБП.
+        /// </summary>
+        internal static string ErrorReturn
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorReturn", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет информации об оплате.
+        /// </summary>
+        internal static string NoPaymentInformation
+        {
+            get
+            {
+                return ResourceManager.GetString("NoPaymentInformation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Невозможно выполнить возврат: не указана транзакция оплаты.
+        /// </summary>
+        internal static string NotMakeRefund
+        {
+            get
+            {
+                return ResourceManager.GetString("NotMakeRefund", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата отменена.
+        /// </summary>
+        internal static string PaymentWasCanceled
+        {
+            get
+            {
+                return ResourceManager.GetString("PaymentWasCanceled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Истек срок оплаты заказа.
+        /// </summary>
+        internal static string PaymentWasExpired
+        {
+            get
+            {
+                return ResourceManager.GetString("PaymentWasExpired", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат отклонен..
+        /// </summary>
+        internal static string RefundWasDeclined
+        {
+            get
+            {
+                return ResourceManager.GetString("RefundWasDeclined", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Банк: {0}.
+        /// </summary>
+        internal static string SlipBank
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipBank", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Номер операции: {0}.
+        /// </summary>
+        internal static string SlipCheck
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipCheck", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Валюта: {0}.
+        /// </summary>
+        internal static string SlipCurrency
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipCurrency", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на {0} {1}.
+        /// </summary>
+        internal static string SlipDate
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipDate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция: {0}.
+        /// </summary>
+        internal static string SlipLinePay
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipLinePay", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на ТСП: {0}.
+        /// </summary>
+        internal static string SlipMerchant
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipMerchant", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Плательщик: {0}.
+        /// </summary>
+        internal static string SlipPayer
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipPayer", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата.
+        /// </summary>
+        internal static string SlipPayment
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipPayment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата по QR-коду СБП.
+        /// </summary>
+        internal static string SlipPayments
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipPayments", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат.
+        /// </summary>
+        internal static string SlipReturn
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipReturn", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат по QR-коду СБП.
+        /// </summary>
+        internal static string SlipReturns
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipReturns", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Сумма: {0} руб..
+        /// </summary>
+        internal static string SlipSumm
+        {
+            get
+            {
+                return ResourceManager.GetString("SlipSumm", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ожидание оплаты, осталось {0}.
+        /// </summary>
+        internal static string WaitPayment
+        {
+            get
+            {
+                return ResourceManager.GetString("WaitPayment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ожидание статуса возврата.
+        /// </summary>
+        internal static string WaitRefundState
+        {
+            get
+            {
+                return ResourceManager.GetString("WaitRefundState", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ожидание ответа после активации кассовой ссылки.
+        /// </summary>
+        internal static string WaitResponseAfterActivateCashLink
+        {
+            get
+            {
+                return ResourceManager.GetString("WaitResponseAfterActivateCashLink", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ожидание статуса оплаты, осталось {0}.
+        /// </summary>
+        internal static string WaitStatusPayment
+        {
+            get
+            {
+                return ResourceManager.GetString("WaitStatusPayment", resourceCulture);
+            }
+        }
     }
 }

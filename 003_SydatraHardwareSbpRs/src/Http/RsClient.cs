@@ -116,7 +116,7 @@ public class RsClient
     /// Text signed in <see cref="QrRefundRequest.MsgSign"/> (RSA, SHA-256, PKCS#1):
     /// sourceId|activationSourceId|amount|currency|terminalId|merchantId.
     /// </summary>
-    public static string GetSignedText(QrRefundRequest request)
+    private static string GetSignedText(QrRefundRequest request)
         => string.Join("|", request.SourceId, request.ActivationSourceID, request.Amount, request.Currency,
             request.TerminalId, request.MerchantId);
 

@@ -1650,6 +1650,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("NoConnectionToBillValidator", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Активация кассовой ссылки на {0} мин..
         /// </summary>
         internal static string ActivateCashLinkFromMin

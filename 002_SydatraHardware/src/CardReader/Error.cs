@@ -40,7 +40,7 @@ namespace Sydatra.Hardware.CardReader
         /// <summary>
         /// Карта не выбрана
         /// </summary>
-        NoCard,
+        CardNotFound,
         /// <summary>
         /// Ошибка во время выполнения команды, код ошибки передается в дополнительном статусе
         /// </summary>
@@ -52,6 +52,38 @@ namespace Sydatra.Hardware.CardReader
         /// <summary>
         /// Неправильные данные в пакете ответа
         /// </summary>
-        WrongDataReceived
+        WrongDataReceived,
+        /// <summary>
+        /// Ошибка соединения со считывателем
+        /// </summary>
+        ConnectionError,
+        /// <summary>
+        /// Ошибка чтения
+        /// </summary>
+        ReadingError,
+        /// <summary>
+        /// Ошибка записи
+        /// </summary>
+        WritingError,
+        /// <summary>
+        /// Ошибка инициализации
+        /// </summary>
+        InitializationError,
+        /// <summary>
+        /// Не найдено
+        /// </summary>
+        NotFound,
+        /// <summary>
+        /// Номер карты не совпадает
+        /// </summary>
+        IdsMissmatch,
+        /// <summary>
+        /// Операция отменена
+        /// </summary>
+        OperationCanceled,
+        /// <summary>
+        /// Не поддерживается
+        /// </summary>
+        NotSupported
     }
 }

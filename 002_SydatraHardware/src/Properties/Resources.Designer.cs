@@ -1641,5 +1641,16 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
+        /// </summary>
+        internal static string CardHelper_TryGetCardUid_DataSkipped0
+        {
+            get
+            {
+                return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
+            }
+        }
     }
 }

@@ -1652,5 +1652,27 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
+        /// </summary>
+        internal static string SerialPort0ErrorReceived1
+        {
+            get
+            {
+                return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
+        /// </summary>
+        internal static string ErrorWhileDisposingPort0
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
+            }
+        }
     }
 }

@@ -81,7 +81,8 @@ namespace Sydatra.Hardware.CardReader
 
         private void OpenPort()
         {
-            if (ReaderB.StaticClassReaderB.OpenComPort(_settings.PortName.GetPortNumber(), ref _fComAdr, _fBaud, ref _frmcomportindex) != 0)
+            _fCmdRet = ReaderB.StaticClassReaderB.OpenComPort(_settings.PortName.GetPortNumber(), ref _fComAdr, _fBaud, ref _frmcomportindex);
+            if (_fCmdRet != 0 && _fCmdRet != 0x35 && _fCmdRet != 0x30)
             {
                 throw new CardReaderException(
                     new[] { new ErrorDescriptor(Error.ConnectionError, Properties.Resources.Uhf_ConnectionError) },

@@ -77,7 +77,7 @@ namespace Sydatra.Hardware.CardReader
             result.AddRange(data.Take(readed));
 
             var readSize = Convert.ToInt32(result[0]);
-            while (readed < readSize)
+            while (readed < readSize + 1)
             {
                 try
                 {
@@ -257,7 +257,7 @@ namespace Sydatra.Hardware.CardReader
 
         public byte[] AddCrc(List<byte> data)
         {
-            var crcClass = new Crc(CrcStdParams.StandartParameters[CrcAlgorithm.Kermit]);
+            var crcClass = new Crc(CrcStdParams.StandartParameters[CrcAlgorithm.Crc16Mcrf4Xx]);
             var crc = BitConverter.GetBytes(crcClass.ComputeCrc(0xFFFF, data.ToArray(), 0, data.Count)).Take(2);
             data.AddRange(crc);
             return data.ToArray();

@@ -1674,5 +1674,126 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи со считывателем.
+        /// </summary>
+        internal static string Uhf_ConnectionError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_ConnectionError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Карта не найдена.
+        /// </summary>
+        internal static string Uhf_NoCard
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_NoCard", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения EPC метки, код {0}.
+        /// </summary>
+        internal static string Uhf_EpcReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_EpcReadingError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения TID метки, код {0}.
+        /// </summary>
+        internal static string Uhf_TidReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_TidReadingError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестная команда.
+        /// </summary>
+        internal static string Uhf_WrongCommand
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_WrongCommand", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Авторизация не поддерживается.
+        /// </summary>
+        internal static string NotSupportedAuthorization
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupportedAuthorization", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция не поддерживается.
+        /// </summary>
+        internal static string NotSupported
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupported", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Действительная карта не найдена.
+        /// </summary>
+        internal static string ProxReader_GetErrorDescription_Valid_card_not_found
+        {
+            get
+            {
+                return ResourceManager.GetString("ProxReader_GetErrorDescription_Valid_card_not_found", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Считыватели не найдены.
+        /// </summary>
+        internal static string ReadersNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReadersNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Считыватель {0} не найден. Доступные считыватели: {1}.
+        /// </summary>
+        internal static string ReaderNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReaderNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения карты: {0}.
+        /// </summary>
+        internal static string WinscardCardReader_ReadingError0
+        {
+            get
+            {
+                return ResourceManager.GetString("WinscardCardReader_ReadingError0", resourceCulture);
+            }
+        }
     }
 }

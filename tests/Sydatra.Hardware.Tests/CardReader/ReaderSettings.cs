@@ -20,7 +20,7 @@ namespace Sydatra.Hardware.Tests.CardReader
         public bool RtsEnable { get; set; }
     }
 
-    internal sealed class UidSettings : IUidExtractSettings
+    public sealed class UidSettings : IUidExtractSettings
     {
         public bool AsciiData { get; set; }
         public byte? StartByte { get; set; }

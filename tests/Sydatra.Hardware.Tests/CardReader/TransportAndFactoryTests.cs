@@ -1,0 +1,60 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Sydatra.Hardware.CardReader;
+using Sydatra.Hardware.SerialPort;
+using Sydatra.Hardware.Stubs;
+using Xunit;
+
+namespace Sydatra.Hardware.Tests.CardReader
+{
+    public class TransportAndFactoryTests
+    {
+        public static IEnumerable<object[]> Factories => new[]
+        {
+            new object[] { new SerialTransportFactory(), "COM30" },
+            new object[] { new SerialPortStreamTransportFactory(), "COM31" },
+        };
+
+        [Theory]
+        [MemberData(nameof(Factories))]
+        public void TransportWritesAndReadsOverPty(ISerialTransportFactory factory, string port)
+        {
+            using var device = new PtyDevice(port);
+            using var transport = factory.Create(new ReaderSettings { PortName = port, TimeOut = 500 });
+
+            transport.Write(new byte[] { 0x01, 0x02, 0x03 });
+            Assert.Equal(new byte[] { 0x01, 0x02, 0x03 }, new[] { device.ReadByte(), device.ReadByte(), device.ReadByte() });
+
+            device.Write(0xAA, 0x55);
+            var buffer = new byte[16];
+            var received = new List<byte>();
+            while (received.Count < 2)
+                received.AddRange(buffer.Take(transport.Read(buffer)));
+            Assert.Equal(new byte[] { 0xAA, 0x55 }, received);
+
+            Assert.Throws<TimeoutException>(() => transport.Read(buffer));
+        }
+
+        [Theory]
+        [InlineData(CardReaderType.Winscard, typeof(WinscardCardReader))]
+        [InlineData(CardReaderType.Uhf, typeof(UhfRRU9816Reader))]
+        [InlineData(CardReaderType.CFRU5102, typeof(CFRU5102Reader))]
+        [InlineData(CardReaderType.SerialPort, typeof(SerialPortCardReader))]
+        public void CardReaderFactoryCreatesEachReaderType(CardReaderType type, Type expected)
+        {
+            ICardReaderFactory factory = new CardReaderFactory(new SerialTransportFactory(), NullLoggerFactory.Instance);
+            var settings = new ReaderSettings { CardReaderType = type, PortName = "COM36" };
+            Assert.True(factory.CanCreate(settings));
+            using var reader = factory.Create(settings);
+            Assert.IsType(expected, reader);
+        }
+
+        [Fact]
+        public void CardReaderFactoryRefusesTypesItHasNoReaderFor()
+        {
+            ICardReaderFactory factory = new CardReaderFactory(new SerialTransportFactory(), NullLoggerFactory.Instance);
+            var settings = new ReaderSettings { CardReaderType = CardReaderType.Keyboard };
+            Assert.False(factory.CanCreate(settings));
+            Assert.Throws<NotSupportedException>(() => factory.Create(settings));
+        }
+    }
+}

@@ -1650,13 +1650,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("NoConnectionToBillValidator", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
-        /// </summary>
-        internal static string CardHelper_TryGetCardUid_DataSkipped0
-        {
-            get
-            {
-                return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
             }
         }
 
@@ -1668,13 +1661,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ActivateCashLinkFromMin", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
-        /// </summary>
-        internal static string SerialPort0ErrorReceived1
-        {
-            get
-            {
-                return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
             }
         }
 
@@ -1686,13 +1672,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ActivateCashLinkAfterCreate", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
-        /// </summary>
-        internal static string ErrorWhileDisposingPort0
-        {
-            get
-            {
-                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
 
@@ -1704,13 +1683,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("BeginRefund", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Нет связи со считывателем.
-        /// </summary>
-        internal static string Uhf_ConnectionError
-        {
-            get
-            {
-                return ResourceManager.GetString("Uhf_ConnectionError", resourceCulture);
             }
         }
 
@@ -1722,13 +1694,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("CashLinkNotCreated", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Карта не найдена.
-        /// </summary>
-        internal static string Uhf_NoCard
-        {
-            get
-            {
-                return ResourceManager.GetString("Uhf_NoCard", resourceCulture);
             }
         }
 
@@ -1740,13 +1705,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("CertExpireMessage", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Ошибка чтения EPC метки, код {0}.
-        /// </summary>
-        internal static string Uhf_EpcReadingError
-        {
-            get
-            {
-                return ResourceManager.GetString("Uhf_EpcReadingError", resourceCulture);
             }
         }
 
@@ -1758,13 +1716,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ErrorPayment", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Ошибка чтения TID метки, код {0}.
-        /// </summary>
-        internal static string Uhf_TidReadingError
-        {
-            get
-            {
-                return ResourceManager.GetString("Uhf_TidReadingError", resourceCulture);
             }
         }
 
@@ -1776,13 +1727,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ErrorReturn", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Неизвестная команда.
-        /// </summary>
-        internal static string Uhf_WrongCommand
-        {
-            get
-            {
-                return ResourceManager.GetString("Uhf_WrongCommand", resourceCulture);
             }
         }
 
@@ -1794,13 +1738,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("NoPaymentInformation", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Авторизация не поддерживается.
-        /// </summary>
-        internal static string NotSupportedAuthorization
-        {
-            get
-            {
-                return ResourceManager.GetString("NotSupportedAuthorization", resourceCulture);
             }
         }
 
@@ -1812,13 +1749,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("NotMakeRefund", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Операция не поддерживается.
-        /// </summary>
-        internal static string NotSupported
-        {
-            get
-            {
-                return ResourceManager.GetString("NotSupported", resourceCulture);
             }
         }
 
@@ -1830,13 +1760,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PaymentWasCanceled", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Действительная карта не найдена.
-        /// </summary>
-        internal static string ProxReader_GetErrorDescription_Valid_card_not_found
-        {
-            get
-            {
-                return ResourceManager.GetString("ProxReader_GetErrorDescription_Valid_card_not_found", resourceCulture);
             }
         }
 
@@ -1848,13 +1771,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PaymentWasExpired", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Считыватели не найдены.
-        /// </summary>
-        internal static string ReadersNotFound
-        {
-            get
-            {
-                return ResourceManager.GetString("ReadersNotFound", resourceCulture);
             }
         }
 
@@ -1866,13 +1782,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("RefundWasDeclined", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Считыватель {0} не найден. Доступные считыватели: {1}.
-        /// </summary>
-        internal static string ReaderNotFound
-        {
-            get
-            {
-                return ResourceManager.GetString("ReaderNotFound", resourceCulture);
             }
         }
 
@@ -2049,6 +1958,153 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("WaitStatusPayment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
+        /// </summary>
+        internal static string CardHelper_TryGetCardUid_DataSkipped0
+        {
+            get
+            {
+                return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
+        /// </summary>
+        internal static string SerialPort0ErrorReceived1
+        {
+            get
+            {
+                return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
+        /// </summary>
+        internal static string ErrorWhileDisposingPort0
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи со считывателем.
+        /// </summary>
+        internal static string Uhf_ConnectionError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_ConnectionError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Карта не найдена.
+        /// </summary>
+        internal static string Uhf_NoCard
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_NoCard", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения EPC метки, код {0}.
+        /// </summary>
+        internal static string Uhf_EpcReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_EpcReadingError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения TID метки, код {0}.
+        /// </summary>
+        internal static string Uhf_TidReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_TidReadingError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестная команда.
+        /// </summary>
+        internal static string Uhf_WrongCommand
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_WrongCommand", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Авторизация не поддерживается.
+        /// </summary>
+        internal static string NotSupportedAuthorization
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupportedAuthorization", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция не поддерживается.
+        /// </summary>
+        internal static string NotSupported
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupported", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Действительная карта не найдена.
+        /// </summary>
+        internal static string ProxReader_GetErrorDescription_Valid_card_not_found
+        {
+            get
+            {
+                return ResourceManager.GetString("ProxReader_GetErrorDescription_Valid_card_not_found", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Считыватели не найдены.
+        /// </summary>
+        internal static string ReadersNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReadersNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Считыватель {0} не найден. Доступные считыватели: {1}.
+        /// </summary>
+        internal static string ReaderNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReaderNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Ошибка чтения карты: {0}.
         /// </summary>
         internal static string WinscardCardReader_ReadingError0

@@ -3,6 +3,7 @@ using System.Reactive.Subjects;
 
 namespace Sydatra.Hardware.CardDispenser
 {
+    using SerialPort = System.IO.Ports.SerialPort;
     public sealed class CardVendingDispenser : HardwareBase, ICardDispenser
     {
         private readonly ICardDispenserSettings _dispenserSettings;
@@ -51,7 +52,7 @@ namespace Sydatra.Hardware.CardDispenser
                 switch (response)
                 {
                     case 0x22:
-                        return CardDispenserStatus.Ok;
+                        return CardDispenserStatus.Ready;
                     case 0x23:
                         return CardDispenserStatus.Empty;
                     case 0x24:

@@ -4,6 +4,7 @@ using System.Text;
 
 namespace Sydatra.Hardware.CardDispenser
 {
+    using SerialPort = System.IO.Ports.SerialPort;
     public sealed class Crt571CardDispenser : HardwareBase, ICardDispenser
     {
         private readonly ICardDispenserSettings cardDispenserSettings;
@@ -149,7 +150,7 @@ namespace Sydatra.Hardware.CardDispenser
 
             if (answer[8] == '0')
             {
-                return CardDispenserStatus.Ok;
+                return CardDispenserStatus.Ready;
             }
 
             if (answer[8] == '1')
@@ -159,7 +160,7 @@ namespace Sydatra.Hardware.CardDispenser
 
             if (answer[9] == '1')
             {
-                return CardDispenserStatus.ErrorBinFull;
+                return CardDispenserStatus.DiscardBinFull;
             }
             return CardDispenserStatus.Empty;
         }

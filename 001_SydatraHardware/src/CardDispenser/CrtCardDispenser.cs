@@ -6,9 +6,10 @@ using System.Reactive.Subjects;
 using Sydatra.Hardware.CardReader;
 
 namespace Sydatra.Hardware.CardDispenser;
+using SerialPort = System.IO.Ports.SerialPort;
 
 [SuppressMessage("Design", "CA1031:Do not catch general exception types", Justification = "External resource hardware porting")]
-public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
+public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
 {
     # region Status codes
     [Flags]
@@ -384,7 +385,8 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
     {
         _settings = settings;
         _cardReader = cardReader;
-        Attach(_cardReader);
+        if (_cardReader != null)
+            Attach(_cardReader);
     }
 
     public bool HasCardReader => _settings.HasCardReader && _cardReader != null;
@@ -405,7 +407,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
             _discardedCards.Dispose();
             _cards.Dispose();
 
-            _cardReader.Dispose();
+            _cardReader?.Dispose();
         }
 
         base.Dispose(disposing);
@@ -418,12 +420,12 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
 
             if ((status & CrtStatus.CardEmpty) > 0)
             {
-                return CardDispenserStatus.OutOfCards;
+                return CardDispenserStatus.Empty;
             }
 
             if ((status & CrtStatus.Error) > 0)
             {
-                return CardDispenserStatus.HasErrors;
+                return CardDispenserStatus.Error;
             }
 
             if ((status & (CrtStatus.Busy)) > 0)
@@ -431,7 +433,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
                 return CardDispenserStatus.Busy;
             }
 
-            return CardDispenserStatus.Ok;
+            return CardDispenserStatus.Ready;
         });
 
     public string? OutCard() =>
@@ -629,7 +631,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser
 
     public void Beep(BeepType beep)
     {
-        _cardReader.Beep(beep);
+        _cardReader?.Beep(beep);
     }
 
     public void Halt()

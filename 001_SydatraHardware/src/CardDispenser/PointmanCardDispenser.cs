@@ -144,16 +144,16 @@ namespace Sydatra.Hardware.CardDispenser
                     Assert(PointmanApi.Get_Status(out var st1, out var st2),
                         Resources.PointmanCardDispenser_GetStatus_GettingStatusFailed);
                     return st1 == 0x31 && st2 == 0x30
-                        ? CardDispenserStatus.NoCards
+                        ? CardDispenserStatus.Empty
                         : CardDispenserStatus.Error;
                 }
 
                 if ((stsFlag & 0x22222222) == 0)
                 {
-                    return CardDispenserStatus.NoCards;
+                    return CardDispenserStatus.Empty;
                 }
 
-                return CardDispenserStatus.Ok;
+                return CardDispenserStatus.Ready;
             });
         }
 

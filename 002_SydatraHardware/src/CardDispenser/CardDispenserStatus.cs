@@ -10,6 +10,9 @@ namespace Sydatra.Hardware.CardDispenser
         Busy,
         Error,
         CardLowLevel,
-        DiscardBinFull
+        DiscardBinFull,
+        ErrorJam,
+        ErrorOpen,
+        Disabled
     }
 }

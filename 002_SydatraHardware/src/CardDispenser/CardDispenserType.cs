@@ -6,9 +6,9 @@ namespace Sydatra.Hardware.CardDispenser
     public enum CardDispenserType
     {
         Virtual,
-        CVD,
+        CardVending,
         Pointman,
-        CRT,
-        CRT571
+        Crt,
+        Crt571
     }
 }

@@ -1641,5 +1641,159 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный статус диспенсера карт.
+        /// </summary>
+        internal static string GetStatus_UnknowStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка выдачи карты.
+        /// </summary>
+        internal static string OutCard_CardIssueError
+        {
+            get
+            {
+                return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи с диспенсером карт.
+        /// </summary>
+        internal static string OutCard_ConnectionError
+        {
+            get
+            {
+                return ResourceManager.GetString("OutCard_ConnectionError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка сброса диспенсера карт.
+        /// </summary>
+        internal static string Reset_ResetError
+        {
+            get
+            {
+                return ResourceManager.GetString("Reset_ResetError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный тип диспенсера карт: {0}.
+        /// </summary>
+        internal static string Unknown_card_dispenser_type_0
+        {
+            get
+            {
+                return ResourceManager.GetString("Unknown_card_dispenser_type_0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неожиданный результат запроса статуса: {0}.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Диспенсер пуст.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Замятие карты.
+        /// </summary>
+        internal static string CardJam
+        {
+            get
+            {
+                return ResourceManager.GetString("CardJam", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Статус1: 0x{0:X2}, статус2: 0x{1:X2}, код ошибки: {2}.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось открыть устройство.
+        /// </summary>
+        internal static string PointmanCardDispenser_Exec_OpeningDeviceFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_Exec_OpeningDeviceFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось получить статус диспенсера.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatus_GettingStatusFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatus_GettingStatusFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Инициализация диспенсера карт.
+        /// </summary>
+        internal static string PointmanCardDispenser_Reset_InitializingCardDispenser
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_Reset_InitializingCardDispenser", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Выдача карты [0x{0:X2} 0x{1:X2}]: {2}.
+        /// </summary>
+        internal static string EjectingCard0x0X20x1X22
+        {
+            get
+            {
+                return ResourceManager.GetString("EjectingCard0x0X20x1X22", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Перемещение карты к считывателю.
+        /// </summary>
+        internal static string PointmanCardDispenser_OutCard_MovingCardToReader
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
+            }
+        }
     }
 }

@@ -1650,6 +1650,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
+        /// </summary>
+        internal static string CardHelper_TryGetCardUid_DataSkipped0
+        {
+            get
+            {
+                return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
             }
         }
 
@@ -1661,6 +1668,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
+        /// </summary>
+        internal static string SerialPort0ErrorReceived1
+        {
+            get
+            {
+                return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
             }
         }
 
@@ -1793,6 +1807,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
+        /// </summary>
+        internal static string ErrorWhileDisposingPort0
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
     }

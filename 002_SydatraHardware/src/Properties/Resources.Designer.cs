@@ -1643,13 +1643,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный статус диспенсера карт.
-        /// </summary>
-        internal static string GetStatus_UnknowStatus
-        {
-            get
-            {
-                return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
         ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
         /// </summary>
         internal static string CardHelper_TryGetCardUid_DataSkipped0
@@ -1661,13 +1654,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Ошибка выдачи карты.
-        /// </summary>
-        internal static string OutCard_CardIssueError
-        {
-            get
-            {
-                return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
         ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
         /// </summary>
         internal static string SerialPort0ErrorReceived1
@@ -1675,6 +1661,39 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
+        /// </summary>
+        internal static string ErrorWhileDisposingPort0
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный статус диспенсера карт.
+        /// </summary>
+        internal static string GetStatus_UnknowStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка выдачи карты.
+        /// </summary>
+        internal static string OutCard_CardIssueError
+        {
+            get
+            {
+                return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
             }
         }
 
@@ -1807,13 +1826,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
-        /// </summary>
-        internal static string ErrorWhileDisposingPort0
-        {
-            get
-            {
-                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
     }

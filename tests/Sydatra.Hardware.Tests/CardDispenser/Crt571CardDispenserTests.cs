@@ -1,0 +1,57 @@
+using Sydatra.Hardware.CardDispenser;
+using Sydatra.Hardware.Stubs;
+using Xunit;
+
+namespace Sydatra.Hardware.Tests.CardDispenser
+{
+    public class Crt571CardDispenserTests : IDisposable
+    {
+        private readonly Crt571Device _crt = new Crt571Device("COM21");
+        private readonly Crt571CardDispenser _dispenser = new Crt571CardDispenser(
+            new DispenserSettings { Type = CardDispenserType.Crt571, PortNumber = 21 });
+
+        public void Dispose()
+        {
+            _dispenser.Dispose();
+            _crt.Dispose();
+        }
+
+        [Fact]
+        public void OutCardReturnsRfUidAndBinsCardWithoutOne()
+        {
+            _crt.Load(null, "A1B2C3D4", "04A1B2C3D4E5F6");
+            var cards = new List<string>();
+            var discarded = 0;
+            _dispenser.Cards.Subscribe(cards.Add);
+            _dispenser.DiscardedCards.Subscribe(n => discarded += n);
+
+            Assert.Equal("A1B2C3D4", _dispenser.OutCard());
+            Assert.Equal("A1B2C3D4", _crt.TakeCard());
+            Assert.Equal("04A1B2C3D4E5F6", _dispenser.OutCard());
+
+            Assert.Equal(new[] { "A1B2C3D4", "04A1B2C3D4E5F6" }, cards);
+            Assert.Equal(1, discarded);
+            Assert.Equal(1, _crt.Bin);
+        }
+
+        [Fact]
+        public void ResetBinsCardLeftAndGetStatusTellsBinFull()
+        {
+            _crt.Load(Enumerable.Repeat("A1B2C3D4", 10).ToArray());
+            _dispenser.OutCard();
+
+            _dispenser.Reset();
+            Assert.Equal(Crt571Device.Position.None, _crt.CardPosition);
+            Assert.Equal(1, _crt.Bin);
+
+            _crt.BinCapacity = 1;
+            Assert.Equal(CardDispenserStatus.DiscardBinFull, _dispenser.GetStatus());
+        }
+
+        [Fact]
+        public void OutCardFailsOnEmptyStacker()
+        {
+            Assert.Throws<CardDispenserException>(() => _dispenser.OutCard());
+        }
+    }
+}

@@ -6,7 +6,8 @@
  * RF_Module (0 HF, 1 dual, 2 LF; dual without the file); the other module calls fail. Every call
  * returns 0 on success, else 1 with Get_Status telling why: 0x31 0x30 stacker empty, 0x31 0x32 no
  * card in the channel, 0x31 0x36 no such RF module, 0x31 0x33 device not open.
- * pointman_stub_load and pointman_stub_state let a test fill the stacker and look at the device.
+ * pointman_stub_load (a fresh device with a filled stacker) and pointman_stub_state let a test
+ * set the device up and look at it.
  */
 #include <stdio.h>
 #include <string.h>
@@ -20,6 +21,8 @@ static unsigned char st1 = 0x30, st2 = 0x30;
 void pointman_stub_load(int count, const unsigned char *card_uid, int len)
 {
     cards = count;
+    bin = 0;
+    position = NONE;
     uid_len = len;
     memcpy(uid, card_uid, len);
 }

@@ -1683,6 +1683,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Нет связи со считывателем.
+        /// </summary>
+        internal static string Uhf_ConnectionError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_ConnectionError", resourceCulture);
             }
         }
 
@@ -1694,6 +1701,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Карта не найдена.
+        /// </summary>
+        internal static string Uhf_NoCard
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_NoCard", resourceCulture);
             }
         }
 
@@ -1705,6 +1719,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("OutCard_ConnectionError", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Ошибка чтения EPC метки, код {0}.
+        /// </summary>
+        internal static string Uhf_EpcReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_EpcReadingError", resourceCulture);
             }
         }
 
@@ -1716,6 +1737,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Reset_ResetError", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Ошибка чтения TID метки, код {0}.
+        /// </summary>
+        internal static string Uhf_TidReadingError
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_TidReadingError", resourceCulture);
             }
         }
 
@@ -1727,6 +1755,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Unknown_card_dispenser_type_0", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Неизвестная команда.
+        /// </summary>
+        internal static string Uhf_WrongCommand
+        {
+            get
+            {
+                return ResourceManager.GetString("Uhf_WrongCommand", resourceCulture);
             }
         }
 
@@ -1738,6 +1773,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Авторизация не поддерживается.
+        /// </summary>
+        internal static string NotSupportedAuthorization
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupportedAuthorization", resourceCulture);
             }
         }
 
@@ -1749,6 +1791,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Операция не поддерживается.
+        /// </summary>
+        internal static string NotSupported
+        {
+            get
+            {
+                return ResourceManager.GetString("NotSupported", resourceCulture);
             }
         }
 
@@ -1760,6 +1809,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("CardJam", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Действительная карта не найдена.
+        /// </summary>
+        internal static string ProxReader_GetErrorDescription_Valid_card_not_found
+        {
+            get
+            {
+                return ResourceManager.GetString("ProxReader_GetErrorDescription_Valid_card_not_found", resourceCulture);
             }
         }
 
@@ -1771,6 +1827,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Считыватели не найдены.
+        /// </summary>
+        internal static string ReadersNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReadersNotFound", resourceCulture);
             }
         }
 
@@ -1782,6 +1845,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_Exec_OpeningDeviceFailed", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Считыватель {0} не найден. Доступные считыватели: {1}.
+        /// </summary>
+        internal static string ReaderNotFound
+        {
+            get
+            {
+                return ResourceManager.GetString("ReaderNotFound", resourceCulture);
             }
         }
 
@@ -1826,6 +1896,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Ошибка чтения карты: {0}.
+        /// </summary>
+        internal static string WinscardCardReader_ReadingError0
+        {
+            get
+            {
+                return ResourceManager.GetString("WinscardCardReader_ReadingError0", resourceCulture);
             }
         }
     }

@@ -1676,13 +1676,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный статус диспенсера карт.
-        /// </summary>
-        internal static string GetStatus_UnknowStatus
-        {
-            get
-            {
-                return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
         ///   Ищет локализованную строку, похожую на Нет связи со считывателем.
         /// </summary>
         internal static string Uhf_ConnectionError
@@ -1694,13 +1687,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Ошибка выдачи карты.
-        /// </summary>
-        internal static string OutCard_CardIssueError
-        {
-            get
-            {
-                return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
         ///   Ищет локализованную строку, похожую на Карта не найдена.
         /// </summary>
         internal static string Uhf_NoCard
@@ -1712,13 +1698,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Нет связи с диспенсером карт.
-        /// </summary>
-        internal static string OutCard_ConnectionError
-        {
-            get
-            {
-                return ResourceManager.GetString("OutCard_ConnectionError", resourceCulture);
         ///   Ищет локализованную строку, похожую на Ошибка чтения EPC метки, код {0}.
         /// </summary>
         internal static string Uhf_EpcReadingError
@@ -1730,13 +1709,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Ошибка сброса диспенсера карт.
-        /// </summary>
-        internal static string Reset_ResetError
-        {
-            get
-            {
-                return ResourceManager.GetString("Reset_ResetError", resourceCulture);
         ///   Ищет локализованную строку, похожую на Ошибка чтения TID метки, код {0}.
         /// </summary>
         internal static string Uhf_TidReadingError
@@ -1748,13 +1720,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный тип диспенсера карт: {0}.
-        /// </summary>
-        internal static string Unknown_card_dispenser_type_0
-        {
-            get
-            {
-                return ResourceManager.GetString("Unknown_card_dispenser_type_0", resourceCulture);
         ///   Ищет локализованную строку, похожую на Неизвестная команда.
         /// </summary>
         internal static string Uhf_WrongCommand
@@ -1766,13 +1731,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неожиданный результат запроса статуса: {0}.
-        /// </summary>
-        internal static string PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0
-        {
-            get
-            {
-                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0", resourceCulture);
         ///   Ищет локализованную строку, похожую на Авторизация не поддерживается.
         /// </summary>
         internal static string NotSupportedAuthorization
@@ -1784,13 +1742,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Диспенсер пуст.
-        /// </summary>
-        internal static string PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty
-        {
-            get
-            {
-                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty", resourceCulture);
         ///   Ищет локализованную строку, похожую на Операция не поддерживается.
         /// </summary>
         internal static string NotSupported
@@ -1802,13 +1753,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Замятие карты.
-        /// </summary>
-        internal static string CardJam
-        {
-            get
-            {
-                return ResourceManager.GetString("CardJam", resourceCulture);
         ///   Ищет локализованную строку, похожую на Действительная карта не найдена.
         /// </summary>
         internal static string ProxReader_GetErrorDescription_Valid_card_not_found
@@ -1820,13 +1764,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Статус1: 0x{0:X2}, статус2: 0x{1:X2}, код ошибки: {2}.
-        /// </summary>
-        internal static string PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2
-        {
-            get
-            {
-                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2", resourceCulture);
         ///   Ищет локализованную строку, похожую на Считыватели не найдены.
         /// </summary>
         internal static string ReadersNotFound
@@ -1838,13 +1775,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Не удалось открыть устройство.
-        /// </summary>
-        internal static string PointmanCardDispenser_Exec_OpeningDeviceFailed
-        {
-            get
-            {
-                return ResourceManager.GetString("PointmanCardDispenser_Exec_OpeningDeviceFailed", resourceCulture);
         ///   Ищет локализованную строку, похожую на Считыватель {0} не найден. Доступные считыватели: {1}.
         /// </summary>
         internal static string ReaderNotFound
@@ -1852,6 +1782,127 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ReaderNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка чтения карты: {0}.
+        /// </summary>
+        internal static string WinscardCardReader_ReadingError0
+        {
+            get
+            {
+                return ResourceManager.GetString("WinscardCardReader_ReadingError0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный статус диспенсера карт.
+        /// </summary>
+        internal static string GetStatus_UnknowStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GetStatus_UnknowStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка выдачи карты.
+        /// </summary>
+        internal static string OutCard_CardIssueError
+        {
+            get
+            {
+                return ResourceManager.GetString("OutCard_CardIssueError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи с диспенсером карт.
+        /// </summary>
+        internal static string OutCard_ConnectionError
+        {
+            get
+            {
+                return ResourceManager.GetString("OutCard_ConnectionError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка сброса диспенсера карт.
+        /// </summary>
+        internal static string Reset_ResetError
+        {
+            get
+            {
+                return ResourceManager.GetString("Reset_ResetError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный тип диспенсера карт: {0}.
+        /// </summary>
+        internal static string Unknown_card_dispenser_type_0
+        {
+            get
+            {
+                return ResourceManager.GetString("Unknown_card_dispenser_type_0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неожиданный результат запроса статуса: {0}.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_UnexpectedStatusResult0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Диспенсер пуст.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_DispenserIsEmpty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Замятие карты.
+        /// </summary>
+        internal static string CardJam
+        {
+            get
+            {
+                return ResourceManager.GetString("CardJam", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Статус1: 0x{0:X2}, статус2: 0x{1:X2}, код ошибки: {2}.
+        /// </summary>
+        internal static string PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_GetStatusDetails_Status10x0X2Status20x1X2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось открыть устройство.
+        /// </summary>
+        internal static string PointmanCardDispenser_Exec_OpeningDeviceFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("PointmanCardDispenser_Exec_OpeningDeviceFailed", resourceCulture);
             }
         }
 
@@ -1896,13 +1947,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
-        ///   Ищет локализованную строку, похожую на Ошибка чтения карты: {0}.
-        /// </summary>
-        internal static string WinscardCardReader_ReadingError0
-        {
-            get
-            {
-                return ResourceManager.GetString("WinscardCardReader_ReadingError0", resourceCulture);
             }
         }
     }

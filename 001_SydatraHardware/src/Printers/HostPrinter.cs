@@ -30,12 +30,12 @@ namespace Sydatra.Hardware.Printers
     public override Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price, decimal discount, int section, Vat vat, EntryType entryType, PaymentMode paymentMode, string inn, AgentType? agent, string principleName, string principlePhone, string comment, string markingCode)
     {
       _check.Entries.Add(new CheckEntry(text, quantity, price, discount, section, vat, 0.00m, entryType, paymentMode, inn, agent, principleName, principlePhone, comment, markingCode));
-      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.MarkingCodeIsIgnored, 0, "", 0, 0, ""));
+      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
     {
-      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.MarkingCodeIsIgnored, 0, "", 0, 0, ""));
+      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     public override Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType, string header, string contact, string organizationName, string organizationInn, bool printCheck)

@@ -48,12 +48,12 @@ namespace Sydatra.Hardware.Printers
 			_check.Entries.Add(new CheckEntry(text, quantity, price, discount, section, vat,
 				tax, entryType, paymentMode, inn, agent, principleName, principlePhone, comment, markingCode));
 			_ = _localStorage.Write("CheckDocument", _check);
-			return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NoResultRequired, 0, "", 0, 0, ""));
+			return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
 		}
 
 		public Task<ValidateMarking> ValidateMarkAsync(string markingCode)
 		{
-			return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NoResultRequired, 0, "", 0, 0, ""));
+			return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
 		}
 
 		public async Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType, string header, string contact, string organizationName,
@@ -240,7 +240,6 @@ namespace Sydatra.Hardware.Printers
 			switch (vat)
 			{
 				case Vat.None:
-				case Vat.VatExempted:
 					return decimal.Zero;
 				case Vat.Vat10:
 				case Vat.Vat10110:

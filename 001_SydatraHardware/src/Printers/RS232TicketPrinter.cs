@@ -14,6 +14,8 @@ using System.Threading.Tasks;
 
 namespace Sydatra.Hardware.Printers
 {
+    using SerialPort = System.IO.Ports.SerialPort;
+
     public class RS232TicketPrinter : TextPrinterBase
     {
         /// <summary>
@@ -96,14 +98,14 @@ namespace Sydatra.Hardware.Printers
                  decimal discount,
                  int section, Vat vat, EntryType entryType, PaymentMode paymentMode, string inn, AgentType? agent, string principleName, string principlePhone, string comment, string? markingCode)
         {
-            // Returns the marking code with status RequestPerformingImpossible and zero or empty
+            // Returns the marking code with status None (not checked) and zero or empty
             // values in the other fields; ValidateMarkAsync answers the same way.
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.RequestPerformingImpossible, 0, "", 0, 0, ""));
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
         }
 
         public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
         {
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.RequestPerformingImpossible, 0, "", 0, 0, ""));
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
         }
 
         public override Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType, string? header, string? contact, string? organizationName, string? organizationInn,

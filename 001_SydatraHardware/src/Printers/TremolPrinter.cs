@@ -61,7 +61,7 @@ namespace Sydatra.Hardware.Printers
                 case Vat.VatPsnPatent8:
                 case Vat.VatPsnPatent10:
                 case Vat.VatPsnPatent20:
-                case Vat.VatWithout:
+                case Vat.None:
                 case Vat.VatRnokpPatent5:
                 case Vat.VatRnokpPatent8:
                 case Vat.VatRnokpPatent10:
@@ -88,13 +88,13 @@ namespace Sydatra.Hardware.Printers
             {
                 PrintLinesAsync(new List<string>(comment.Split(new[] { "\r\n", "\n\r", "\n" }, StringSplitOptions.None)), Alignment.Left);
             }
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NotChecked, 0, "", 0, 0,
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0,
                 ""));
         }
 
         public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
         {
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NotChecked, 0, "", 0, 0, ""));
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
         }
 
         public override async Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType,
@@ -129,7 +129,7 @@ namespace Sydatra.Hardware.Printers
                         await SendMessage("Payment(OptionPaymentType=0,OptionChange=0,Amount=" +
                                           GetDecimalWithPoint(pay.Amount) + ",OptionChangeType=0)");
                         break;
-                    case CheckPaymentType.Card:
+                    case CheckPaymentType.Electronic:
                         await SendMessage("Payment(OptionPaymentType=1,OptionChange=1,Amount=" +
                                           GetDecimalWithPoint(pay.Amount) + ",OptionChangeType=1)");
                         break;

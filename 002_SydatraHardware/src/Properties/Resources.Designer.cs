@@ -1641,5 +1641,137 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер RS232:.
+        /// </summary>
+        internal static string Printer_RS232
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_RS232", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Zebra:.
+        /// </summary>
+        internal static string Printer_Zebra
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Zebra", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Svelta:.
+        /// </summary>
+        internal static string Printer_Svelta
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Svelta", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Tremol:.
+        /// </summary>
+        internal static string Printer_Termol
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Termol", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Билет напечатан с ошибкой 0x{0:X2}.
+        /// </summary>
+        internal static string SveltaTicketPrintedWichError0x0X2
+        {
+            get
+            {
+                return ResourceManager.GetString("SveltaTicketPrintedWichError0x0X2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неверный формат ответа: {0}.
+        /// </summary>
+        internal static string SveltaInvalidResponseFormat0
+        {
+            get
+            {
+                return ResourceManager.GetString("SveltaInvalidResponseFormat0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Открыта крышка принтера.
+        /// </summary>
+        internal static string CoverOpen
+        {
+            get
+            {
+                return ResourceManager.GetString("CoverOpen", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка температуры печатающей головки.
+        /// </summary>
+        internal static string HeadTemperatureError
+        {
+            get
+            {
+                return ResourceManager.GetString("HeadTemperatureError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка связи по RS232.
+        /// </summary>
+        internal static string Rs232ComError
+        {
+            get
+            {
+                return ResourceManager.GetString("Rs232ComError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка напряжения питания.
+        /// </summary>
+        internal static string PowerSupplyVoltageError
+        {
+            get
+            {
+                return ResourceManager.GetString("PowerSupplyVoltageError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Замятие бумаги.
+        /// </summary>
+        internal static string PaperJam
+        {
+            get
+            {
+                return ResourceManager.GetString("PaperJam", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка оперативной памяти.
+        /// </summary>
+        internal static string RAMError
+        {
+            get
+            {
+                return ResourceManager.GetString("RAMError", resourceCulture);
+            }
+        }
     }
 }

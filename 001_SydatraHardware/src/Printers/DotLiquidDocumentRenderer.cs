@@ -84,7 +84,7 @@ namespace Sydatra.Hardware.Printers
         public override void Initialize(string tagName, string markup, List<string> tokens)
         {
           base.Initialize(tagName, markup, tokens);
-          _text = markup;
+          _text = markup.Trim();
         }
 
         public override void Render(Context context, TextWriter result)

@@ -74,7 +74,7 @@ namespace Sydatra.Hardware.Printers
           streamWriter.Close();
         }
 
-        var response = request.GetResponse();
+        using var response = request.GetResponse();
         var dataStream = response.GetResponseStream();
         CheckData check;
         using (StreamReader reader = new StreamReader(dataStream))
@@ -99,7 +99,7 @@ namespace Sydatra.Hardware.Printers
     {
       try
       {
-        await System.Net.WebRequest.Create(_url + "/CashIn?sum=" + sum.ToString() + "&" + _secret).GetResponseAsync();
+        (await System.Net.WebRequest.Create(_url + "/CashIn?sum=" + sum.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&" + _secret).GetResponseAsync()).Dispose();
       }
       catch (Exception ex)
       {
@@ -111,7 +111,7 @@ namespace Sydatra.Hardware.Printers
     {
       try
       {
-        await System.Net.WebRequest.Create(_url + "/CashOuts?sum=" + sum.ToString() + "&" + _secret).GetResponseAsync();
+        (await System.Net.WebRequest.Create(_url + "/CashOuts?sum=" + sum.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&" + _secret).GetResponseAsync()).Dispose();
       }
       catch (Exception ex)
       {
@@ -167,7 +167,7 @@ namespace Sydatra.Hardware.Printers
         {
           url = _url + "/XReport?" + _secret;
         }
-        await System.Net.WebRequest.Create(url).GetResponseAsync();
+        (await System.Net.WebRequest.Create(url).GetResponseAsync()).Dispose();
 
       }
       catch (Exception ex)

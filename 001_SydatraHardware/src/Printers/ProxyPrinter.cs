@@ -35,7 +35,7 @@ namespace Sydatra.Hardware.Printers
 
 		public bool KeepAlive => false;
 
-		public IPrinterDocumentRenderer Renderer => _remotePrinter.Renderer;
+		public IPrinterDocumentRenderer Renderer => _checkPrinter.Renderer;
 
 		public Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price, decimal discount, int section,
 			Vat vat, EntryType entryType, PaymentMode paymentMode, string? inn, AgentType? agent, string? principleName,
@@ -116,7 +116,7 @@ namespace Sydatra.Hardware.Printers
 			AddPays(pays);
 			var lines = _renderer.RenderCheck(_check, _width);
 			await PrintLinesAsync(lines, Alignment.Center);
-			await PrintQrCodeAsync($"t={_check.CheckData.DateAndTime:yyyyMMddTHHmm}&s={_check.Entries.Sum(b => b.Price * b.Quantity - b.Discount).ToString("N2", CultureInfo.InvariantCulture)}&fn={_check.CheckData.Fn}&i={_check.CheckData.Fd}&fp={_check.CheckData.Fp}&n={_check.CheckData.CheckNumber}");
+			await PrintQrCodeAsync($"t={_check.CheckData.DateAndTime:yyyyMMddTHHmm}&s={_check.Entries.Sum(b => b.Price * b.Quantity - b.Discount).ToString("0.00", CultureInfo.InvariantCulture)}&fn={_check.CheckData.Fn}&i={_check.CheckData.Fd}&fp={_check.CheckData.Fp}&n={(_check.Type == CheckType.Sell ? 1 : 2)}");
 			foreach (var entry in _check.Entries)
 			{
 				if (_check.Type == CheckType.Sell)
@@ -171,11 +171,11 @@ namespace Sydatra.Hardware.Printers
 				Amount = b.Amount,
 				Type = _check.Type
 			}));
-			var res = allPays.GroupBy(b => b.PaymentType).Select(b => new Payment
+			var res = allPays.GroupBy(b => new { b.PaymentType, b.Type }).Select(b => new Payment
 			{
-				PaymentType = b.Key,
+				PaymentType = b.Key.PaymentType,
 				Amount = b.Sum(x => x.Amount),
-				Type = _check.Type
+				Type = b.Key.Type
 			});
 			_printerCounters.Payments = res.ToList();
 		}
@@ -240,6 +240,7 @@ namespace Sydatra.Hardware.Printers
 			switch (vat)
 			{
 				case Vat.None:
+				case Vat.Vat0:
 					return decimal.Zero;
 				case Vat.Vat10:
 				case Vat.Vat10110:
@@ -273,7 +274,7 @@ namespace Sydatra.Hardware.Printers
 
 		public Task PrintDocumentAsync<TModel>(TModel model)
 		{
-			return _remotePrinter.PrintDocumentAsync(model);
+			return _checkPrinter.PrintDocumentAsync(model);
 		}
 
 		public Task CancelCheckIfOpenAsync()

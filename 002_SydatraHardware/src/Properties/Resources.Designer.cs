@@ -1650,6 +1650,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_RS232", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
+        /// </summary>
+        internal static string CardHelper_TryGetCardUid_DataSkipped0
+        {
+            get
+            {
+                return ResourceManager.GetString("CardHelper_TryGetCardUid_DataSkipped0", resourceCulture);
             }
         }
 
@@ -1661,6 +1668,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_Zebra", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
+        /// </summary>
+        internal static string SerialPort0ErrorReceived1
+        {
+            get
+            {
+                return ResourceManager.GetString("SerialPort0ErrorReceived1", resourceCulture);
             }
         }
 
@@ -1771,6 +1785,13 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("RAMError", resourceCulture);
+        ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
+        /// </summary>
+        internal static string ErrorWhileDisposingPort0
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
     }

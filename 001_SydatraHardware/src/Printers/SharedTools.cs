@@ -1,8 +1,8 @@
 /*
- * Port name helpers shared by the device drivers: a configured port such as "COM3" gives the name
- * to open and the number that vendor APIs take.
+ * Port name helpers as the printer drivers call them (SharedTools.GetPortName(port),
+ * port.GetPortNumber()); they hand on to the serial transports' PortNameExtensions.
  */
-using System.Linq;
+using Sydatra.Hardware.SerialPort;
 
 namespace Sydatra.Hardware
 {
@@ -11,18 +11,11 @@ namespace Sydatra.Hardware
         /// <summary>
         /// Имя порта для открытия
         /// </summary>
-        public static string GetPortName(this string port)
-        {
-            return port?.Trim();
-        }
+        public static string GetPortName(this string port) => PortNameExtensions.GetPortName(port);
 
         /// <summary>
         /// Номер порта: "COM3" даёт 3
         /// </summary>
-        public static int GetPortNumber(this string port)
-        {
-            var digits = new string(port.Where(char.IsDigit).ToArray());
-            return digits.Length == 0 ? 0 : int.Parse(digits);
-        }
+        public static int GetPortNumber(this string port) => PortNameExtensions.GetPortNumber(port);
     }
 }

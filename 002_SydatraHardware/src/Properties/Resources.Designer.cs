@@ -1650,6 +1650,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_RS232", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Пропущены данные считывателя: {0}.
         /// </summary>
         internal static string CardHelper_TryGetCardUid_DataSkipped0
@@ -1668,6 +1672,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_Zebra", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Порт {0}: получена ошибка {1}.
         /// </summary>
         internal static string SerialPort0ErrorReceived1
@@ -1785,6 +1793,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("RAMError", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Ошибка при закрытии порта {0}.
         /// </summary>
         internal static string ErrorWhileDisposingPort0

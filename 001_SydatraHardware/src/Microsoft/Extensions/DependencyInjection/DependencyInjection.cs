@@ -1,3 +1,5 @@
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Sydatra.Hardware.Files;
 using Sydatra.Hardware.Printers;
 using Sydatra.Hardware.SerialPort;
 
@@ -17,11 +19,13 @@ public static class DependencyInjection
 
     public static IServiceCollection AddDotLiquidRenderer(this IServiceCollection services)
     {
+        services.TryAddTransient<FileProvider>();
         return services.AddTransient<ITextDocumentRenderer, DotLiquidDocumentRenderer>();
     }
 
     public static IServiceCollection AddRazorRenderer(this IServiceCollection services)
     {
+        services.TryAddTransient<FileProvider>();
         return services.AddTransient<ITextDocumentRenderer, RazorDocumentRenderer>();
     }
 }

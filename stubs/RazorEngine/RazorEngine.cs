@@ -3,14 +3,18 @@
  * RazorEngineService.Create, TemplateServiceConfiguration, DefaultCachingProvider,
  * DefaultCompilerServiceFactory, RawStringFactory, Compile/Run, IReferenceResolver,
  * UseCurrentAssembliesReferenceResolver, CompilerReference, TypeContext). No registry serves 3.10;
- * templates are compiled and run by the served RazorEngine 3.3.0 (extern alias R33).
+ * templates are parsed and run by the served RazorEngine 3.3.0 (extern alias R33) and compiled
+ * against the assemblies the 3.10 reference resolver names.
  */
 extern alias R33;
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.CodeDom.Compiler;
 using System.Reflection;
+
+using Microsoft.CSharp;
 
 using RazorEngine.Compilation;
 using RazorEngine.Compilation.ReferenceResolver;
@@ -130,7 +134,7 @@ namespace RazorEngine.Templating
                 _config = config;
                 var config33 = new R33::RazorEngine.Configuration.TemplateServiceConfiguration
                 {
-                    CompilerServiceFactory = new R33::RazorEngine.Compilation.DefaultCompilerServiceFactory()
+                    CompilerServiceFactory = new CompilerServiceFactory(this)
                 };
                 if (config.EncodedStringFactory != null)
                 {
@@ -141,11 +145,55 @@ namespace RazorEngine.Templating
 
             public void Compile(string templateSource, string key, Type modelType)
             {
-                // RazorEngine 3.3.0 compiles against the assemblies loaded in the domain: loading the
-                // resolver's references puts them there.
-                _ = (_config.ReferenceResolver ?? new UseCurrentAssembliesReferenceResolver())
-                    .GetReferences(new TypeContext { ModelType = modelType }).ToList();
                 _service.Compile(templateSource, modelType, key);
+            }
+
+            /// <summary>
+            /// Compiles the C# that RazorEngine 3.3.0 generates against the references the 3.10
+            /// resolver gives; warnings (such as a type found both in mscorlib and a facade) do not
+            /// fail the template.
+            /// </summary>
+            private Tuple<Type, Assembly> CompileType(R33::RazorEngine.Compilation.CompilerServiceBase compiler,
+                R33::RazorEngine.Compilation.TypeContext context)
+            {
+                var unit = compiler.GetCodeCompileUnit(context.ClassName, context.TemplateContent, context.Namespaces,
+                    context.TemplateType, context.ModelType);
+                var parameters = new CompilerParameters { GenerateInMemory = true, CompilerOptions = "/target:library /optimize" };
+                var resolver = _config.ReferenceResolver ?? new UseCurrentAssembliesReferenceResolver();
+                parameters.ReferencedAssemblies.AddRange(resolver.GetReferences(new TypeContext { ModelType = context.ModelType })
+                    .Select(r => r.Assembly).Where(a => !a.IsDynamic && a.Location.Length > 0)
+                    .Select(a => a.Location).Distinct().ToArray());
+                using (var provider = new CSharpCodeProvider())
+                {
+                    var results = provider.CompileAssemblyFromDom(parameters, unit);
+                    if (results.Errors.HasErrors)
+                    {
+                        throw new InvalidOperationException(string.Join(Environment.NewLine,
+                            results.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.ToString())));
+                    }
+                    var assembly = results.CompiledAssembly;
+                    return Tuple.Create(assembly.GetType("CompiledRazorTemplates.Dynamic." + context.ClassName), assembly);
+                }
+            }
+
+            private class CompilerServiceFactory : R33::RazorEngine.Compilation.ICompilerServiceFactory
+            {
+                private readonly Service _service;
+
+                public CompilerServiceFactory(Service service) => _service = service;
+
+                public R33::RazorEngine.Compilation.ICompilerService CreateCompilerService(R33::RazorEngine.Language language)
+                    => new CompilerService(_service);
+            }
+
+            private class CompilerService : R33::RazorEngine.Compilation.CSharp.CSharpDirectCompilerService
+            {
+                private readonly Service _service;
+
+                public CompilerService(Service service) : base(true, null) => _service = service;
+
+                public override Tuple<Type, Assembly> CompileType(R33::RazorEngine.Compilation.TypeContext context)
+                    => _service.CompileType(this, context);
             }
 
             public string Run(string key, Type modelType, object model)

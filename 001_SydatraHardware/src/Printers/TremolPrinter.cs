@@ -37,7 +37,7 @@ namespace Sydatra.Hardware.Printers
 
         public string Identity => !string.IsNullOrEmpty(_cashier.Identity) ? _cashier.Identity : "1";
 
-        public override Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price,
+        public override async Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price,
             decimal discount, int section, Vat vat,
             EntryType entryType, PaymentMode paymentMode, string inn,
             AgentType? agent, string principleName, string principlePhone,
@@ -70,7 +70,7 @@ namespace Sydatra.Hardware.Printers
                     break;
                 default:
                     var errorOnVat = $"Vat {vat} is not supported by this printer. ";
-                    CancelReceiptIfOpen(errorOnVat);
+                    await CancelReceiptIfOpen(errorOnVat);
                     throw new PrinterException($"{Resources.Printer_Termol} {errorOnVat}");
             }
 
@@ -83,13 +83,13 @@ namespace Sydatra.Hardware.Printers
             }
             builder.Append(')');
 
-            SendMessage(builder.ToString());
+            await SendMessage(builder.ToString());
             if (!string.IsNullOrEmpty(comment))
             {
-                PrintLinesAsync(new List<string>(comment.Split(new[] { "\r\n", "\n\r", "\n" }, StringSplitOptions.None)), Alignment.Left);
+                await PrintLinesAsync(new List<string>(comment.Split(new[] { "\r\n", "\n\r", "\n" }, StringSplitOptions.None)), Alignment.Left);
             }
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0,
-                ""));
+            return new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0,
+                "");
         }
 
         public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)

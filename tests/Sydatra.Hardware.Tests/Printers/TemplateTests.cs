@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Sydatra.Hardware.Tests.Printers
 {
+    [Collection("VirtualPrinter")]
     public class TemplateTests
     {
         private static readonly string[] LiquidTicket = { "Билет", "Concert", "{{ PrintQr T-42 }}", "{{ Cut }}" };

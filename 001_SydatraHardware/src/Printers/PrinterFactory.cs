@@ -25,23 +25,18 @@ namespace Sydatra.Hardware.Printers
         {
             switch (settings.Driver)
             {
-                case DriverType.SHTRIH_FPTR_10:
-                case DriverType.VIRTUAL:
-                case DriverType.TregComputer:
-                case DriverType.PrinterProxy:
-                case DriverType.PORT_V1:
-                case DriverType.SHTRIH_FPTR_2:
-                case DriverType.RS232:
+                case DriverType.Virtual:
+                case DriverType.Zebra:
+                case DriverType.Proxy:
+                case DriverType.Port:
+                case DriverType.Shtrih:
+                case DriverType.RS232Ticket:
                 case DriverType.Svelta:
-                case DriverType.ATOL_FPTR_10:
-                case DriverType.VirtualCheck:
-                case DriverType.PORT_V3:
-                case DriverType.TREMOL_F:
+                case DriverType.AtolOnline:
+                case DriverType.AtolVirtualCheck:
+                case DriverType.PortV3:
+                case DriverType.Tremol:
                     return true;
-                case DriverType.SHTRIH_FPTR_55:
-                case DriverType.PREPAYMENT:
-                case DriverType.WinPos:
-                    return false;
                 default:
                     return false;
             }
@@ -49,7 +44,7 @@ namespace Sydatra.Hardware.Printers
 
         protected override IPrinter CreateInternal(IPrinterSettings settings)
         {
-            if (settings.Driver == DriverType.ATOL_FPTR_10)
+            if (settings.Driver == DriverType.AtolOnline)
             {
                 if (Atol10Printer.IsDriverInstalled(out _))
                 {
@@ -59,12 +54,12 @@ namespace Sydatra.Hardware.Printers
                 return new AtolPrinter(_printerDocumentRenderer, settings, _cashier);
             }
 
-            if (settings.Driver == DriverType.TregComputer)
+            if (settings.Driver == DriverType.Zebra)
             {
                 return new ZebraPrinter(_printerDocumentRenderer, settings);
             }
 
-            if (settings.Driver == DriverType.RS232)
+            if (settings.Driver == DriverType.RS232Ticket)
             {
                 return new RS232TicketPrinter(_printerDocumentRenderer, settings);
             }
@@ -74,36 +69,36 @@ namespace Sydatra.Hardware.Printers
                 return new SveltaPrinter(_printerDocumentRenderer, settings);
             }
 
-            if (settings.Driver == DriverType.VIRTUAL)
+            if (settings.Driver == DriverType.Virtual)
             {
                 return new VirtualPrinter(settings.ErrorChance, _printerDocumentRenderer);
             }
 
-            if (settings.Driver == DriverType.VirtualCheck)
+            if (settings.Driver == DriverType.AtolVirtualCheck)
             {
                 return new AtolVirtualCheckPrinter(_printerDocumentRenderer, settings, _cashier);
             }
 
-            if (settings.Driver == DriverType.PORT_V1)
+            if (settings.Driver == DriverType.Port)
             {
                 return new PortPrinter(_printerDocumentRenderer, settings, _cashier, PortV1.Factory);
             }
 
-            if (settings.Driver == DriverType.PORT_V3)
+            if (settings.Driver == DriverType.PortV3)
             {
                 return new PortPrinter(_printerDocumentRenderer, settings, _cashier, PortV3.Factory);
             }
 
-            if (settings.Driver == DriverType.SHTRIH_FPTR_2)
+            if (settings.Driver == DriverType.Shtrih)
             {
                 return new ShtrihPrinter(_printerDocumentRenderer, settings, _cashier);
             }
-            if (settings.Driver == DriverType.TREMOL_F)
+            if (settings.Driver == DriverType.Tremol)
             {
                 return new TremolPrinter(_printerDocumentRenderer, settings, _cashier);
             }
 
-            if (settings.Driver == DriverType.PrinterProxy)
+            if (settings.Driver == DriverType.Proxy)
             {
                 return new ProxyPrinter(new HostPrinter(_printerDocumentRenderer, settings.RemotePrinterSettings!),
                     Create(settings.CheckPrinterSettings!), _localStorage, _renderer, settings.WidhtCheck);

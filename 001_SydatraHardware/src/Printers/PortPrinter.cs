@@ -34,7 +34,7 @@ public sealed class PortPrinter : TextPrinterBase
 
                 _driver.Init();
 
-                if (_settings.Connection == ConnectionType.Com)
+                if (_settings.Connection == ConnectionType.Rs232)
                 {
                     _driver.Connect(_settings.Port.GetPortNumber(), _settings.BaudRate);
                 }
@@ -75,12 +75,12 @@ public sealed class PortPrinter : TextPrinterBase
             PrintLines(comment, true);
         }
 
-        return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NoResultRequired, 0, "", 0, 0, ""));
+        return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
     {
-        return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.NoResultRequired, 0, "", 0, 0, ""));
+        return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     private char GetVatChar(Vat vat)
@@ -198,7 +198,7 @@ public sealed class PortPrinter : TextPrinterBase
         {
             case CheckPaymentType.Cash:
                 return 0;
-            case CheckPaymentType.Electronically:
+            case CheckPaymentType.Electronic:
                 return 1;
             case CheckPaymentType.Credit:
                 return 2;
@@ -227,7 +227,7 @@ public sealed class PortPrinter : TextPrinterBase
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        Driver.Disconnect();
+        _driver?.Disconnect();
     }
 
     public override Task OpenSessionAsync()

@@ -1,9 +1,7 @@
 using System;
 using System.Text;
 using System.Threading.Tasks;
-using Sydatra.Hardware.ViewModels;
 using System.Linq.Expressions;
-using Sydatra.Hardware.Interfaces;
 
 using Microsoft.CSharp.RuntimeBinder;
 
@@ -12,7 +10,6 @@ namespace Sydatra.Hardware.Printers
     public partial class ShtrihPrinter : TextPrinterBase
     {
         /* Идентификатор типа чека*/
-        public CheckType _checkType { get; set; }
 
         /* Отправляет в ККМ команду проверки кода маркировки и возвращает результат проверки.*/
         private Task<ValidateMarking> ValidateMarkInternalAsync(string markingCode, string text, bool accept)
@@ -25,7 +22,7 @@ namespace Sydatra.Hardware.Printers
                     Driver.Password = 30;
                     /* Проверяемый штрих-код */
                     Driver.BarCode = markingCode;
-                    Driver.ItemStatus = _checkType == CheckType.Debit ? 1 : 3;
+                    Driver.ItemStatus = _checkType == CheckType.Sell ? 1 : 3;
                     Driver.CheckItemMode = 0;
                     /* Тип кода маркировки */
                     Driver.MarkingType = 0x444D;
@@ -127,11 +124,11 @@ namespace Sydatra.Hardware.Printers
             switch (vat)
             {
                 case Vat.None: return 1;
-                case Vat.Percent10: return 2;
-                case Vat.Percent20: return 5;
-                case Vat.PercentPreliminarilyIncreased20_110: return 6;
-                case Vat.Percent0: return 3;
-                case Vat.PercentPreliminarilyIncreased10_110: return 4;
+                case Vat.Vat10: return 2;
+                case Vat.Vat20: return 5;
+                case Vat.Vat20120: return 6;
+                case Vat.Vat0: return 3;
+                case Vat.Vat10110: return 4;
                 default: throw new InvalidOperationException($"Unknown vat: {vat}");
             }
         }
@@ -140,12 +137,12 @@ namespace Sydatra.Hardware.Printers
         {
             switch (value)
             {
-                case TaxSystemType.Commom: return 1;
+                case TaxSystemType.General: return 1;
                 case TaxSystemType.Simplified: return 2;
-                case TaxSystemType.SimplifiedInc: return 4;
+                case TaxSystemType.IncomeWithoutCosts: return 4;
                 case TaxSystemType.Imputed: return 8;
-                case TaxSystemType.Papent: return 16;
-                case TaxSystemType.ComposedOfProfessionalIncome: return 32;
+                case TaxSystemType.Agricultural: return 16;
+                case TaxSystemType.Patent: return 32;
                 default: throw new InvalidOperationException($"Unknown tax system type: {value}");
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Threading.Tasks;
 using Sydatra.Hardware.Properties;
-using RJCP.IO.Ports;
 
 namespace Sydatra.Hardware.Printers
 {

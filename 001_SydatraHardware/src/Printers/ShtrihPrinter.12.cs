@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Subjects;
-using Sydatra.Hardware.Common;
 
 namespace Sydatra.Hardware.Printers
 {

@@ -1,14 +1,12 @@
 using QRCoder;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Sydatra.Hardware.Interfaces;
 using Sydatra.Hardware.Properties;
 
 namespace Sydatra.Hardware.Printers;
 
 public partial class ShtrihPrinter : TextPrinterBase
 {
-    private readonly IPrinterSettings _settings;
 
     private const int BarcodeTypeQr = 3;
 

@@ -1,14 +1,6 @@
 using System.Drawing.Imaging;
 using System.Threading.Tasks;
 using DotLiquid;
-using Sydatra.Hardware.DeviceClasses;
-using Sydatra.Hardware.DeviceSettings;
-using Sydatra.Hardware.Exceptions.HardwaresExceptions;
-using Sydatra.Hardware.Interfaces;
-using Sydatra.Hardware.Interfaces.Printing;
-using Sydatra.Hardware.Models.Fiscal;
-using Sydatra.Hardware.Models.Nomenclature;
-using Sydatra.Hardware.Models.Receipts;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Sydatra.Hardware.Printers
@@ -21,7 +13,6 @@ namespace Sydatra.Hardware.Printers
         private static int _startBlockNumber = 0;
         private static int _minWaitTime = 1000; //Минимальное время ожидания, мс
         private static int _waitPerSymbol = 10; //Время ожидания на 1 символ, мс
-        private bool _isPayOnline = false;
 
         /// <summary>
         /// Внутренний метод эмуляции протяжки строк с пропусками и т.д.

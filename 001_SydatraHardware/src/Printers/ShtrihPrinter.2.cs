@@ -2,9 +2,6 @@ namespace Sydatra.Hardware.Printers
 {
     using System;
     using System.Text;
-    using Sydatra.Hardware.Barcode;
-    using Sydatra.Hardware.Interfaces.Models;
-    using Sydatra.Hardware.Models;
     using Sydatra.Hardware.Properties;
 
     using Console = System.Console;
@@ -39,7 +36,7 @@ namespace Sydatra.Hardware.Printers
 
                     switch (_settings.Connection)
                     {
-                        case ConnectionType.COM:
+                        case ConnectionType.Rs232:
                             _driver.ConnectionType = 0; // COM
                             _driver.ComNumber = _settings.Port.GetPortNumber();
                             _driver.BaudRate = GetBaudRateNumber(_settings.BaudRate);
@@ -65,7 +62,7 @@ namespace Sydatra.Hardware.Printers
                     _driver.Timeout = 3000;
                     _driver.Password = 30;
                     _driver.Connect();
-                    AssertResult(Resources.ShtrihPrinter_Driver_ConnecingPrinter);
+                    AssertResult(Resources.ShtrihPrinter_Driver_EnablingDevice);
 
                     _driver.AuthKeyStorageType = 1;
 

@@ -1,15 +1,11 @@
 using System;
 using System.Drawing.Imaging;
-using Sydatra.Hardware.Drivers.Shtrih;
-using Sydatra.Hardware.Models;
-using Sydatra.Hardware.Printers.Commands;
 using Sydatra.Hardware.Properties;
 
 namespace Sydatra.Hardware.Printers;
 
 public partial class ShtrihPrinter : TextPrinterBase
 {
-    private readonly ICashier _cashier;
 
     private void WriteCashier()
     {

@@ -46,7 +46,7 @@ namespace Sydatra.Hardware.Printers
             {
                 switch (pay.Type)
                 {
-                    case CheckPaymentType.Card:
+                    case CheckPaymentType.Electronic:
                         Driver.Summ1 = pay.Amount;
                         AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
                         break;
@@ -54,26 +54,22 @@ namespace Sydatra.Hardware.Printers
                         Driver.Summ16 = pay.Amount;
                         AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
                         break;
-                    case CheckPaymentType.Prepayment:
+                    case CheckPaymentType.Advance:
                         if (!_isKZ)
                             Driver.Summ5 = pay.Amount;
                         else
                             Driver.Summ2 = pay.Amount;
                         AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
                         break;
-                    case CheckPaymentType.Other:
+                    case CheckPaymentType.Oncoming:
                         Driver.Summ14 = pay.Amount;
                         AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
                         break;
-                    case CheckPaymentType.PostPayment:
+                    case CheckPaymentType.Credit:
                         if (!_isKZ)
                             Driver.Summ15 = pay.Amount;
                         else
                             Driver.Summ4 = pay.Amount;
-                        AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
-                        break;
-                    case CheckPaymentType.Credit:
-                        Driver.Summ16 = pay.Amount;
                         AssertResult(String.Format(Resources.ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
                         break;
                     default:

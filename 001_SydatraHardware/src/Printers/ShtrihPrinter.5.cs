@@ -1,19 +1,12 @@
 using System.Runtime.CompilerServices;
-using Sydatra.Hardware.CashDevices;
-using Sydatra.Hardware.FiscalDevices;
-using Sydatra.Hardware.Printers.Rendering;
 using Sydatra.Hardware.Properties;
-using Sydatra.Hardware.Scales;
 using Microsoft.CSharp.RuntimeBinder;
 
 namespace Sydatra.Hardware.Printers
 {
     public partial class ShtrihPrinter : TextPrinterBase
     {
-        private dynamic _driver;
 
-        private readonly IPrinterSettings _settings;
-        private readonly ICashier _cashier;
 
         private int GetBaudRateNumber(int baudRate)
         {
@@ -90,6 +83,11 @@ namespace Sydatra.Hardware.Printers
             if (fieldNumber != null) _driver.FieldNumber = fieldNumber.Value;
             _driver.ValueOfFieldInteger = value;
             _driver.WriteTable();
+        }
+
+        private void WriteTable(int tableNumber, int rowNumber, int? fieldNumber, PrintMode printMode)
+        {
+            WriteTable(tableNumber, rowNumber, fieldNumber, (int)printMode);
         }
 
         private void AddCashierData(bool forReceipit)

@@ -1,11 +1,7 @@
 #region using
 
-using RJCP.IO.Ports;
 using System.IO.Ports;
 using System.Threading.Tasks;
-using Atol.Drivers10.Fptr;
-using Sydatra.Hardware.Interfaces.Printers;
-using Sydatra.Hardware.Printers.FiscalDocuments;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using Microsoft.Extensions.Logging;

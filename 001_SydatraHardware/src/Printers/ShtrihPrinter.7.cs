@@ -3,9 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Atol.Drivers10.Fptr;
 using DotLiquid;
-using Sydatra.Hardware.Interfaces.Printers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 // ReSharper disable UnusedMember.Local
@@ -20,12 +18,9 @@ namespace Sydatra.Hardware.Printers
 	/// </summary>
 	public partial class ShtrihPrinter:TextPrinterBase
 	{
-		public CheckType _checkType { get; set; }
 
 
-		private bool _isPayOnline = false;
 
-		private bool _ffd12;
 
 		public override async Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType, string comment, string contact,
 			string organizationName, string organizationInn, bool printCheck
@@ -47,7 +42,7 @@ namespace Sydatra.Hardware.Printers
 				await SetPrintDocument(printCheck);
 
 				Driver.BeginDocument();
-				Driver.CheckType = (checkType == CheckType.SaleCheck) ? 0 : 2;
+				Driver.CheckType = (checkType == CheckType.Sell) ? 0 : 2;
 				Driver.OpenCheck();
 				AssertResult(Sydatra.Hardware.Properties.Resources.AtolPrinter_BeginCheck_OpeningCheck);
 

@@ -1,11 +1,8 @@
 using System;
-using Atol.Drivers10.Fptr;
 using Microsoft.Extensions.Options;
-using RJCP.IO.Ports;
 using Microsoft.Extensions.Logging;
 using System.Data.SqlTypes;
 using System.Threading.Tasks;
-using Sydatra.Hardware.Services;
 
 namespace Sydatra.Hardware.Printers {
     /// <summary>
@@ -16,7 +13,6 @@ namespace Sydatra.Hardware.Printers {
     /// </summary>
     public partial class ShtrihPrinter : TextPrinterBase {
 
-        private bool _ffd12;
 
         public override async Task<ValidateMarking> AddCheckEntryAsync(
             string text,

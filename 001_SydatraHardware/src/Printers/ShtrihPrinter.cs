@@ -4,7 +4,7 @@ using QRCoder;
 
 public partial class ShtrihPrinter : TextPrinterBase
 {
-	private object _driver;
+	private dynamic _driver;
 	private readonly IPrinterSettings _settings;
 	private readonly ICashier _cashier;
 	private bool _isPayOnline;

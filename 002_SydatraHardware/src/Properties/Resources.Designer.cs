@@ -1773,5 +1773,324 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("RAMError", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Port:.
+        /// </summary>
+        internal static string Printer_Port
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Port", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Штрих-М:.
+        /// </summary>
+        internal static string Printer_Shtrih
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Shtrih", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Невозможно создать объект для доступа к принтеру. Проверьте корректность установки драйверов Port версии 3.x.
+        /// </summary>
+        internal static string UnableToCreatePrinterObjectPleaseInstallPortDriversV3X
+        {
+            get
+            {
+                return ResourceManager.GetString("UnableToCreatePrinterObjectPleaseInstallPortDriversV3X", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для электронного чека укажите телефон или email покупателя.
+        /// </summary>
+        internal static string ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка печати чека: {0}.
+        /// </summary>
+        internal static string ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача сведений о покупателе.
+        /// </summary>
+        internal static string SettingCustomerInfo
+        {
+            get
+            {
+                return ResourceManager.GetString("SettingCustomerInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка тега {0}, значение {1}.
+        /// </summary>
+        internal static string ShtrihPrinter_SendTag_SettingTag0Value1
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_SendTag_SettingTag0Value1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка меры количества предмета расчета.
+        /// </summary>
+        internal static string SettingMeasurmentUnit
+        {
+            get
+            {
+                return ResourceManager.GetString("SettingMeasurmentUnit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача кода маркировки.
+        /// </summary>
+        internal static string SendMarkingCode
+        {
+            get
+            {
+                return ResourceManager.GetString("SendMarkingCode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Скидка: {0}.
+        /// </summary>
+        internal static string ShtrihPrinter_AddCheckEntryAsync_Discount0
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_AddCheckEntryAsync_Discount0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принятие кода маркировки {0} для {1}.
+        /// </summary>
+        internal static string AcceptMarkingCode0For1
+        {
+            get
+            {
+                return ResourceManager.GetString("AcceptMarkingCode0For1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами обновите драйвер ККТ Штрих-М до версии 5.17.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Код маркировки проверен в ФН.
+        /// </summary>
+        internal static string MarkingCodeCheckedInFN
+        {
+            get
+            {
+                return ResourceManager.GetString("MarkingCodeCheckedInFN", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КМ данного типа не подлежит проверке в ФНС.
+        /// </summary>
+        internal static string KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService
+        {
+            get
+            {
+                return ResourceManager.GetString("KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на ФН не содержит ключ проверки кода проверки этого КМ.
+        /// </summary>
+        internal static string TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка невозможна, так как отсутствуют идентификаторы применения GS1 91 и/или 92 или их формат неверный.
+        /// </summary>
+        internal static string ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat
+        {
+            get
+            {
+                return ResourceManager.GetString("ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Внутренняя ошибка в ФН при проверке этого КМ.
+        /// </summary>
+        internal static string InternalErrorInFNWhenCheckingThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("InternalErrorInFNWhenCheckingThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки: {0}.
+        /// </summary>
+        internal static string UnknownErrorCode0
+        {
+            get
+            {
+                return ResourceManager.GetString("UnknownErrorCode0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Статус успешно изменен.
+        /// </summary>
+        internal static string StatusChangedSuccessfully
+        {
+            get
+            {
+                return ResourceManager.GetString("StatusChangedSuccessfully", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КИЗ отсутствует в базе сервера СКЗКМ или КИЗ отсутствует в базе ИСМ.
+        /// </summary>
+        internal static string КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ
+        {
+            get
+            {
+                return ResourceManager.GetString("КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неверный формат КИЗ.
+        /// </summary>
+        internal static string KIZFormatIsNotCorrect
+        {
+            get
+            {
+                return ResourceManager.GetString("KIZFormatIsNotCorrect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Криптографическая проверка ИППЧ дала отрицательный результат.
+        /// </summary>
+        internal static string IPPCCryptographicCheckWasNegative
+        {
+            get
+            {
+                return ResourceManager.GetString("IPPCCryptographicCheckWasNegative", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КИЗ имеет в базе сервера СКЗКМ статус, несовместимый с запрошенным изменением.
+        /// </summary>
+        internal static string KIZHasAStatusInTheSKZKMServersDatabaseThatIsIncompatibleWithTheRequestedChange
+        {
+            get
+            {
+                return ResourceManager.GetString("KIZHasAStatusInTheSKZKMServersDatabaseThatIsIncompatibleWithTheRequestedChange", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на В списке вложений найдены ошибки.
+        /// </summary>
+        internal static string ErrorsFoundInAttachmentList
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorsFoundInAttachmentList", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало закрытия смены.
+        /// </summary>
+        internal static string ShtrihPrinter_ReportAsync_BeginCloseSession
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_ReportAsync_BeginCloseSession", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало открытия смены.
+        /// </summary>
+        internal static string ShtrihPrinter_OpenSessionIfNeeded_BeginOpenSession
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_OpenSessionIfNeeded_BeginOpenSession", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка готовности принтера.
+        /// </summary>
+        internal static string ShtrihPrinter_ReadyAsync_ChekingPrinterIsReady
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_ReadyAsync_ChekingPrinterIsReady", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Загрузка изображения из файла.
+        /// </summary>
+        internal static string LoadingImageFromFile
+        {
+            get
+            {
+                return ResourceManager.GetString("LoadingImageFromFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Печать изображения из файла.
+        /// </summary>
+        internal static string PrintingImageFromFile
+        {
+            get
+            {
+                return ResourceManager.GetString("PrintingImageFromFile", resourceCulture);
+            }
+        }
     }
 }

@@ -1804,6 +1804,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Принтер Port:.
         /// </summary>
         internal static string Printer_Port

@@ -1,3 +1,4 @@
+using Atol.Drivers10.Fptr;
 using Sydatra.Hardware;
 using System;
 using System.Collections.Generic;
@@ -54,7 +55,7 @@ namespace Sydatra.Hardware.Printers
 								_fptr.SetSingleSetting("Parity", Constants.LIBFPTR_PORT_PARITY_NO.ToString());
 								_fptr.SetSingleSetting("ComFile", SharedTools.GetPortName(_printerSettings.Port));
 								break;
-							case ConnectionType.RJ45:
+							case ConnectionType.TCP:
 								_fptr.SetSingleSetting("Port", Constants.LIBFPTR_PORT_TCPIP.ToString());
 								string[] adr = _printerSettings.IpAddress.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 								_fptr.SetSingleSetting("IPAddress", adr[0].Trim());
@@ -63,7 +64,7 @@ namespace Sydatra.Hardware.Printers
 									_fptr.SetSingleSetting("IPPort", adr[1].Trim());
 								}
 								break;
-							case ConnectionType.BLUETOOTH:
+							case ConnectionType.Bluetooth:
 								_fptr.SetSingleSetting("Port", 1.ToString());
 								break;
 							default:
@@ -146,7 +147,7 @@ namespace Sydatra.Hardware.Printers
 			int section, Vat vat, EntryType entryType,
 			PaymentMode paymentMode, string inn, AgentType? agent, string principleName, string principlePhone, string comment, string markingCode)
 		{
-			if (vat == Vat.Vat2022 || vat == Vat.Vat0_2024 || vat == Vat.Vat10_2024)
+			if (vat == Vat.Vat22 || vat == Vat.Vat5 || vat == Vat.Vat7)
 			{
 				throw new PrinterException(Sydatra.Hardware.Properties.Resources.Printer_Atol_10 + " " + Sydatra.Hardware.Properties.Resources.UnsupportedVat);
 			}
@@ -184,7 +185,7 @@ namespace Sydatra.Hardware.Printers
 			Fptr.SetParam(Constants.LIBFPTR_PARAM_COMMODITY_NAME, text);
 			Fptr.SetParam(Constants.LIBFPTR_PARAM_QUANTITY, decimal.ToDouble(quantity));
 			Fptr.SetParam(Constants.LIBFPTR_PARAM_PRICE, decimal.ToDouble(price - discount / quantity));
-			Fptr.SetParam(Constants.LIBFPTR_PARAM_POSITION_SUM, decimal.ToDouble(discount));
+			Fptr.SetParam(Constants.LIBFPTR_PARAM_POSITION_SUM, decimal.ToDouble(price * quantity - discount));
 			Fptr.SetParam(Constants.LIBFPTR_PARAM_DEPARTMENT, section);
 			Fptr.SetParam(Constants.LIBFPTR_PARAM_TAX_TYPE, GetVat(vat));
 			Fptr.SetParam(1212, (int)entryType);
@@ -205,7 +206,7 @@ namespace Sydatra.Hardware.Printers
 			}
 
 			AssertResult(Fptr.Registration(), Sydatra.Hardware.Properties.Resources.AtolPrinter_AddCheckEntryFfd100_AddingCheckEntry);
-			if (paymentMode == PaymentMode.FullPre)
+			if (paymentMode == PaymentMode.FullPrepayment)
 			{
 				PrintLines(text);
 			}
@@ -301,11 +302,11 @@ namespace Sydatra.Hardware.Printers
 					return Constants.LIBFPTR_TAX_VAT10;
 				case Vat.Vat0:
 					return Constants.LIBFPTR_TAX_VAT0;
-				case Vat.VatNo:
+				case Vat.None:
 					return Constants.LIBFPTR_TAX_NO;
-				case Vat.Vat2020:
+				case Vat.Vat20120:
 					return Constants.LIBFPTR_TAX_VAT120;
-				case Vat.Vat1020:
+				case Vat.Vat10110:
 					return Constants.LIBFPTR_TAX_VAT110;
 				default:
 					throw new InvalidOperationException($"Unknown vat: {vat}");
@@ -356,22 +357,22 @@ namespace Sydatra.Hardware.Printers
 			{
 				switch (taxSystemType.Value)
 				{
-					case TaxSystemType.None:
+					case TaxSystemType.General:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_OSN);
 						break;
 					case TaxSystemType.Simplified:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_USN_INCOME);
 						break;
-					case TaxSystemType.SimplifiedWithOutlay:
+					case TaxSystemType.IncomeWithoutCosts:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_USN_INCOME_OUTCOME);
 						break;
-					case TaxSystemType.LowProfit:
+					case TaxSystemType.Imputed:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_ENVD);
 						break;
 					case TaxSystemType.Patent:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_PATENT);
 						break;
-					case TaxSystemType.Unified:
+					case TaxSystemType.Agricultural:
 						Fptr.SetParam(1055, Constants.LIBFPTR_TT_ESN);
 						break;
 					default:
@@ -523,13 +524,13 @@ namespace Sydatra.Hardware.Printers
 			{
 				case CheckPaymentType.Cash:
 					return Constants.LIBFPTR_PT_CASH;
-				case CheckPaymentType.Electronically:
+				case CheckPaymentType.Electronic:
 					return Constants.LIBFPTR_PT_ELECTRONICALLY;
-				case CheckPaymentType.PrePayment:
+				case CheckPaymentType.Advance:
 					return Constants.LIBFPTR_PT_PREPAID;
-				case CheckPaymentType.PostPayment:
+				case CheckPaymentType.Credit:
 					return Constants.LIBFPTR_PT_CREDIT;
-				case CheckPaymentType.Barter:
+				case CheckPaymentType.Oncoming:
 					return Constants.LIBFPTR_PT_OTHER;
 				default:
 					throw new InvalidOperationException(Sydatra.Hardware.Properties.Resources.UnsupportedPayType + $": {paymentType}");
@@ -646,7 +647,7 @@ namespace Sydatra.Hardware.Printers
 		public override Task ReportAsync(ReportType report)
 		{
 			CancelCheckIfOpen();
-			if (report == ReportType.ZReport)
+			if (report == ReportType.Z)
 			{
 				Fptr.SetParam(Constants.LIBFPTR_PARAM_REPORT_TYPE, Constants.LIBFPTR_RT_CLOSE_SHIFT);
 				AssertResult(Fptr.Report(), Sydatra.Hardware.Properties.Resources.AtolPrinter_Report_PrintingZReport);
@@ -675,7 +676,7 @@ namespace Sydatra.Hardware.Printers
 		{
 			if (!string.IsNullOrEmpty(lines))
 			{
-				PrintLinesInternal(lines.Split(new[] { '\r', '\n' }, StringSplitOptions.None), 1, Alignment.Left);
+				PrintLinesInternal(lines.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None), 1, Alignment.Left);
 			}
 		}
 

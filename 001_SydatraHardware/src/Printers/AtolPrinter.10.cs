@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Sydatra.Hardware.Properties;
-using Sydatra.Printing;
-using Sydatra.Printing.Model.Printer;
 
 namespace Sydatra.Hardware.Printers
 {

@@ -1,6 +1,3 @@
-using Sydatra.Hardware.Printers.Extensions;
-using Sydatra.Hardware.Printers.Models;
-using Sydatra.Hardware.PrintTasks.Receipts;
 using Sydatra.Hardware.Properties;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -50,7 +47,7 @@ namespace Sydatra.Hardware.Printers
                             _driver.Model = _settings.Model;
                             break;
 
-                        case ConnectionType.Network:
+                        case ConnectionType.TCP:
                             _driver.PortNumber = 110;
                             _driver.HostAddress = _settings.IpAddress;
                             _driver.Model = _settings.Model;

@@ -1,18 +1,11 @@
 using System.Threading.Tasks;
 using RJCP.IO.Ports;
-using Sydatra.Hardware.Logging;
-using Sydatra.Hardware.Models;
 using Sydatra.Hardware.Properties;
-using Wildberries.KM;
 
 namespace Sydatra.Hardware.Printers
 {
     public partial class AtolPrinter : TextPrinterBase
     {
-		private readonly IPrinterSettings _settings;
-        private readonly ICashier _cashier;
-
-        private bool _ffd100;
 
         private int GetBaudRateNumber(int baudRate)
         {
@@ -54,9 +47,7 @@ namespace Sydatra.Hardware.Printers
             string comment,
             string markingCode)
         {
-            if (vat == Vat.None ||
-                vat == Vat.V00 ||
-                vat == Vat.V00Instead0)
+            if (vat == Vat.None)
             {
                 throw new PrinterException(Resources.Printer_Atol_8 + " " + Resources.UnsupportedVat);
             }
@@ -72,12 +63,12 @@ namespace Sydatra.Hardware.Printers
                     entryType, paymentMode, agent, principleName, principlePhone, inn);
             }
 
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.Exists, 0, "", 0, 0, ""));
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
         }
 
         public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
         {
-            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.Exists, 0, "", 0, 0, ""));
+            return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
         }
 
         private void AddCheckEntryFfd100(string text, decimal quantity, decimal price, decimal discount, int section,

@@ -4,7 +4,6 @@
  * comment. GetVat105 maps the Vat enum to the driver's tax type number. NewDocument sets the
  * printer mode, then starts a document, checking the driver result after each step.
  */
-using Sydatra.Hardware.Printers.Models;
 using Sydatra.Hardware.Properties;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Extensions.Logging;

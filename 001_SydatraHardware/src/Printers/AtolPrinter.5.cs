@@ -1,6 +1,4 @@
 using Atol.Drivers10.Fptr;
-using Sydatra.Localization;
-using Sydatra.PrintTemplate.Dependencies;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
@@ -9,8 +7,6 @@ namespace Sydatra.Hardware.Printers;
 
 public partial class AtolPrinter : TextPrinterBase, IPrinter
 {
-    private readonly ICashier _cashier;
-    private bool _ffd100;
 
     private void SetMode(int mode)
     {
@@ -100,12 +96,12 @@ public partial class AtolPrinter : TextPrinterBase, IPrinter
 
     private string GetAttr1055(TaxSystemType value) => value switch
     {
-        TaxSystemType.Common => "1",
+        TaxSystemType.General => "1",
         TaxSystemType.Simplified => "2",
-        TaxSystemType.MinimizedIncomeLoss => "4",
-        TaxSystemType.Single => "8",
-        TaxSystemType.Patent => "16",
-        TaxSystemType.NonOsn => "32",
+        TaxSystemType.IncomeWithoutCosts => "4",
+        TaxSystemType.Imputed => "8",
+        TaxSystemType.Agricultural => "16",
+        TaxSystemType.Patent => "32",
         _ => throw new InvalidOperationException($"Unknown tax system type: {value}")
     };
 
@@ -146,8 +142,8 @@ public partial class AtolPrinter : TextPrinterBase, IPrinter
         return paymentType switch
         {
             CheckPaymentType.Cash => 0,
-            CheckPaymentType.Card => 1,
-            CheckPaymentType.Other => 2,
+            CheckPaymentType.Electronic => 1,
+            CheckPaymentType.Oncoming => 2,
             _ => throw new Exception(Sydatra.Hardware.Properties.Resources.UnsupportedPayType)
         };
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Imaging;
 using System.Threading.Tasks;
-using Sydatra.Hardware.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;

@@ -11,7 +11,6 @@ namespace Sydatra.Hardware.Printers
     /// </summary>
     public partial class AtolPrinter : TextPrinterBase
     {
-        private dynamic? _driver;
 
         private void AssertResult(string reason)
         {
@@ -51,7 +50,7 @@ namespace Sydatra.Hardware.Printers
         {
             if (!string.IsNullOrEmpty(lines))
             {
-                PrintLinesInternal(lines.Split(new[] { '\r', '\n' }), 1, default);
+                PrintLinesInternal(lines.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None), 1, default);
             }
         }
         public override Task PrintLinesAsync(IEnumerable<string> lines, Alignment alignment)

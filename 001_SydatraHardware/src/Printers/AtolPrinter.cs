@@ -1,14 +1,13 @@
 using System.Runtime.Versioning;
 using Microsoft.Extensions.Localization;
 using Atol.Drivers10.Fptr;
-using DeviceType = Sydatra.Hardware.Interfaces.Models.DeviceType;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Sydatra.Hardware.Printers;
 
 public partial class AtolPrinter : TextPrinterBase
 {
-    private object? _driver;
+    private dynamic? _driver;
     private readonly IPrinterSettings _settings;
     private readonly ICashier _cashier;
     private bool _ffd100;

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Sydatra.Hardware.Interfaces;
 using Sydatra.Hardware.Properties;
 
 namespace Sydatra.Hardware.Printers

@@ -20,6 +20,14 @@ namespace Sydatra.Hardware.Printers
         /// <summary>
         /// USB
         /// </summary>
-        USB
+        USB,
+        /// <summary>
+        /// Bluetooth
+        /// </summary>
+        Bluetooth,
+        /// <summary>
+        /// Ethernet, прямое подключение к ККТ (драйвер АТОЛ 8, порт 99)
+        /// </summary>
+        Direct
     }
 }

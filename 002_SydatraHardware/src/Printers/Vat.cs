@@ -1,6 +1,6 @@
 /*
  * Tax rate codes passed to IPrinter.AddCheckEntryAsync and exposed through ICheckEntry.Vat,
- * numbered explicitly from 0 to 26.
+ * numbered explicitly from 0 to 28.
  */
 namespace Sydatra.Hardware.Printers
 {
@@ -40,6 +40,8 @@ namespace Sydatra.Hardware.Printers
         VatRnokpPatent5 = 23,
         VatRnokpPatent8 = 24,
         VatRnokpPatent10 = 25,
-        VatRnokpPatent20 = 26
+        VatRnokpPatent20 = 26,
+        Vat7 = 27,
+        Vat22 = 28
     }
 }

@@ -1806,5 +1806,247 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 8).
+        /// </summary>
+        internal static string Printer_Atol_8
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_8", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 10).
+        /// </summary>
+        internal static string Printer_Atol_10
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_10", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка параметров связи.
+        /// </summary>
+        internal static string Atol10ConnectionSetting
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10ConnectionSetting", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных чека.
+        /// </summary>
+        internal static string Atol10GetCheckData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetCheckData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных ФН.
+        /// </summary>
+        internal static string Atol10GetFnData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetFnData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение регистрационных данных.
+        /// </summary>
+        internal static string Atol10GetRegistrationData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetRegistrationData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение состояния ККТ.
+        /// </summary>
+        internal static string Atol10GetStatusData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetStatusData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача данных агента.
+        /// </summary>
+        internal static string SetAgentData
+        {
+            get
+            {
+                return ResourceManager.GetString("SetAgentData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало проверки кода маркировки.
+        /// </summary>
+        internal static string BeginMarkingCodeValidation
+        {
+            get
+            {
+                return ResourceManager.GetString("BeginMarkingCodeValidation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Получение результата проверки кода маркировки.
+        /// </summary>
+        internal static string GettingMarkingCodeValidationStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GettingMarkingCodeValidationStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Подтверждение кода маркировки {0} для {1}.
+        /// </summary>
+        internal static string AcceptMarkingCode0For1
+        {
+            get
+            {
+                return ResourceManager.GetString("AcceptMarkingCode0For1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Код маркировки проверен в ФН.
+        /// </summary>
+        internal static string MarkingCodeCheckedInFN
+        {
+            get
+            {
+                return ResourceManager.GetString("MarkingCodeCheckedInFN", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КМ данного типа не подлежит проверке в ФНС.
+        /// </summary>
+        internal static string KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService
+        {
+            get
+            {
+                return ResourceManager.GetString("KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на ФН не содержит ключ проверки кода проверки этого КМ.
+        /// </summary>
+        internal static string TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка невозможна, так как отсутствуют идентификаторы применения GS1 91 и/или 92 или их формат неверный.
+        /// </summary>
+        internal static string ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat
+        {
+            get
+            {
+                return ResourceManager.GetString("ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Внутренняя ошибка в ФН при проверке этого КМ.
+        /// </summary>
+        internal static string InternalErrorInFNWhenCheckingThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("InternalErrorInFNWhenCheckingThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки {0}.
+        /// </summary>
+        internal static string UnknownErrorCode0
+        {
+            get
+            {
+                return ResourceManager.GetString("UnknownErrorCode0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Создание документа. Попробуйте обновить драйвер до версии 10.10.0.0 и выше.
+        /// </summary>
+        internal static string CreatingDocumentTryToUpdateDriverTo101000AndHigher
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatingDocumentTryToUpdateDriverTo101000AndHigher", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка закрытия документа.
+        /// </summary>
+        internal static string CheckDocumentClosed
+        {
+            get
+            {
+                return ResourceManager.GetString("CheckDocumentClosed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Закрытие отчёта.
+        /// </summary>
+        internal static string CloseReport
+        {
+            get
+            {
+                return ResourceManager.GetString("CloseReport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Прогон бумаги.
+        /// </summary>
+        internal static string Feed
+        {
+            get
+            {
+                return ResourceManager.GetString("Feed", resourceCulture);
+            }
+        }
     }
 }

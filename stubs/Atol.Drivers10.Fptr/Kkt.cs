@@ -53,7 +53,7 @@ namespace Atol.Drivers10.Fptr
         /// <summary>The receipt or non-fiscal document open now.</summary>
         public KktDocument? Open { get; set; }
 
-        internal KktDocument Register(string kind, KktDocument? doc = null)
+        public KktDocument Register(string kind, KktDocument? doc = null)
         {
             doc ??= new KktDocument();
             doc.Kind = kind;

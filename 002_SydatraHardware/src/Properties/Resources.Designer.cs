@@ -1819,6 +1819,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 8).
+        /// </summary>
+        internal static string Printer_Atol_8
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_8", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Принтер Штрих-М:.
         /// </summary>
         internal static string Printer_Shtrih
@@ -1826,6 +1837,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_Shtrih", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 10).
+        /// </summary>
+        internal static string Printer_Atol_10
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_10", resourceCulture);
             }
         }
 
@@ -1841,6 +1863,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка параметров связи.
+        /// </summary>
+        internal static string Atol10ConnectionSetting
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10ConnectionSetting", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Для электронного чека укажите телефон или email покупателя.
         /// </summary>
         internal static string ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt
@@ -1848,6 +1881,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных чека.
+        /// </summary>
+        internal static string Atol10GetCheckData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetCheckData", resourceCulture);
             }
         }
 
@@ -1863,6 +1907,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных ФН.
+        /// </summary>
+        internal static string Atol10GetFnData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetFnData", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Передача сведений о покупателе.
         /// </summary>
         internal static string SettingCustomerInfo
@@ -1870,6 +1925,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("SettingCustomerInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение регистрационных данных.
+        /// </summary>
+        internal static string Atol10GetRegistrationData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetRegistrationData", resourceCulture);
             }
         }
 
@@ -1885,6 +1951,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение состояния ККТ.
+        /// </summary>
+        internal static string Atol10GetStatusData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetStatusData", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Установка меры количества предмета расчета.
         /// </summary>
         internal static string SettingMeasurmentUnit
@@ -1892,6 +1969,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("SettingMeasurmentUnit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача данных агента.
+        /// </summary>
+        internal static string SetAgentData
+        {
+            get
+            {
+                return ResourceManager.GetString("SetAgentData", resourceCulture);
             }
         }
 
@@ -1907,6 +1995,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало проверки кода маркировки.
+        /// </summary>
+        internal static string BeginMarkingCodeValidation
+        {
+            get
+            {
+                return ResourceManager.GetString("BeginMarkingCodeValidation", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Скидка: {0}.
         /// </summary>
         internal static string ShtrihPrinter_AddCheckEntryAsync_Discount0
@@ -1918,7 +2017,18 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Принятие кода маркировки {0} для {1}.
+        ///   Ищет локализованную строку, похожую на Получение результата проверки кода маркировки.
+        /// </summary>
+        internal static string GettingMarkingCodeValidationStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GettingMarkingCodeValidationStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Подтверждение кода маркировки {0} для {1}.
         /// </summary>
         internal static string AcceptMarkingCode0For1
         {
@@ -1936,6 +2046,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
             }
         }
 
@@ -1995,7 +2116,7 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки: {0}.
+        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки {0}.
         /// </summary>
         internal static string UnknownErrorCode0
         {
@@ -2017,6 +2138,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Создание документа. Попробуйте обновить драйвер до версии 10.10.0.0 и выше.
+        /// </summary>
+        internal static string CreatingDocumentTryToUpdateDriverTo101000AndHigher
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatingDocumentTryToUpdateDriverTo101000AndHigher", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на КИЗ отсутствует в базе сервера СКЗКМ или КИЗ отсутствует в базе ИСМ.
         /// </summary>
         internal static string КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ
@@ -2028,6 +2160,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка закрытия документа.
+        /// </summary>
+        internal static string CheckDocumentClosed
+        {
+            get
+            {
+                return ResourceManager.GetString("CheckDocumentClosed", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Неверный формат КИЗ.
         /// </summary>
         internal static string KIZFormatIsNotCorrect
@@ -2035,6 +2178,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("KIZFormatIsNotCorrect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Закрытие отчёта.
+        /// </summary>
+        internal static string CloseReport
+        {
+            get
+            {
+                return ResourceManager.GetString("CloseReport", resourceCulture);
             }
         }
 
@@ -2123,6 +2277,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PrintingImageFromFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Прогон бумаги.
+        /// </summary>
+        internal static string Feed
+        {
+            get
+            {
+                return ResourceManager.GetString("Feed", resourceCulture);
             }
         }
     }

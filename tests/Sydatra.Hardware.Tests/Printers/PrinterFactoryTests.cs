@@ -1,4 +1,5 @@
 using Sydatra.Hardware.Printers;
+using Sydatra.Hardware.Stubs;
 using Xunit;
 
 namespace Sydatra.Hardware.Tests.Printers
@@ -6,6 +7,40 @@ namespace Sydatra.Hardware.Tests.Printers
     [Collection("VirtualPrinter")]
     public class PrinterFactoryTests
     {
+        [Fact]
+        public void FactoryGivesEachAcceptedDriverItsPrinterAndRefusesTheOthers()
+        {
+            using var tremol = new TremolServer();
+            using var host = new PrinterHostServer("kiosk-1");
+            var factory = new PrinterFactory(new Cashier(), new MemoryStorage(), new LineCheckRenderer(), Templates.Liquid());
+            var printers = new Dictionary<DriverType, Type>
+            {
+                [DriverType.Virtual] = typeof(VirtualPrinter), [DriverType.Zebra] = typeof(ZebraPrinter),
+                [DriverType.RS232Ticket] = typeof(RS232TicketPrinter), [DriverType.Svelta] = typeof(SveltaPrinter),
+                [DriverType.Shtrih] = typeof(ShtrihPrinter), [DriverType.Port] = typeof(PortPrinter), [DriverType.PortV3] = typeof(PortPrinter),
+                [DriverType.Tremol] = typeof(TremolPrinter), [DriverType.AtolOnline] = typeof(Atol10Printer),
+                [DriverType.AtolVirtualCheck] = typeof(AtolVirtualCheckPrinter), [DriverType.Proxy] = typeof(ProxyPrinter),
+            };
+            foreach (DriverType driver in Enum.GetValues(typeof(DriverType)))
+            {
+                var settings = new Settings
+                {
+                    Driver = driver, Port = "COM19", IpAddress = driver == DriverType.Tremol ? tremol.Url : host.Address,
+                    RemotePrinterSettings = new Settings { IpAddress = host.Address }, CheckPrinterSettings = new Settings { Driver = DriverType.Virtual }
+                };
+                if (printers.TryGetValue(driver, out var type))
+                {
+                    using var printer = factory.Create(settings);
+                    Assert.IsType(type, printer);
+                }
+                else
+                {
+                    Assert.False(factory.CanCreate(settings));
+                    Assert.Throws<NotSupportedException>(() => factory.Create(settings));
+                }
+            }
+        }
+
         [Fact]
         public async Task VirtualPrinterWritesChecksToItsFileAndFailsWithItsErrorChance()
         {

@@ -30,12 +30,12 @@ namespace Sydatra.Hardware.Printers
     public override Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price, decimal discount, int section, Vat vat, EntryType entryType, PaymentMode paymentMode, string inn, AgentType? agent, string principleName, string principlePhone, string comment, string markingCode)
     {
       _check.Entries.Add(new CheckEntry(text, quantity, price, discount, section, vat, 0.00m, entryType, paymentMode, inn, agent, principleName, principlePhone, comment, markingCode));
-      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.MarkingCodeIsIgnored, 0, "", 0, 0, ""));
+      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     public override Task<ValidateMarking> ValidateMarkAsync(string markingCode)
     {
-      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.MarkingCodeIsIgnored, 0, "", 0, 0, ""));
+      return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
     }
 
     public override Task BeginCheckAsync(CheckType checkType, TaxSystemType? taxSystemType, string header, string contact, string organizationName, string organizationInn, bool printCheck)
@@ -74,7 +74,7 @@ namespace Sydatra.Hardware.Printers
           streamWriter.Close();
         }
 
-        var response = request.GetResponse();
+        using var response = request.GetResponse();
         var dataStream = response.GetResponseStream();
         CheckData check;
         using (StreamReader reader = new StreamReader(dataStream))
@@ -99,7 +99,7 @@ namespace Sydatra.Hardware.Printers
     {
       try
       {
-        await System.Net.WebRequest.Create(_url + "/CashIn?sum=" + sum.ToString() + "&" + _secret).GetResponseAsync();
+        (await System.Net.WebRequest.Create(_url + "/CashIn?sum=" + sum.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&" + _secret).GetResponseAsync()).Dispose();
       }
       catch (Exception ex)
       {
@@ -111,7 +111,7 @@ namespace Sydatra.Hardware.Printers
     {
       try
       {
-        await System.Net.WebRequest.Create(_url + "/CashOuts?sum=" + sum.ToString() + "&" + _secret).GetResponseAsync();
+        (await System.Net.WebRequest.Create(_url + "/CashOuts?sum=" + sum.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&" + _secret).GetResponseAsync()).Dispose();
       }
       catch (Exception ex)
       {
@@ -167,7 +167,7 @@ namespace Sydatra.Hardware.Printers
         {
           url = _url + "/XReport?" + _secret;
         }
-        await System.Net.WebRequest.Create(url).GetResponseAsync();
+        (await System.Net.WebRequest.Create(url).GetResponseAsync()).Dispose();
 
       }
       catch (Exception ex)

@@ -2268,5 +2268,621 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("PointmanCardDispenser_OutCard_MovingCardToReader", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер RS232:.
+        /// </summary>
+        internal static string Printer_RS232
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_RS232", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Zebra:.
+        /// </summary>
+        internal static string Printer_Zebra
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Zebra", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Svelta:.
+        /// </summary>
+        internal static string Printer_Svelta
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Svelta", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Tremol:.
+        /// </summary>
+        internal static string Printer_Termol
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Termol", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Билет напечатан с ошибкой 0x{0:X2}.
+        /// </summary>
+        internal static string SveltaTicketPrintedWichError0x0X2
+        {
+            get
+            {
+                return ResourceManager.GetString("SveltaTicketPrintedWichError0x0X2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неверный формат ответа: {0}.
+        /// </summary>
+        internal static string SveltaInvalidResponseFormat0
+        {
+            get
+            {
+                return ResourceManager.GetString("SveltaInvalidResponseFormat0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Открыта крышка принтера.
+        /// </summary>
+        internal static string CoverOpen
+        {
+            get
+            {
+                return ResourceManager.GetString("CoverOpen", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка температуры печатающей головки.
+        /// </summary>
+        internal static string HeadTemperatureError
+        {
+            get
+            {
+                return ResourceManager.GetString("HeadTemperatureError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка связи по RS232.
+        /// </summary>
+        internal static string Rs232ComError
+        {
+            get
+            {
+                return ResourceManager.GetString("Rs232ComError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка напряжения питания.
+        /// </summary>
+        internal static string PowerSupplyVoltageError
+        {
+            get
+            {
+                return ResourceManager.GetString("PowerSupplyVoltageError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Замятие бумаги.
+        /// </summary>
+        internal static string PaperJam
+        {
+            get
+            {
+                return ResourceManager.GetString("PaperJam", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка оперативной памяти.
+        /// </summary>
+        internal static string RAMError
+        {
+            get
+            {
+                return ResourceManager.GetString("RAMError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Port:.
+        /// </summary>
+        internal static string Printer_Port
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Port", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 8).
+        /// </summary>
+        internal static string Printer_Atol_8
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_8", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер Штрих-М:.
+        /// </summary>
+        internal static string Printer_Shtrih
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Shtrih", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 10).
+        /// </summary>
+        internal static string Printer_Atol_10
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_10", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Невозможно создать объект для доступа к принтеру. Проверьте корректность установки драйверов Port версии 3.x.
+        /// </summary>
+        internal static string UnableToCreatePrinterObjectPleaseInstallPortDriversV3X
+        {
+            get
+            {
+                return ResourceManager.GetString("UnableToCreatePrinterObjectPleaseInstallPortDriversV3X", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка параметров связи.
+        /// </summary>
+        internal static string Atol10ConnectionSetting
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10ConnectionSetting", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для электронного чека укажите телефон или email покупателя.
+        /// </summary>
+        internal static string ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных чека.
+        /// </summary>
+        internal static string Atol10GetCheckData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetCheckData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка печати чека: {0}.
+        /// </summary>
+        internal static string ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных ФН.
+        /// </summary>
+        internal static string Atol10GetFnData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetFnData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача сведений о покупателе.
+        /// </summary>
+        internal static string SettingCustomerInfo
+        {
+            get
+            {
+                return ResourceManager.GetString("SettingCustomerInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение регистрационных данных.
+        /// </summary>
+        internal static string Atol10GetRegistrationData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetRegistrationData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка тега {0}, значение {1}.
+        /// </summary>
+        internal static string ShtrihPrinter_SendTag_SettingTag0Value1
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_SendTag_SettingTag0Value1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение состояния ККТ.
+        /// </summary>
+        internal static string Atol10GetStatusData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetStatusData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка меры количества предмета расчета.
+        /// </summary>
+        internal static string SettingMeasurmentUnit
+        {
+            get
+            {
+                return ResourceManager.GetString("SettingMeasurmentUnit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача данных агента.
+        /// </summary>
+        internal static string SetAgentData
+        {
+            get
+            {
+                return ResourceManager.GetString("SetAgentData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача кода маркировки.
+        /// </summary>
+        internal static string SendMarkingCode
+        {
+            get
+            {
+                return ResourceManager.GetString("SendMarkingCode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало проверки кода маркировки.
+        /// </summary>
+        internal static string BeginMarkingCodeValidation
+        {
+            get
+            {
+                return ResourceManager.GetString("BeginMarkingCodeValidation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Скидка: {0}.
+        /// </summary>
+        internal static string ShtrihPrinter_AddCheckEntryAsync_Discount0
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_AddCheckEntryAsync_Discount0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Получение результата проверки кода маркировки.
+        /// </summary>
+        internal static string GettingMarkingCodeValidationStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GettingMarkingCodeValidationStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Подтверждение кода маркировки {0} для {1}.
+        /// </summary>
+        internal static string AcceptMarkingCode0For1
+        {
+            get
+            {
+                return ResourceManager.GetString("AcceptMarkingCode0For1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами обновите драйвер ККТ Штрих-М до версии 5.17.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Код маркировки проверен в ФН.
+        /// </summary>
+        internal static string MarkingCodeCheckedInFN
+        {
+            get
+            {
+                return ResourceManager.GetString("MarkingCodeCheckedInFN", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КМ данного типа не подлежит проверке в ФНС.
+        /// </summary>
+        internal static string KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService
+        {
+            get
+            {
+                return ResourceManager.GetString("KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на ФН не содержит ключ проверки кода проверки этого КМ.
+        /// </summary>
+        internal static string TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка невозможна, так как отсутствуют идентификаторы применения GS1 91 и/или 92 или их формат неверный.
+        /// </summary>
+        internal static string ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat
+        {
+            get
+            {
+                return ResourceManager.GetString("ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Внутренняя ошибка в ФН при проверке этого КМ.
+        /// </summary>
+        internal static string InternalErrorInFNWhenCheckingThisCM
+        {
+            get
+            {
+                return ResourceManager.GetString("InternalErrorInFNWhenCheckingThisCM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки {0}.
+        /// </summary>
+        internal static string UnknownErrorCode0
+        {
+            get
+            {
+                return ResourceManager.GetString("UnknownErrorCode0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Статус успешно изменен.
+        /// </summary>
+        internal static string StatusChangedSuccessfully
+        {
+            get
+            {
+                return ResourceManager.GetString("StatusChangedSuccessfully", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Создание документа. Попробуйте обновить драйвер до версии 10.10.0.0 и выше.
+        /// </summary>
+        internal static string CreatingDocumentTryToUpdateDriverTo101000AndHigher
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatingDocumentTryToUpdateDriverTo101000AndHigher", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КИЗ отсутствует в базе сервера СКЗКМ или КИЗ отсутствует в базе ИСМ.
+        /// </summary>
+        internal static string КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ
+        {
+            get
+            {
+                return ResourceManager.GetString("КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка закрытия документа.
+        /// </summary>
+        internal static string CheckDocumentClosed
+        {
+            get
+            {
+                return ResourceManager.GetString("CheckDocumentClosed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неверный формат КИЗ.
+        /// </summary>
+        internal static string KIZFormatIsNotCorrect
+        {
+            get
+            {
+                return ResourceManager.GetString("KIZFormatIsNotCorrect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Закрытие отчёта.
+        /// </summary>
+        internal static string CloseReport
+        {
+            get
+            {
+                return ResourceManager.GetString("CloseReport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Криптографическая проверка ИППЧ дала отрицательный результат.
+        /// </summary>
+        internal static string IPPCCryptographicCheckWasNegative
+        {
+            get
+            {
+                return ResourceManager.GetString("IPPCCryptographicCheckWasNegative", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на КИЗ имеет в базе сервера СКЗКМ статус, несовместимый с запрошенным изменением.
+        /// </summary>
+        internal static string KIZHasAStatusInTheSKZKMServersDatabaseThatIsIncompatibleWithTheRequestedChange
+        {
+            get
+            {
+                return ResourceManager.GetString("KIZHasAStatusInTheSKZKMServersDatabaseThatIsIncompatibleWithTheRequestedChange", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на В списке вложений найдены ошибки.
+        /// </summary>
+        internal static string ErrorsFoundInAttachmentList
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorsFoundInAttachmentList", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало закрытия смены.
+        /// </summary>
+        internal static string ShtrihPrinter_ReportAsync_BeginCloseSession
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_ReportAsync_BeginCloseSession", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало открытия смены.
+        /// </summary>
+        internal static string ShtrihPrinter_OpenSessionIfNeeded_BeginOpenSession
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_OpenSessionIfNeeded_BeginOpenSession", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка готовности принтера.
+        /// </summary>
+        internal static string ShtrihPrinter_ReadyAsync_ChekingPrinterIsReady
+        {
+            get
+            {
+                return ResourceManager.GetString("ShtrihPrinter_ReadyAsync_ChekingPrinterIsReady", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Загрузка изображения из файла.
+        /// </summary>
+        internal static string LoadingImageFromFile
+        {
+            get
+            {
+                return ResourceManager.GetString("LoadingImageFromFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Печать изображения из файла.
+        /// </summary>
+        internal static string PrintingImageFromFile
+        {
+            get
+            {
+                return ResourceManager.GetString("PrintingImageFromFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Прогон бумаги.
+        /// </summary>
+        internal static string Feed
+        {
+            get
+            {
+                return ResourceManager.GetString("Feed", resourceCulture);
+            }
+        }
     }
 }

@@ -71,9 +71,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление записи в чек.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd100_AddingCheckEntry
         {
             get
@@ -82,9 +84,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на ИНН Принципала должен быть указан для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrincipleINNShouldBeProvidedForAgentSell
         {
             get
@@ -93,9 +97,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Имя Принципала не указано в данных! Требования ФЗ-54 для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrincipleNameShouldBeProvidedForAgentSell
         {
             get
@@ -104,9 +110,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Телефон Принципала не указан в данных! Требования ФЗ-54 для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrinciplePhoneShouldBeProvidedForAgentSell
         {
             get
@@ -115,11 +123,13 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///установка признака агента <see cref="262" /> 
         ///Id = 257 AgentType = 14.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingAgentSign0
         {
             get
@@ -128,11 +138,13 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка ИНН принципала
         ///Id = 900 ИНН = {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingINN0
         {
             get
@@ -141,11 +153,13 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка имени принципала
         ///Id = 909 имя = {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingPrincipleName0
         {
             get
@@ -154,11 +168,13 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка телефона принципала
         ///Id = 999 телефон = {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingPrinciplePhone0
         {
             get
@@ -167,10 +183,12 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Передача реквизитов принципала.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_WritingPrincipleTags
         {
             get
@@ -179,9 +197,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Создание документа.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_CreatingDocument
         {
             get
@@ -190,9 +210,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открытие чека.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_OpeningCheck
         {
             get
@@ -201,9 +223,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима принтера.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_SettingPrinterMode
         {
             get
@@ -212,9 +236,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка системы налогообложения для чека.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_SettingTaxSystemForCheck
         {
             get
@@ -223,9 +249,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача названия организации.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_WritingOrganizationName
         {
             get
@@ -234,9 +262,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача ИНН {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_BeginCheck_WritingOrganizationTin
         {
             get
@@ -267,9 +297,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Закрытие чека.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_CloseCheck_ClosingCheck
         {
             get
@@ -278,9 +310,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Оплата типом {0}, суммой {1}..
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_CloseCheck_PayngWithType0AndAmount1
         {
             get
@@ -289,9 +323,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача контактов покупателя.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_CloseCheck_WritingContact
         {
             get
@@ -300,9 +336,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление устройства {0} {1}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Driver_AddingDevice
         {
             get
@@ -311,9 +349,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Включение устройства {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Driver_EnablingDevice
         {
             get
@@ -333,9 +373,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Не поддерживаемый тип подключения {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Driver_Unsupported_connection_type__
         {
             get
@@ -344,9 +386,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Аккумулятор разряжен: {0}: 1.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_АккумуляторРазряженN
         {
             get
@@ -355,9 +399,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Нет бумаги: {0}: 3.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_НетБумагиN
         {
             get
@@ -366,9 +412,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Нет связи с принтером: {0}: 0.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_НетСвязиСПринтеромN
         {
             get
@@ -377,9 +425,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открыта крышка: {0}: 5.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_ОткрытаКрышкаN
         {
             get
@@ -388,9 +438,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Ошибка отрезчика: {0}: 4.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_ОшибкаОтрезчикаN
         {
             get
@@ -399,9 +451,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Ошибка печатающего устройства: {0}: 2.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN
         {
             get
@@ -410,9 +464,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Перегрев печатной головки: {0}: 1.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_ПерегревПечатнойГоловкиN
         {
             get
@@ -421,9 +477,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Смена закрыта: {0}: 8.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_СменаЗакрытаN
         {
             get
@@ -432,9 +490,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Смена превысила 24 часа: {0}: 9.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_IsReady_СменаПревысила24ЧасаN
         {
             get
@@ -443,9 +503,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открытие сессии.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_OpenSession_OpeningSession
         {
             get
@@ -454,9 +516,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 1.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_OpenSession_SettingMode1
         {
             get
@@ -465,9 +529,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Проверка состояния сессии.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_OpenSessionIfClosed_ReadingStatus
         {
             get
@@ -476,9 +542,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать строки.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_PrintLinesInternal_PrintingLine
         {
             get
@@ -498,9 +566,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Чтение текущего режима принтера.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Ready_ReadingCurrentPrinterMode
         {
             get
@@ -509,9 +579,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Чтение регистров смены.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Ready_ReadingRegister
         {
             get
@@ -520,9 +592,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать отчета X.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Report_PrintingXReport
         {
             get
@@ -531,9 +605,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать отчета Z.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Report_PrintingZReport
         {
             get
@@ -542,9 +618,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 2.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Report_SettingMode2
         {
             get
@@ -553,9 +631,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 3.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_Report_SettingMode3
         {
             get
@@ -564,9 +644,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача ИНН {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_SetMode_WritingCashierINN0
         {
             get
@@ -575,9 +657,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача имени кассира {0}.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_SetMode_WritingCashierName0
         {
             get
@@ -586,9 +670,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Отмена текущего чека.
         /// </returns>
+        /// </summary>
         internal static string AtolPrinter_VoidContact
         {
             get
@@ -707,9 +793,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС чека по расч 10/110%.
         /// </returns>
+        /// </summary>
         internal static string DefaultCheckRenderer_TAX10110
         {
             get
@@ -729,9 +817,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС чека по расч 18/118%.
         /// </returns>
+        /// </summary>
         internal static string DefaultCheckRenderer_TAX20120
         {
             get
@@ -740,9 +830,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС 0%.
         /// </returns>
+        /// </summary>
         internal static string DefaultCheckRenderer_TAXА
         {
             get
@@ -751,9 +843,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на БЕЗ НДС.
         /// </returns>
+        /// </summary>
         internal static string DefaultCheckRenderer_TAXВ
         {
             get
@@ -762,9 +856,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на СУММА ПО СТАВКЕ.
         /// </returns>
+        /// </summary>
         internal static string DefaultCheckRenderer_TAXС
         {
             get
@@ -1334,9 +1430,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Создание документа.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_BeginCheck_CreatingDocument
         {
             get
@@ -1345,9 +1443,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка системы налогообложения для чека.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_BeginCheck_SettingTaxSystemForCheck
         {
             get
@@ -1356,9 +1456,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Закрытие чека.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_ClosingCheck
         {
             get
@@ -1367,9 +1469,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Оплата типом {0}, суммой {1}..
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1
         {
             get
@@ -1378,9 +1482,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача контактов покупателя.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_WritingContact
         {
             get
@@ -1389,9 +1495,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление устройства {0} {1}.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_Driver_AddingDevice
         {
             get
@@ -1400,9 +1508,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Включение устройства {0}.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_Driver_EnablingDevice
         {
             get
@@ -1411,9 +1521,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Не поддерживаемый тип подключения {0}.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_Driver_Unsupported_connection_type__
         {
             get
@@ -1422,9 +1534,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Невозможно открыть или уже открыта..
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_Error_Open_Session_Or_Already_Open
         {
             get
@@ -1433,9 +1547,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
+        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Подключение через виртуальный принтер не поддерживается, подключитесь через ком-порт.
         /// </returns>
+        /// </summary>
         internal static string ShtrihPrinter_VirtualPrinterNotSupported
         {
             get
@@ -1804,6 +1920,10 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ErrorWhileDisposingPort0", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Принтер Port:.
         /// </summary>
         internal static string Printer_Port
@@ -2233,17 +2353,6 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Подтверждение кода маркировки {0} для {1}.
-        /// </summary>
-        internal static string AcceptMarkingCode0For1
-        {
-            get
-            {
-                return ResourceManager.GetString("AcceptMarkingCode0For1", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
         /// </summary>
         internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
@@ -2251,72 +2360,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Код маркировки проверен в ФН.
-        /// </summary>
-        internal static string MarkingCodeCheckedInFN
-        {
-            get
-            {
-                return ResourceManager.GetString("MarkingCodeCheckedInFN", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на КМ данного типа не подлежит проверке в ФНС.
-        /// </summary>
-        internal static string KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService
-        {
-            get
-            {
-                return ResourceManager.GetString("KMOfThisTypeIsNotSubjectToVerificationInTheFederalTaxService", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на ФН не содержит ключ проверки кода проверки этого КМ.
-        /// </summary>
-        internal static string TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM
-        {
-            get
-            {
-                return ResourceManager.GetString("TheFNDoesNotContainTheKeyToVerifyTheVerificationCodeOfThisCM", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Проверка невозможна, так как отсутствуют идентификаторы применения GS1 91 и/или 92 или их формат неверный.
-        /// </summary>
-        internal static string ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat
-        {
-            get
-            {
-                return ResourceManager.GetString("ValidationIsNotPossibleBecauseGS1ApplicationIDs91AndOr92AreMissingOrAreNotInTheCorrectFormat", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Внутренняя ошибка в ФН при проверке этого КМ.
-        /// </summary>
-        internal static string InternalErrorInFNWhenCheckingThisCM
-        {
-            get
-            {
-                return ResourceManager.GetString("InternalErrorInFNWhenCheckingThisCM", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки {0}.
-        /// </summary>
-        internal static string UnknownErrorCode0
-        {
-            get
-            {
-                return ResourceManager.GetString("UnknownErrorCode0", resourceCulture);
             }
         }
 

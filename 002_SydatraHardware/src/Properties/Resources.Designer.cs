@@ -71,11 +71,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление записи в чек.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd100_AddingCheckEntry
         {
             get
@@ -84,11 +82,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на ИНН Принципала должен быть указан для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrincipleINNShouldBeProvidedForAgentSell
         {
             get
@@ -97,11 +93,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Имя Принципала не указано в данных! Требования ФЗ-54 для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrincipleNameShouldBeProvidedForAgentSell
         {
             get
@@ -110,11 +104,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Телефон Принципала не указан в данных! Требования ФЗ-54 для случая передачи товара от продавца Пользователя платежному агенту Принципала для расчета с покупателем.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_PrinciplePhoneShouldBeProvidedForAgentSell
         {
             get
@@ -123,13 +115,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///установка признака агента <see cref="262" /> 
         ///Id = 257 AgentType = 14.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingAgentSign0
         {
             get
@@ -138,13 +128,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка ИНН принципала
         ///Id = 900 ИНН = {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingINN0
         {
             get
@@ -153,13 +141,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка имени принципала
         ///Id = 909 имя = {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingPrincipleName0
         {
             get
@@ -168,13 +154,11 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Установка телефона принципала
         ///Id = 999 телефон = {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_SettingPrinciplePhone0
         {
             get
@@ -183,12 +167,10 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка признака предмета расчета <see cref="268435476" /> 
         ///Передача реквизитов принципала.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_AddCheckEntryFfd105_WritingPrincipleTags
         {
             get
@@ -197,11 +179,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Создание документа.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_CreatingDocument
         {
             get
@@ -210,11 +190,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открытие чека.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_OpeningCheck
         {
             get
@@ -223,11 +201,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима принтера.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_SettingPrinterMode
         {
             get
@@ -236,11 +212,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка системы налогообложения для чека.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_SettingTaxSystemForCheck
         {
             get
@@ -249,11 +223,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача названия организации.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_WritingOrganizationName
         {
             get
@@ -262,11 +234,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача ИНН {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_BeginCheck_WritingOrganizationTin
         {
             get
@@ -297,11 +267,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Закрытие чека.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_CloseCheck_ClosingCheck
         {
             get
@@ -310,11 +278,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Оплата типом {0}, суммой {1}..
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_CloseCheck_PayngWithType0AndAmount1
         {
             get
@@ -323,11 +289,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача контактов покупателя.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_CloseCheck_WritingContact
         {
             get
@@ -336,11 +300,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление устройства {0} {1}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Driver_AddingDevice
         {
             get
@@ -349,11 +311,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Включение устройства {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Driver_EnablingDevice
         {
             get
@@ -373,11 +333,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Не поддерживаемый тип подключения {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Driver_Unsupported_connection_type__
         {
             get
@@ -386,11 +344,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Аккумулятор разряжен: {0}: 1.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_АккумуляторРазряженN
         {
             get
@@ -399,11 +355,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Нет бумаги: {0}: 3.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_НетБумагиN
         {
             get
@@ -412,11 +366,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Нет связи с принтером: {0}: 0.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_НетСвязиСПринтеромN
         {
             get
@@ -425,11 +377,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открыта крышка: {0}: 5.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_ОткрытаКрышкаN
         {
             get
@@ -438,11 +388,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Ошибка отрезчика: {0}: 4.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_ОшибкаОтрезчикаN
         {
             get
@@ -451,11 +399,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Ошибка печатающего устройства: {0}: 2.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN
         {
             get
@@ -464,11 +410,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Перегрев печатной головки: {0}: 1.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_ПерегревПечатнойГоловкиN
         {
             get
@@ -477,11 +421,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Смена закрыта: {0}: 8.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_СменаЗакрытаN
         {
             get
@@ -490,11 +432,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Смена превысила 24 часа: {0}: 9.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_IsReady_СменаПревысила24ЧасаN
         {
             get
@@ -503,11 +443,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Открытие сессии.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_OpenSession_OpeningSession
         {
             get
@@ -516,11 +454,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 1.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_OpenSession_SettingMode1
         {
             get
@@ -529,11 +465,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Проверка состояния сессии.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_OpenSessionIfClosed_ReadingStatus
         {
             get
@@ -542,11 +476,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать строки.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_PrintLinesInternal_PrintingLine
         {
             get
@@ -566,11 +498,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Чтение текущего режима принтера.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Ready_ReadingCurrentPrinterMode
         {
             get
@@ -579,11 +509,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Чтение регистров смены.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Ready_ReadingRegister
         {
             get
@@ -592,11 +520,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать отчета X.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Report_PrintingXReport
         {
             get
@@ -605,11 +531,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Печать отчета Z.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Report_PrintingZReport
         {
             get
@@ -618,11 +542,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 2.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Report_SettingMode2
         {
             get
@@ -631,11 +553,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка режима 3.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_Report_SettingMode3
         {
             get
@@ -644,11 +564,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача ИНН {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_SetMode_WritingCashierINN0
         {
             get
@@ -657,11 +575,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача имени кассира {0}.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_SetMode_WritingCashierName0
         {
             get
@@ -670,11 +586,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Отмена текущего чека.
         /// </returns>
-        /// </summary>
         internal static string AtolPrinter_VoidContact
         {
             get
@@ -793,11 +707,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС чека по расч 10/110%.
         /// </returns>
-        /// </summary>
         internal static string DefaultCheckRenderer_TAX10110
         {
             get
@@ -817,11 +729,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС чека по расч 18/118%.
         /// </returns>
-        /// </summary>
         internal static string DefaultCheckRenderer_TAX20120
         {
             get
@@ -830,11 +740,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на НДС 0%.
         /// </returns>
-        /// </summary>
         internal static string DefaultCheckRenderer_TAXА
         {
             get
@@ -843,11 +751,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на БЕЗ НДС.
         /// </returns>
-        /// </summary>
         internal static string DefaultCheckRenderer_TAXВ
         {
             get
@@ -856,11 +762,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на СУММА ПО СТАВКЕ.
         /// </returns>
-        /// </summary>
         internal static string DefaultCheckRenderer_TAXС
         {
             get
@@ -1430,11 +1334,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Создание документа.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_BeginCheck_CreatingDocument
         {
             get
@@ -1443,11 +1345,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Установка системы налогообложения для чека.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_BeginCheck_SettingTaxSystemForCheck
         {
             get
@@ -1456,11 +1356,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Закрытие чека.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_ClosingCheck
         {
             get
@@ -1469,11 +1367,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Оплата типом {0}, суммой {1}..
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_PayngWithType0AndAmount1
         {
             get
@@ -1482,11 +1378,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Передача контактов покупателя.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_CloseCheck_WritingContact
         {
             get
@@ -1495,11 +1389,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Добавление устройства {0} {1}.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_Driver_AddingDevice
         {
             get
@@ -1508,11 +1400,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Включение устройства {0}.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_Driver_EnablingDevice
         {
             get
@@ -1521,11 +1411,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Не поддерживаемый тип подключения {0}.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_Driver_Unsupported_connection_type__
         {
             get
@@ -1534,11 +1422,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Невозможно открыть или уже открыта..
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_Error_Open_Session_Or_Already_Open
         {
             get
@@ -1547,11 +1433,9 @@ namespace Sydatra.Hardware.Properties
             }
         }
 
-        /// <summary>
         /// <returns>
         ///   Ищет локализованную строку, похожую на Подключение через виртуальный принтер не поддерживается, подключитесь через ком-порт.
         /// </returns>
-        /// </summary>
         internal static string ShtrihPrinter_VirtualPrinterNotSupported
         {
             get
@@ -1935,6 +1819,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 8).
+        /// </summary>
+        internal static string Printer_Atol_8
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_8", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Принтер Штрих-М:.
         /// </summary>
         internal static string Printer_Shtrih
@@ -1942,6 +1837,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("Printer_Shtrih", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 10).
+        /// </summary>
+        internal static string Printer_Atol_10
+        {
+            get
+            {
+                return ResourceManager.GetString("Printer_Atol_10", resourceCulture);
             }
         }
 
@@ -1957,6 +1863,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Установка параметров связи.
+        /// </summary>
+        internal static string Atol10ConnectionSetting
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10ConnectionSetting", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Для электронного чека укажите телефон или email покупателя.
         /// </summary>
         internal static string ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt
@@ -1964,6 +1881,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ShtrihPrinter_BeginCheckAsync_ProvideCustomersPhoneOrEmailForElectronicReceipt", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных чека.
+        /// </summary>
+        internal static string Atol10GetCheckData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetCheckData", resourceCulture);
             }
         }
 
@@ -1979,6 +1907,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение данных ФН.
+        /// </summary>
+        internal static string Atol10GetFnData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetFnData", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Передача сведений о покупателе.
         /// </summary>
         internal static string SettingCustomerInfo
@@ -1986,6 +1925,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("SettingCustomerInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение регистрационных данных.
+        /// </summary>
+        internal static string Atol10GetRegistrationData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetRegistrationData", resourceCulture);
             }
         }
 
@@ -2001,6 +1951,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Чтение состояния ККТ.
+        /// </summary>
+        internal static string Atol10GetStatusData
+        {
+            get
+            {
+                return ResourceManager.GetString("Atol10GetStatusData", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Установка меры количества предмета расчета.
         /// </summary>
         internal static string SettingMeasurmentUnit
@@ -2008,6 +1969,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("SettingMeasurmentUnit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Передача данных агента.
+        /// </summary>
+        internal static string SetAgentData
+        {
+            get
+            {
+                return ResourceManager.GetString("SetAgentData", resourceCulture);
             }
         }
 
@@ -2023,6 +1995,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Начало проверки кода маркировки.
+        /// </summary>
+        internal static string BeginMarkingCodeValidation
+        {
+            get
+            {
+                return ResourceManager.GetString("BeginMarkingCodeValidation", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Скидка: {0}.
         /// </summary>
         internal static string ShtrihPrinter_AddCheckEntryAsync_Discount0
@@ -2034,7 +2017,18 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Принятие кода маркировки {0} для {1}.
+        ///   Ищет локализованную строку, похожую на Получение результата проверки кода маркировки.
+        /// </summary>
+        internal static string GettingMarkingCodeValidationStatus
+        {
+            get
+            {
+                return ResourceManager.GetString("GettingMarkingCodeValidationStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Подтверждение кода маркировки {0} для {1}.
         /// </summary>
         internal static string AcceptMarkingCode0For1
         {
@@ -2052,6 +2046,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheKKTShtrikhMDriverToVersion517", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
+        /// </summary>
+        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
+        {
+            get
+            {
+                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
             }
         }
 
@@ -2111,7 +2116,7 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки: {0}.
+        ///   Ищет локализованную строку, похожую на Неизвестный код ошибки {0}.
         /// </summary>
         internal static string UnknownErrorCode0
         {
@@ -2133,6 +2138,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Создание документа. Попробуйте обновить драйвер до версии 10.10.0.0 и выше.
+        /// </summary>
+        internal static string CreatingDocumentTryToUpdateDriverTo101000AndHigher
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatingDocumentTryToUpdateDriverTo101000AndHigher", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на КИЗ отсутствует в базе сервера СКЗКМ или КИЗ отсутствует в базе ИСМ.
         /// </summary>
         internal static string КИЗОтсутствуетВБазеСерверыСКЗКМИлиКИЗОтсутствуетВБазеИСМ
@@ -2144,6 +2160,17 @@ namespace Sydatra.Hardware.Properties
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Проверка закрытия документа.
+        /// </summary>
+        internal static string CheckDocumentClosed
+        {
+            get
+            {
+                return ResourceManager.GetString("CheckDocumentClosed", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Неверный формат КИЗ.
         /// </summary>
         internal static string KIZFormatIsNotCorrect
@@ -2151,6 +2178,17 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("KIZFormatIsNotCorrect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Закрытие отчёта.
+        /// </summary>
+        internal static string CloseReport
+        {
+            get
+            {
+                return ResourceManager.GetString("CloseReport", resourceCulture);
             }
         }
 
@@ -2239,160 +2277,6 @@ namespace Sydatra.Hardware.Properties
             get
             {
                 return ResourceManager.GetString("PrintingImageFromFile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 8).
-        /// </summary>
-        internal static string Printer_Atol_8
-        {
-            get
-            {
-                return ResourceManager.GetString("Printer_Atol_8", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Принтер АТОЛ (драйвер 10).
-        /// </summary>
-        internal static string Printer_Atol_10
-        {
-            get
-            {
-                return ResourceManager.GetString("Printer_Atol_10", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Установка параметров связи.
-        /// </summary>
-        internal static string Atol10ConnectionSetting
-        {
-            get
-            {
-                return ResourceManager.GetString("Atol10ConnectionSetting", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Чтение данных чека.
-        /// </summary>
-        internal static string Atol10GetCheckData
-        {
-            get
-            {
-                return ResourceManager.GetString("Atol10GetCheckData", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Чтение данных ФН.
-        /// </summary>
-        internal static string Atol10GetFnData
-        {
-            get
-            {
-                return ResourceManager.GetString("Atol10GetFnData", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Чтение регистрационных данных.
-        /// </summary>
-        internal static string Atol10GetRegistrationData
-        {
-            get
-            {
-                return ResourceManager.GetString("Atol10GetRegistrationData", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Чтение состояния ККТ.
-        /// </summary>
-        internal static string Atol10GetStatusData
-        {
-            get
-            {
-                return ResourceManager.GetString("Atol10GetStatusData", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Передача данных агента.
-        /// </summary>
-        internal static string SetAgentData
-        {
-            get
-            {
-                return ResourceManager.GetString("SetAgentData", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Начало проверки кода маркировки.
-        /// </summary>
-        internal static string BeginMarkingCodeValidation
-        {
-            get
-            {
-                return ResourceManager.GetString("BeginMarkingCodeValidation", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Получение результата проверки кода маркировки.
-        /// </summary>
-        internal static string GettingMarkingCodeValidationStatus
-        {
-            get
-            {
-                return ResourceManager.GetString("GettingMarkingCodeValidationStatus", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Для работы с маркированными товарами необходимо обновить драйвер ККТ до версии 10.10.0.0.
-        /// </summary>
-        internal static string ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000
-        {
-            get
-            {
-                return ResourceManager.GetString("ToWorkWithMarkedGoodsYouNeedToUpdateTheCashRegisterDriverToVersion101000", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Создание документа. Попробуйте обновить драйвер до версии 10.10.0.0 и выше.
-        /// </summary>
-        internal static string CreatingDocumentTryToUpdateDriverTo101000AndHigher
-        {
-            get
-            {
-                return ResourceManager.GetString("CreatingDocumentTryToUpdateDriverTo101000AndHigher", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Проверка закрытия документа.
-        /// </summary>
-        internal static string CheckDocumentClosed
-        {
-            get
-            {
-                return ResourceManager.GetString("CheckDocumentClosed", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Закрытие отчёта.
-        /// </summary>
-        internal static string CloseReport
-        {
-            get
-            {
-                return ResourceManager.GetString("CloseReport", resourceCulture);
             }
         }
 

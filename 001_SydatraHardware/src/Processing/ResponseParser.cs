@@ -244,7 +244,7 @@ namespace Sydatra.Hardware.Processing
                 case "E8":
                     return Resources.E8;
                 case "E9":
-                    return Resources.E8;
+                    return Resources.E9;
                 case "EA":
                     return Resources.EA;
                 case "I1":

@@ -83,11 +83,11 @@ namespace Sydatra.Hardware.Processing {
         _terminalId = response.TerminalId;
         // Status 1 makes login also run Encashment before returning; status 2 fails the login
         // after the id is stored.
-        if (response.StatusCode == 1) {
+        if (response.StatusCode == '1') {
           await Encashment();
         }
 
-        if (response.StatusCode == 2) {
+        if (response.StatusCode == '2') {
           throw new ProcessingException(Properties.Resources.PaperEnded, ProcessingExceptionReason.Unknown);
         }
 

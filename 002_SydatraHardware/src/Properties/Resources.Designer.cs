@@ -1641,5 +1641,984 @@ namespace Sydatra.Hardware.Properties
                 return ResourceManager.GetString("ZebraPrinter_UnderTemperature", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код A1.
+        /// </summary>
+        internal static string A1
+        {
+            get
+            {
+                return ResourceManager.GetString("A1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Активация/пополнение.
+        /// </summary>
+        internal static string Activation_Load
+        {
+            get
+            {
+                return ResourceManager.GetString("Activation_Load", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Утилита Arcus2 {0} не найдена. Проверьте, что Arcus2 установлен в {1}.
+        /// </summary>
+        internal static string Arcus2ConsoleToolNotFound0CheckIfArcusInstalledAt1
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2ConsoleToolNotFound0CheckIfArcusInstalledAt1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Arcus2 не вернул код результата.
+        /// </summary>
+        internal static string Arcus2EmptyResutCode
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2EmptyResutCode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка Arcus2 {0}: {1}.
+        /// </summary>
+        internal static string Arcus2Error01
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2Error01", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Папка Arcus2 не найдена: {0}.
+        /// </summary>
+        internal static string Arcus2FolderNotFoundAt0
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2FolderNotFoundAt0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Библиотека Arcus2 {0} не найдена. Проверьте, что Arcus2 установлен и путь к {0} добавлен в переменную окружения PATH.
+        /// </summary>
+        internal static string Arcus2LibraryNotFound0CheckIfArcusInstalledAndPathTo0AddedToThePATHEnvironmentVariable
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2LibraryNotFound0CheckIfArcusInstalledAndPathTo0AddedToThePATHEnvironmentVariable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось распознать код результата Arcus2: {0}.
+        /// </summary>
+        internal static string Arcus2UnableRoRecognizeResultCode0
+        {
+            get
+            {
+                return ResourceManager.GetString("Arcus2UnableRoRecognizeResultCode0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи с банком. Обратитесь в поддержку банка.
+        /// </summary>
+        internal static string BankConnectionProblemCallBankSupport
+        {
+            get
+            {
+                return ResourceManager.GetString("BankConnectionProblemCallBankSupport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Корректировка бонусов.
+        /// </summary>
+        internal static string BonusCorrectionDebit
+        {
+            get
+            {
+                return ResourceManager.GetString("BonusCorrectionDebit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Выдача наличных.
+        /// </summary>
+        internal static string CashAdvance
+        {
+            get
+            {
+                return ResourceManager.GetString("CashAdvance", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Начисление бонусов.
+        /// </summary>
+        internal static string CashToBonus
+        {
+            get
+            {
+                return ResourceManager.GetString("CashToBonus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Процессинг {0} ({1}) не поддерживается.
+        /// </summary>
+        internal static string ConsoleProcessingWorker_CreateWorker_01IsNotSupported
+        {
+            get
+            {
+                return ResourceManager.GetString("ConsoleProcessingWorker_CreateWorker_01IsNotSupported", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Утилита процессинга завершилась с неожиданным кодом {0}.
+        /// </summary>
+        internal static string ConsoleProcessingWorker_ExecuteInternal_ConsoleToolExitWithUnexpectedCode0
+        {
+            get
+            {
+                return ResourceManager.GetString("ConsoleProcessingWorker_ExecuteInternal_ConsoleToolExitWithUnexpectedCode0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Утилита процессинга завершилась, не вернув результата.
+        /// </summary>
+        internal static string ConsoleProcessingWorker_ExecuteInternal_ConsoleToolFinishedWithoutAnyResult
+        {
+            get
+            {
+                return ResourceManager.GetString("ConsoleProcessingWorker_ExecuteInternal_ConsoleToolFinishedWithoutAnyResult", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось запустить {0} {1}.
+        /// </summary>
+        internal static string ConsoleProcessingWorker_ExecuteInternal_FailedToStart01
+        {
+            get
+            {
+                return ResourceManager.GetString("ConsoleProcessingWorker_ExecuteInternal_FailedToStart01", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат бонусов.
+        /// </summary>
+        internal static string CreditBonus
+        {
+            get
+            {
+                return ResourceManager.GetString("CreditBonus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E1.
+        /// </summary>
+        internal static string E1
+        {
+            get
+            {
+                return ResourceManager.GetString("E1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E2.
+        /// </summary>
+        internal static string E2
+        {
+            get
+            {
+                return ResourceManager.GetString("E2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E3.
+        /// </summary>
+        internal static string E3
+        {
+            get
+            {
+                return ResourceManager.GetString("E3", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E4.
+        /// </summary>
+        internal static string E4
+        {
+            get
+            {
+                return ResourceManager.GetString("E4", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E5.
+        /// </summary>
+        internal static string E5
+        {
+            get
+            {
+                return ResourceManager.GetString("E5", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E6.
+        /// </summary>
+        internal static string E6
+        {
+            get
+            {
+                return ResourceManager.GetString("E6", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E7.
+        /// </summary>
+        internal static string E7
+        {
+            get
+            {
+                return ResourceManager.GetString("E7", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E8.
+        /// </summary>
+        internal static string E8
+        {
+            get
+            {
+                return ResourceManager.GetString("E8", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код EA.
+        /// </summary>
+        internal static string EA
+        {
+            get
+            {
+                return ResourceManager.GetString("EA", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Электронная коммерция.
+        /// </summary>
+        internal static string ElectronicCommerce
+        {
+            get
+            {
+                return ResourceManager.GetString("ElectronicCommerce", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Введите ПИН-код.
+        /// </summary>
+        internal static string EnterPIN
+        {
+            get
+            {
+                return ResourceManager.GetString("EnterPIN", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Описание ошибки отсутствует.
+        /// </summary>
+        internal static string ErrorHasNoDescription
+        {
+            get
+            {
+                return ResourceManager.GetString("ErrorHasNoDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Папка обмена {0} не существует.
+        /// </summary>
+        internal static string ExchangePathNotExists0
+        {
+            get
+            {
+                return ResourceManager.GetString("ExchangePathNotExists0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Утилита процессинга занята другой операцией.
+        /// </summary>
+        internal static string ExecuteInternal_ConsoleProcessingWorkerIsBusy
+        {
+            get
+            {
+                return ResourceManager.GetString("ExecuteInternal_ConsoleProcessingWorkerIsBusy", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Утилита pilot_nt_caller занята другой операцией.
+        /// </summary>
+        internal static string ExecuteInternal_PilotNTCallerIsBusy
+        {
+            get
+            {
+                return ResourceManager.GetString("ExecuteInternal_PilotNTCallerIsBusy", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Файл {0} не найден.
+        /// </summary>
+        internal static string FileNotFound0
+        {
+            get
+            {
+                return ResourceManager.GetString("FileNotFound0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I1.
+        /// </summary>
+        internal static string I1
+        {
+            get
+            {
+                return ResourceManager.GetString("I1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I2.
+        /// </summary>
+        internal static string I2
+        {
+            get
+            {
+                return ResourceManager.GetString("I2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I3.
+        /// </summary>
+        internal static string I3
+        {
+            get
+            {
+                return ResourceManager.GetString("I3", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I4.
+        /// </summary>
+        internal static string I4
+        {
+            get
+            {
+                return ResourceManager.GetString("I4", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I5.
+        /// </summary>
+        internal static string I5
+        {
+            get
+            {
+                return ResourceManager.GetString("I5", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I6.
+        /// </summary>
+        internal static string I6
+        {
+            get
+            {
+                return ResourceManager.GetString("I6", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I7.
+        /// </summary>
+        internal static string I7
+        {
+            get
+            {
+                return ResourceManager.GetString("I7", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код I8.
+        /// </summary>
+        internal static string I8
+        {
+            get
+            {
+                return ResourceManager.GetString("I8", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не удалось выполнить вход в терминал.
+        /// </summary>
+        internal static string LoginFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("LoginFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код M1.
+        /// </summary>
+        internal static string M1
+        {
+            get
+            {
+                return ResourceManager.GetString("M1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код M2.
+        /// </summary>
+        internal static string M2
+        {
+            get
+            {
+                return ResourceManager.GetString("M2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код M3.
+        /// </summary>
+        internal static string M3
+        {
+            get
+            {
+                return ResourceManager.GetString("M3", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код M4.
+        /// </summary>
+        internal static string M4
+        {
+            get
+            {
+                return ResourceManager.GetString("M4", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код M5.
+        /// </summary>
+        internal static string M5
+        {
+            get
+            {
+                return ResourceManager.GetString("M5", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Заказ по почте.
+        /// </summary>
+        internal static string MailOrder
+        {
+            get
+            {
+                return ResourceManager.GetString("MailOrder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Нет связи с пин-падом. Проверьте подключение и настройки.
+        /// </summary>
+        internal static string NoPinPadConnectionCheckWiringAndSettings
+        {
+            get
+            {
+                return ResourceManager.GetString("NoPinPadConnectionCheckWiringAndSettings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Отмена проведена офлайн.
+        /// </summary>
+        internal static string OfflineCancel
+        {
+            get
+            {
+                return ResourceManager.GetString("OfflineCancel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Выдача наличных офлайн.
+        /// </summary>
+        internal static string OfflineCash
+        {
+            get
+            {
+                return ResourceManager.GetString("OfflineCash", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата офлайн.
+        /// </summary>
+        internal static string OfflineSale
+        {
+            get
+            {
+                return ResourceManager.GetString("OfflineSale", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата бонусами офлайн.
+        /// </summary>
+        internal static string OfflineSaleBonus
+        {
+            get
+            {
+                return ResourceManager.GetString("OfflineSaleBonus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Возврат онлайн.
+        /// </summary>
+        internal static string On_lineCredit
+        {
+            get
+            {
+                return ResourceManager.GetString("On_lineCredit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Требуется онлайн-авторизация.
+        /// </summary>
+        internal static string OnlineAutorizationReqired
+        {
+            get
+            {
+                return ResourceManager.GetString("OnlineAutorizationReqired", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция отменена покупателем или кассиром.
+        /// </summary>
+        internal static string OperationCancelledEitherByCustomerOrByCashier
+        {
+            get
+            {
+                return ResourceManager.GetString("OperationCancelledEitherByCustomerOrByCashier", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на В терминале закончилась бумага.
+        /// </summary>
+        internal static string PaperEnded
+        {
+            get
+            {
+                return ResourceManager.GetString("PaperEnded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Не задан путь к pilot_nt.dll. Укажите его в переменной окружения SB_PILOT_NT_PATH.
+        /// </summary>
+        internal static string PathToPilot_ntDllNotFoundSpecifySB_PILOT_NT_PATHEnvironmentVariable
+        {
+            get
+            {
+                return ResourceManager.GetString("PathToPilot_ntDllNotFoundSpecifySB_PILOT_NT_PATHEnvironmentVariable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на pilot_nt.dll не найдена в {0}.
+        /// </summary>
+        internal static string Pilot_ntDllNotFoundAt0
+        {
+            get
+            {
+                return ResourceManager.GetString("Pilot_ntDllNotFoundAt0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Регулярный платёж.
+        /// </summary>
+        internal static string Recurring
+        {
+            get
+            {
+                return ResourceManager.GetString("Recurring", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Отмена оплаты.
+        /// </summary>
+        internal static string ReversalOfSale
+        {
+            get
+            {
+                return ResourceManager.GetString("ReversalOfSale", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата.
+        /// </summary>
+        internal static string Sale
+        {
+            get
+            {
+                return ResourceManager.GetString("Sale", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Оплата бонусами.
+        /// </summary>
+        internal static string SaleBonus
+        {
+            get
+            {
+                return ResourceManager.GetString("SaleBonus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка эквайринга {0}.{1}{2}.
+        /// </summary>
+        internal static string SbErrorCodes_GetErrorMessage_AcquiringError012
+        {
+            get
+            {
+                return ResourceManager.GetString("SbErrorCodes_GetErrorMessage_AcquiringError012", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция отменена покупателем. Попробуйте ещё раз.
+        /// </summary>
+        internal static string SbErrorCodes_GetErrorMessage_CustomerCanceledAnOperationTryAgain
+        {
+            get
+            {
+                return ResourceManager.GetString("SbErrorCodes_GetErrorMessage_CustomerCanceledAnOperationTryAgain", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Или обратитесь в поддержку Сбербанка: 8-800-350-01-23.
+        /// </summary>
+        internal static string SbErrorCodes_GetErrorMessage_OrContactSberSupport88003500123
+        {
+            get
+            {
+                return ResourceManager.GetString("SbErrorCodes_GetErrorMessage_OrContactSberSupport88003500123", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка связи с пин-падом. Проверьте подключение кабелей.
+        /// </summary>
+        internal static string SbErrorCodes_GetErrorMessage_PinpadConnectionErrorCheckCabeling
+        {
+            get
+            {
+                return ResourceManager.GetString("SbErrorCodes_GetErrorMessage_PinpadConnectionErrorCheckCabeling", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Подробности смотрите в документации Сбербанка.
+        /// </summary>
+        internal static string SbErrorCodes_GetErrorMessage_WatchDetailsInSberDocs
+        {
+            get
+            {
+                return ResourceManager.GetString("SbErrorCodes_GetErrorMessage_WatchDetailsInSberDocs", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Драйвер эквайринга Сбербанка не установлен.
+        /// </summary>
+        internal static string SberbankProcessingWorker_NotInstalled
+        {
+            get
+            {
+                return ResourceManager.GetString("SberbankProcessingWorker_NotInstalled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Операция выполнена, но не все данные получены от терминала. Сделайте копию слипа, если необходимо.
+        /// </summary>
+        internal static string UcsProcessingWorker_SendCommand_Operation_succeed_but_not_all_data_received_from_the_terminal__please_make_slip_copy_if_any
+        {
+            get
+            {
+                return ResourceManager.GetString("UcsProcessingWorker_SendCommand_Operation_succeed_but_not_all_data_received_from_the_terminal__please_make_slip_copy_if_any", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ожидание готовности терминала.
+        /// </summary>
+        internal static string UcsProcessingWorker_WaitForNextQuery_Waiting_for_terminal_ready
+        {
+            get
+            {
+                return ResourceManager.GetString("UcsProcessingWorker_WaitForNextQuery_Waiting_for_terminal_ready", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Неверный номер операции (URN).
+        /// </summary>
+        internal static string WrongUrn
+        {
+            get
+            {
+                return ResourceManager.GetString("WrongUrn", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 01.
+        /// </summary>
+        internal static string _01
+        {
+            get
+            {
+                return ResourceManager.GetString("_01", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 02.
+        /// </summary>
+        internal static string _02
+        {
+            get
+            {
+                return ResourceManager.GetString("_02", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 03.
+        /// </summary>
+        internal static string _03
+        {
+            get
+            {
+                return ResourceManager.GetString("_03", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 04.
+        /// </summary>
+        internal static string _04
+        {
+            get
+            {
+                return ResourceManager.GetString("_04", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 05.
+        /// </summary>
+        internal static string _05
+        {
+            get
+            {
+                return ResourceManager.GetString("_05", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 06.
+        /// </summary>
+        internal static string _06
+        {
+            get
+            {
+                return ResourceManager.GetString("_06", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 07.
+        /// </summary>
+        internal static string _07
+        {
+            get
+            {
+                return ResourceManager.GetString("_07", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 08.
+        /// </summary>
+        internal static string _08
+        {
+            get
+            {
+                return ResourceManager.GetString("_08", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 09.
+        /// </summary>
+        internal static string _09
+        {
+            get
+            {
+                return ResourceManager.GetString("_09", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 10.
+        /// </summary>
+        internal static string _10
+        {
+            get
+            {
+                return ResourceManager.GetString("_10", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 11.
+        /// </summary>
+        internal static string _11
+        {
+            get
+            {
+                return ResourceManager.GetString("_11", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 12.
+        /// </summary>
+        internal static string _12
+        {
+            get
+            {
+                return ResourceManager.GetString("_12", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 13.
+        /// </summary>
+        internal static string _13
+        {
+            get
+            {
+                return ResourceManager.GetString("_13", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 14.
+        /// </summary>
+        internal static string _14
+        {
+            get
+            {
+                return ResourceManager.GetString("_14", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 15.
+        /// </summary>
+        internal static string _15
+        {
+            get
+            {
+                return ResourceManager.GetString("_15", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код 16.
+        /// </summary>
+        internal static string _16
+        {
+            get
+            {
+                return ResourceManager.GetString("_16", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Ошибка терминала: код E9.
+        /// </summary>
+        internal static string E9
+        {
+            get
+            {
+                return ResourceManager.GetString("E9", resourceCulture);
+            }
+        }
     }
 }

@@ -119,10 +119,7 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
 
         private static int Arcus(string[] args)
         {
-            // The program writes into its install folder c:\arcus2, two levels above its bin folder.
-            var cwd = Directory.GetCurrentDirectory();
-            var root = cwd.EndsWith("C:/Arcus2/CommandLineTool/bin") ? cwd.Substring(0, cwd.Length - "C:/Arcus2/CommandLineTool/bin".Length) : cwd;
-            var folder = Path.Combine(root, @"c:\arcus2");
+            var folder = Path.Combine(Directory.GetCurrentDirectory(), @"c:\arcus2");
             string? Switch(char key) => args.FirstOrDefault(a => a.Length > 1 && a[0] == '/' && a[1] == key)?.Substring(2);
             var terminal = new Terminal(Path.Combine(folder, "arcus.journal"));
             var output = new List<string>();

@@ -7,6 +7,7 @@
  * the rest, as on a slow line.
  */
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 
@@ -16,11 +17,14 @@ namespace Sydatra.Hardware.Stubs
     {
         private readonly PtyDevice _line;
         private readonly List<(byte[] Epc, byte[] Tid)> _field = new List<(byte[], byte[])>();
+        private readonly Thread _thread;
+        private volatile bool _disposed;
 
         public Rru9816Device(string portName)
         {
             _line = new PtyDevice(portName);
-            new Thread(Serve) { IsBackground = true }.Start();
+            _thread = new Thread(Serve) { IsBackground = true };
+            _thread.Start();
         }
 
         /// <summary>Frames received with a wrong CRC.</summary>
@@ -45,6 +49,8 @@ namespace Sydatra.Hardware.Stubs
                 while (true)
                 {
                     var frame = new List<byte> { _line.ReadByte() };
+                    if (_disposed)
+                        return;
                     while (frame.Count < frame[0] + 1)
                         frame.Add(_line.ReadByte());
                     var crc = Crc(frame.Take(frame.Count - 2));
@@ -124,6 +130,23 @@ namespace Sydatra.Hardware.Stubs
             return crc;
         }
 
-        public void Dispose() => _line.Dispose();
+        public void Dispose()
+        {
+            // Wake the serving thread with a byte from the port end and let it go before the line closes:
+            // closing the line's input while a read waits on it fails under Mono.
+            _disposed = true;
+            try
+            {
+                using var port = new FileStream(_line.PortName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+                port.WriteByte(0);
+            }
+            catch (Exception)
+            {
+                // the line is already down
+            }
+
+            _thread.Join(2000);
+            _line.Dispose();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
 using Sydatra.Hardware.CardReader;
 using Sydatra.Hardware.SerialPort;
@@ -32,6 +33,16 @@ namespace Sydatra.Hardware.Tests.CardReader
             Assert.Equal(new byte[] { 0xAA, 0x55 }, received);
 
             Assert.Throws<TimeoutException>(() => transport.Read(buffer));
+        }
+
+        [Fact]
+        public void DependencyInjectionRegistersEachTransportFactory()
+        {
+            ISerialTransportFactory Resolve(Func<IServiceCollection, IServiceCollection> add) =>
+                add(new ServiceCollection()).BuildServiceProvider().GetRequiredService<ISerialTransportFactory>();
+
+            Assert.IsType<SerialTransportFactory>(Resolve(s => s.AddDefaultSerialTransport()));
+            Assert.IsType<SerialPortStreamTransportFactory>(Resolve(s => s.AddSerialPortStreamTransportFactory()));
         }
 
         [Theory]

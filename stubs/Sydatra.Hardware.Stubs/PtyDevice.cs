@@ -56,8 +56,15 @@ namespace Sydatra.Hardware.Stubs
             if (!_socat.HasExited)
                 _socat.Kill();
             _socat.WaitForExit();
-            Input.Dispose();
-            Output.Dispose();
+            try
+            {
+                Input.Dispose();
+                Output.Dispose();
+            }
+            catch (IOException)
+            {
+                // Mono: a device thread's read that was waiting on the line may still hold its handle
+            }
         }
     }
 }

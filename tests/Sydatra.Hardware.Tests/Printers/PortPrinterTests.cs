@@ -9,33 +9,6 @@ namespace Sydatra.Hardware.Tests.Printers
 {
     public class PortPrinterTests
     {
-        private sealed class Settings : IPrinterSettings
-        {
-            public string Name => "Port";
-            public DriverType Driver => DriverType.Port;
-            public ConnectionType Connection => ConnectionType.Rs232;
-            public string Port => "COM5";
-            public int BaudRate => 115200;
-            public int Model => 0;
-            public int ErrorChance => 0;
-            public IDictionary<int, int> VatConvert => null;
-            public string IpAddress => null;
-            public IPrinterSettings RemotePrinterSettings => null;
-            public IPrinterSettings CheckPrinterSettings => null;
-            public int WidhtCheck => 32;
-            public string Secret => null;
-            public bool AllowPrintSlips => false;
-            public int? CodePage => null;
-            public int? StringLength => null;
-        }
-
-        private sealed class Cashier : ICashier
-        {
-            public string Name => "Иванов И.И.";
-            public string Identity => "3";
-            public string Inn => "";
-        }
-
         /// <summary>The wrapper PortV1.Factory/PortV3.Factory would build, over the driver stand-in instead of the COM object.</summary>
         private static IPortWrapper Wrap(int version, PortDriver driver)
         {
@@ -54,7 +27,7 @@ namespace Sydatra.Hardware.Tests.Printers
         public async Task ReceiptsCashTextAndReportsReachThePrinter(int version)
         {
             var driver = new PortDriver(version);
-            var printer = new PortPrinter(null, new Settings(), new Cashier(), () => Wrap(version, driver));
+            var printer = new PortPrinter(null, new Settings { Port = "COM5", BaudRate = 115200 }, new Cashier(), () => Wrap(version, driver));
 
             await printer.BeginCheckAsync(CheckType.Sell, null, "Кинотеатр", "", "", "", true);
             await Sell(printer, "Билет взрослый", 2, 150m, 0, Vat.Vat5);
@@ -101,7 +74,7 @@ namespace Sydatra.Hardware.Tests.Printers
         public void DisposeOfAnUnusedPrinterCreatesNoDriver()
         {
             var created = 0;
-            var printer = new PortPrinter(null, new Settings(), new Cashier(), () => { created++; throw new PrinterException("no driver"); });
+            var printer = new PortPrinter(null, new Settings { Port = "COM5", BaudRate = 115200 }, new Cashier(), () => { created++; throw new PrinterException("no driver"); });
 
             printer.Dispose();
 

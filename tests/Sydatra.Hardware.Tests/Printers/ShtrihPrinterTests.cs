@@ -9,33 +9,6 @@ namespace Sydatra.Hardware.Tests.Printers
     {
         private const string GoodCode = "010460406000600021N4N57RSCBUZTQ\u001d91EE10\u001d92Rg6bUnJ5JhFHc0PjsnYCu7eDIvEPDZUPuU1TKCsm3FU=";
 
-        private sealed class Settings : IPrinterSettings
-        {
-            public string Name => "Штрих";
-            public DriverType Driver => DriverType.Shtrih;
-            public ConnectionType Connection => ConnectionType.Rs232;
-            public string Port => "COM3";
-            public int BaudRate => 115200;
-            public int Model { get; set; }
-            public int ErrorChance => 0;
-            public IDictionary<int, int> VatConvert => null;
-            public string IpAddress => null;
-            public IPrinterSettings RemotePrinterSettings => null;
-            public IPrinterSettings CheckPrinterSettings => null;
-            public int WidhtCheck => 32;
-            public string Secret => null;
-            public bool AllowPrintSlips => false;
-            public int? CodePage => null;
-            public int? StringLength => null;
-        }
-
-        private sealed class Cashier : ICashier
-        {
-            public string Name => "Иванов И.И.";
-            public string Identity => "1";
-            public string Inn => "7700000000";
-        }
-
         private static (ShtrihPrinter, ShtrihDriver) Create(int model = 0)
         {
             var printer = new ShtrihPrinter(null, new Settings { Model = model }, new Cashier());

@@ -51,6 +51,8 @@ namespace Sydatra.Hardware.Stubs
                 lock (this)
                     answer = Handle(context.Request, body);
                 var bytes = Encoding.UTF8.GetBytes(answer.Body);
+                // One request a connection: Mono's HttpListener may leave a kept-alive connection unanswered.
+                context.Response.KeepAlive = false;
                 context.Response.StatusCode = answer.Status;
                 context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -72,6 +72,8 @@ namespace Sydatra.Hardware.Stubs
                 (status, body) = (500, new { code = "ERROR.INTERNAL", message = e.Message });
             }
 
+            // One request a connection: Mono's HttpListener may leave a kept-alive connection unanswered.
+            context.Response.KeepAlive = false;
             context.Response.StatusCode = status;
             if (body != null)
             {

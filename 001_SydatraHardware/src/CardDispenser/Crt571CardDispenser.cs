@@ -150,19 +150,19 @@ namespace Sydatra.Hardware.CardDispenser
 
             if (answer[8] == '0')
             {
-                return CardDispenserStatus.Ready;
+                return CardDispenserStatus.Empty;
             }
 
             if (answer[8] == '1')
             {
-                return CardDispenserStatus.Disabled;
+                return CardDispenserStatus.CardLowLevel;
             }
 
             if (answer[9] == '1')
             {
                 return CardDispenserStatus.DiscardBinFull;
             }
-            return CardDispenserStatus.Empty;
+            return CardDispenserStatus.Ready;
         }
 
         private string TryReadCard(SerialPort port)
@@ -268,7 +268,7 @@ namespace Sydatra.Hardware.CardDispenser
                 while (true)
                 {
                     var status = TryGetStatus(port);
-                    if (status != CardDispenserStatus.Empty && status != CardDispenserStatus.Disabled)
+                    if (status != CardDispenserStatus.Ready && status != CardDispenserStatus.CardLowLevel)
                     {
                         throw new CardDispenserException($"Called to get a card, but dispenser status was {status}");
                     }

@@ -43,15 +43,21 @@ namespace Sydatra.Hardware.Tests.CardDispenser
             _dispenser.Reset();
             Assert.Equal(Crt571Device.Position.None, _crt.CardPosition);
             Assert.Equal(1, _crt.Bin);
+            Assert.Equal(CardDispenserStatus.Ready, _dispenser.GetStatus());
 
             _crt.BinCapacity = 1;
             Assert.Equal(CardDispenserStatus.DiscardBinFull, _dispenser.GetStatus());
         }
 
         [Fact]
-        public void OutCardFailsOnEmptyStacker()
+        public void OutCardFailsOnEmptyStackerAndServesLowOne()
         {
+            Assert.Equal(CardDispenserStatus.Empty, _dispenser.GetStatus());
             Assert.Throws<CardDispenserException>(() => _dispenser.OutCard());
+
+            _crt.Load("A1B2C3D4", "A1B2C3D5", "A1B2C3D6");
+            Assert.Equal(CardDispenserStatus.CardLowLevel, _dispenser.GetStatus());
+            Assert.Equal("A1B2C3D4", _dispenser.OutCard());
         }
     }
 }

@@ -20,10 +20,13 @@ namespace Sydatra
             GC.SuppressFinalize(this);
         }
 
+        private bool _disposed;
+
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && !_disposed)
             {
+                _disposed = true;
                 _notifications.OnCompleted();
                 _notifications.Dispose();
             }

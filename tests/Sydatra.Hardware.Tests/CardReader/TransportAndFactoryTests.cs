@@ -33,6 +33,7 @@ namespace Sydatra.Hardware.Tests.CardReader
             Assert.Equal(new byte[] { 0xAA, 0x55 }, received);
 
             Assert.Throws<TimeoutException>(() => transport.Read(buffer));
+            transport.Dispose();
         }
 
         [Fact]
@@ -57,6 +58,7 @@ namespace Sydatra.Hardware.Tests.CardReader
             Assert.True(factory.CanCreate(settings));
             using var reader = factory.Create(settings);
             Assert.IsType(expected, reader);
+            reader.Dispose();
         }
 
         [Fact]

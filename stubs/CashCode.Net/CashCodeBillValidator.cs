@@ -5,8 +5,8 @@
  *   device -> driver: "BILL <value>" (a bill is inserted), "CASSETTE <status>", "ERROR <code>";
  *   driver -> device: "ENABLE", "DISABLE", "STACK <value>", "RETURN <value>".
  * While listening, an inserted bill is rejected and returned if acceptance is disabled; otherwise
- * it raises BillReceived, then BillStacking, and is stacked or returned as the subscribers'
- * Cancel, AcceptBill or RejectBill say.
+ * it raises BillStacking, and is stacked or returned as the subscribers' Cancel, AcceptBill or
+ * RejectBill say; a stacked bill then raises BillReceived.
  */
 using System.IO;
 using System.IO.Ports;
@@ -166,10 +166,12 @@ namespace CashCode.Net
                 return;
             }
             _accept = null;
-            BillReceived?.Invoke(this, new BillReceivedEventArgs(BillRecievedStatus.Success, value, ""));
             var stacking = new BillStackingEventArgs(value);
             BillStacking?.Invoke(this, stacking);
-            Send((_accept ?? !stacking.Cancel ? "STACK " : "RETURN ") + value);
+            var stack = _accept ?? !stacking.Cancel;
+            Send((stack ? "STACK " : "RETURN ") + value);
+            if (stack)
+                BillReceived?.Invoke(this, new BillReceivedEventArgs(BillRecievedStatus.Success, value, ""));
         }
 
         private void RaiseError(int code)

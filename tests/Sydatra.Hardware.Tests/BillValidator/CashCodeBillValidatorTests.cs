@@ -40,16 +40,13 @@ namespace Sydatra.Hardware.Tests.BillValidator
             var stached = new ConcurrentQueue<int>();
             var statuses = new ConcurrentQueue<string>();
             var errors = new ConcurrentQueue<string>();
-            validator.BillReceivedObservable.Subscribe(b =>
-            {
-                received.Enqueue(b.Value);
-                if (b.Value == 50)
-                    validator.RejectBill();
-            });
+            validator.BillReceivedObservable.Subscribe(b => received.Enqueue(b.Value));
             validator.BillStachedObservable.Subscribe(b =>
             {
                 stached.Enqueue(b.Value);
                 b.Cancel = b.Value == 1000;
+                if (b.Value == 50)
+                    validator.RejectBill();
             });
             validator.BillValitatorStatusObservable.Subscribe(s => statuses.Enqueue(s.Status));
             validator.BillValitatorExeptionObservable.Subscribe(e => errors.Enqueue(e.Message));
@@ -72,7 +69,7 @@ namespace Sydatra.Hardware.Tests.BillValidator
             Assert.Equal("DISABLE", ReadLine(device));
             validator.Dispose();
 
-            Assert.Equal(new[] { 100, 500, 1000, 50 }, received);
+            Assert.Equal(new[] { 100, 500 }, received);
             Assert.Equal(new[] { 100, 500, 1000, 50 }, stached);
             Assert.Equal(new[] { "Removed", "Приём купюр запрещён" }, statuses);
             Assert.Equal(new[] { Resources.NoConnectionToBillValidator, "Купюра застряла в приёмнике" }, errors);

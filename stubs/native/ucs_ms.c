@@ -129,7 +129,7 @@ static void command(term_t *t, const char *cmd) {
         receipt(t, text);
         t->nrec = 0;
     } else if (!strcmp(code, "25")) {
-        totals(t, text, sizeof text, cmd[14] == '0' && cmd[15] == '1' && cmd[16] == '3');
+        totals(t, text, sizeof text, !strncmp(cmd + 12, "013", 3));
         receipt(t, text);
     } else {
         snprintf(buf, sizeof buf, "5X%s02E2", t->tid);

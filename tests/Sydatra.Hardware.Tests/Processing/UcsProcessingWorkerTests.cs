@@ -27,6 +27,7 @@ namespace Sydatra.Hardware.Tests.Processing
             Assert.Contains("REFUND", refund.Checks[0]);
             await worker.CurrentShiftReturn(sale.TransactionId, 1500);
             Assert.Contains("9 1 1500", await worker.GetReport());
+            Assert.Contains($"0 {id[0]} 1500", await worker.GetDetailedReport());
 
             var day = await worker.Encashment();
             Assert.Equal(new[] { (Resources.Sale, 1, 1500), (Resources.Credit, 1, 400), (Resources.ReversalOfSale, 1, 1500) },

@@ -8,7 +8,7 @@ namespace Sydatra.Hardware.CardReader
         public static string AsHexString(this byte[] data, int? offset = null, int? length = null)
         {
             StringBuilder hex = new StringBuilder(data.Length * 2);
-            for (int i = offset ?? 0; i < data.Length && i < (length ?? data.Length); i++)
+            for (int i = offset ?? 0; i < data.Length && i < (offset ?? 0) + (length ?? data.Length); i++)
             {
                 hex.Append(data[i].ToString("X2"));
             }
@@ -19,7 +19,7 @@ namespace Sydatra.Hardware.CardReader
         public static string AsHexString(this IList<byte> data, int? offset = null, int? length = null)
         {
             StringBuilder hex = new StringBuilder(data.Count * 2);
-            for (int i = offset ?? 0; i < data.Count && i < (length ?? data.Count); i++)
+            for (int i = offset ?? 0; i < data.Count && i < (offset ?? 0) + (length ?? data.Count); i++)
             {
                 hex.Append(data[i].ToString("X2"));
             }

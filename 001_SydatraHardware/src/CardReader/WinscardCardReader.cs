@@ -114,7 +114,9 @@ public sealed partial class WinscardCardReader : HardwareBase, ICardReader
     {
         if (!_initialized)
         {
-            // A scope of 0 is the user scope.
+            // A scope of 0 is the user scope. A retry releases the context of the failed attempt first.
+            if (_hContext != IntPtr.Zero)
+                SCardReleaseContext(_hContext);
             SCardEstablishContext(0, IntPtr.Zero, IntPtr.Zero, out _hContext);
 
             // No buffer is passed here, so only the required length is written into _pcchReaders;
@@ -134,6 +136,7 @@ public sealed partial class WinscardCardReader : HardwareBase, ICardReader
 
             var name = "";
             var iPos = 0;
+            _readers.Clear();
 
             // The buffer holds null-terminated names followed by one extra null, so the outer loop
             // stops at an empty name. For example, the bytes 'A',0,'B',0,0 yield A and then B,
@@ -224,7 +227,7 @@ public sealed partial class WinscardCardReader : HardwareBase, ICardReader
     /// </summary>
     public void Authorization(KeyType key, byte sectorNumber, byte keyNumber)
     {
-        throw new CardReaderException(new[] { new ErrorDescriptor(Error.OperationCanceled, Properties.Resources.NotSupportedAuthorization) },
+        throw new CardReaderException(new[] { new ErrorDescriptor(Error.NotSupported, Properties.Resources.NotSupportedAuthorization) },
             Properties.Resources.NotSupportedAuthorization);
     }
 

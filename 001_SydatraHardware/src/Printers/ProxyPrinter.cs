@@ -37,18 +37,18 @@ namespace Sydatra.Hardware.Printers
 
 		public IPrinterDocumentRenderer Renderer => _checkPrinter.Renderer;
 
-		public Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price, decimal discount, int section,
+		public async Task<ValidateMarking> AddCheckEntryAsync(string text, decimal quantity, decimal price, decimal discount, int section,
 			Vat vat, EntryType entryType, PaymentMode paymentMode, string? inn, AgentType? agent, string? principleName,
 			string? principlePhone, string comment, string markingCode)
 		{
-			_remotePrinter.AddCheckEntryAsync(text, quantity, price, discount,
+			await _remotePrinter.AddCheckEntryAsync(text, quantity, price, discount,
 				section, vat, entryType, paymentMode, inn, agent, principleName,
 				principlePhone, comment, markingCode);
 			decimal tax = CalculateTax(quantity * price - discount, vat);
 			_check.Entries.Add(new CheckEntry(text, quantity, price, discount, section, vat,
 				tax, entryType, paymentMode, inn, agent, principleName, principlePhone, comment, markingCode));
 			_ = _localStorage.Write("CheckDocument", _check);
-			return Task.FromResult(new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, ""));
+			return new ValidateMarking(markingCode, KMServerCheckingStatus.None, 0, "", 0, 0, "");
 		}
 
 		public Task<ValidateMarking> ValidateMarkAsync(string markingCode)

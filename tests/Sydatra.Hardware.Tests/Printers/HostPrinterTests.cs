@@ -52,6 +52,19 @@ namespace Sydatra.Hardware.Tests.Printers
         }
 
         [Fact]
+        public async Task ProxySaleRefusedByTheRemotePrinterFailsAndIsNotRecorded()
+        {
+            using var server = new TremolServer();
+            var storage = new MemoryStorage();
+            using var proxy = new ProxyPrinter(new TremolPrinter(Templates.Liquid(), new Settings { IpAddress = server.Url, Port = "COM1" }, new Cashier()),
+                new VirtualPrinter(0, Templates.Liquid()), storage, new LineCheckRenderer(), 32);
+
+            await proxy.BeginCheckAsync(CheckType.Return, null, "", "", "", "", true);
+            await Assert.ThrowsAsync<PrinterException>(() => Sell(proxy, "Буклет", 1, 100m, Vat.Vat0));
+            Assert.Empty(((CheckDocument)storage.Values["CheckDocument"]).Entries);
+        }
+
+        [Fact]
         public async Task ProxyFiscalizesRemotelyPrintsTheCopyWithTaxQrLocallyAndKeepsCounters()
         {
             using var host = new PrinterHostServer("kiosk-1");

@@ -1,7 +1,9 @@
 /*
  * Stand-in for the remote printer host that HostPrinter talks to (/api/Printer/...): it takes a
  * check as JSON, fiscalizes it with its own counters and answers its fiscal data; it books cash
- * in/out and X/Z reports. A wrong secret is refused with status 403 and the serialized exception.
+ * in/out and X/Z reports. A wrong secret is refused with status 403 and the serialized exception;
+ * while Unavailable, every request gets status 503 and no body, as from a web server whose
+ * application is stopped.
  */
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,11 +23,14 @@ namespace Sydatra.Hardware.Stubs
         public List<JObject> Checks { get; } = new List<JObject>();
         public decimal Cash { get; private set; }
         public List<string> Reports { get; } = new List<string>();
+        public bool Unavailable { get; set; }
 
         public string Address => $"127.0.0.1:{Port}";
 
         protected override (int, string) Handle(HttpListenerRequest request, string body)
         {
+            if (Unavailable)
+                return (503, "");
             if (request.QueryString["secret"] != _secret)
                 return (403, JsonConvert.SerializeObject(new Exception("Unknown printer secret")));
             var action = request.Url.AbsolutePath.Substring("/api/Printer/".Length);

@@ -89,7 +89,11 @@ namespace Sydatra.Hardware.Printers
           throw new PrinterException(ex.Message, ex);
         using (StreamReader reader = new StreamReader(ex.Response.GetResponseStream()))
         {
-          var exc = JsonConvert.DeserializeObject<System.Exception>(reader.ReadToEnd());
+          System.Exception? exc;
+          try { exc = JsonConvert.DeserializeObject<System.Exception>(reader.ReadToEnd()); }
+          catch (Exception) { exc = null; }
+          if (exc == null)
+            throw new PrinterException(ex.Message, ex);
           throw new PrinterException(exc.Message, exc);
         }
       }

@@ -52,6 +52,16 @@ namespace Sydatra.Hardware.Tests.Printers
         }
 
         [Fact]
+        public async Task HostErrorWithoutBodyIsReportedAsItsStatus()
+        {
+            using var host = new PrinterHostServer("kiosk-1") { Unavailable = true };
+            using var printer = Remote(host);
+            await printer.BeginCheckAsync(CheckType.Sell, null, "", "", "", "", true);
+            var error = await Assert.ThrowsAsync<PrinterException>(() => printer.CloseCheckAsync("", new Pay(1m, CheckPaymentType.Cash)));
+            Assert.Contains("503", error.Message);
+        }
+
+        [Fact]
         public async Task ProxySaleRefusedByTheRemotePrinterFailsAndIsNotRecorded()
         {
             using var server = new TremolServer();

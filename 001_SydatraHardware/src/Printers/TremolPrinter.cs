@@ -75,6 +75,8 @@ namespace Sydatra.Hardware.Printers
             }
 
             text = text.Length > 36 ? text.Substring(0, 36) : text;
+            text = text.Replace(',', '.').Replace('№', 'N').Replace('#', 'N').Replace('"', '\'').Replace('\\', '/').Replace('=', ' ')
+                .Replace('|', 'l').Replace('^', ' ').Replace('?', ' ').Replace('(', '[').Replace(')', ']').Replace('{', '[').Replace('}', ']');
 
             builder.Append($"SellPLUWithSpecifiedVat(NamePLU={text},OptionVATClass={vatNum},Price={GetDecimalWithPoint(price)},Quantity={GetDecimalWithPoint(quantity)}");
             if (discount > 0)

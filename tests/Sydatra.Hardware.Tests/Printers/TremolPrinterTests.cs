@@ -54,5 +54,16 @@ namespace Sydatra.Hardware.Tests.Printers
             Assert.Empty(server.Turnover);
             Assert.Equal(0, server.ReceiptCounter);
         }
+
+        [Fact]
+        public async Task ItemNameWithCommaAndParenthesesIsSoldWhole()
+        {
+            using var server = new TremolServer();
+            using var printer = new TremolPrinter(Templates.Liquid(), new Settings { IpAddress = server.Url, Port = "COM1" }, new Cashier());
+
+            await printer.BeginCheckAsync(CheckType.Sell, null, "", "", "", "", true);
+            await Sell(printer, "Билет (взрослый), ряд 5", 1, 150m, 0, Vat.Vat20);
+            Assert.Equal("Билет [взрослый]. ряд 5 D 150.00", server.Printed.Single());
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace Sydatra.Hardware.Printers
         public TremolPrinter(ITextDocumentRenderer renderer, IPrinterSettings settings, ICashier cashier) :
             base(renderer)
         {
-            var url = string.IsNullOrEmpty(settings.IpAddress) ? "http://localhost:4444" : settings.IpAddress;
+            var url = string.IsNullOrEmpty(settings.IpAddress) ? "http://localhost:4444" : settings.IpAddress.Contains("://") ? settings.IpAddress : "http://" + settings.IpAddress;
             Uri.TryCreate(url, UriKind.Absolute, out var tremolUrl);
             _settings = settings;
             _client.BaseAddress = tremolUrl;

@@ -65,5 +65,15 @@ namespace Sydatra.Hardware.Tests.Printers
             await Sell(printer, "Билет (взрослый), ряд 5", 1, 150m, 0, Vat.Vat20);
             Assert.Equal("Билет [взрослый]. ряд 5 D 150.00", server.Printed.Single());
         }
+
+        [Fact]
+        public async Task AddressWithoutSchemeReachesTheServer()
+        {
+            using var server = new TremolServer();
+            using var printer = new TremolPrinter(Templates.Liquid(), new Settings { IpAddress = $"127.0.0.1:{server.Port}", Port = "COM1" }, new Cashier());
+
+            await printer.PrintLinesAsync(new[] { "Касса 1" }, Alignment.Left);
+            Assert.Equal("Касса 1", server.Printed.Single());
+        }
     }
 }

@@ -200,7 +200,7 @@ namespace Sydatra.Hardware.Printers
                 if (IsNeedLineBreaks)
                 {
                     var symbolsInLine = _settings.StringLength!.Value - 1;
-                    for (int i = 0; i <= resLine.Length / symbolsInLine; i++)
+                    for (int i = 0; i <= (resLine.Length - 1) / symbolsInLine; i++)
                     {
                         var len = resLine.Length > ((i + 1) * symbolsInLine) ? symbolsInLine : resLine.Length - (i * symbolsInLine);
                         await SendMessage("PrintText(Text=" + resLine.Substring(i * symbolsInLine, len) + ")");

@@ -20,7 +20,7 @@ namespace Sydatra.Hardware.Printers
         public TremolPrinter(ITextDocumentRenderer renderer, IPrinterSettings settings, ICashier cashier) :
             base(renderer)
         {
-            var url = string.IsNullOrEmpty(settings.IpAddress) ? "http://localhost:4444" : settings.IpAddress;
+            var url = string.IsNullOrEmpty(settings.IpAddress) ? "http://localhost:4444" : settings.IpAddress.Contains("://") ? settings.IpAddress : "http://" + settings.IpAddress;
             Uri.TryCreate(url, UriKind.Absolute, out var tremolUrl);
             _settings = settings;
             _client.BaseAddress = tremolUrl;
@@ -75,6 +75,8 @@ namespace Sydatra.Hardware.Printers
             }
 
             text = text.Length > 36 ? text.Substring(0, 36) : text;
+            text = text.Replace(',', '.').Replace('№', 'N').Replace('#', 'N').Replace('"', '\'').Replace('\\', '/').Replace('=', ' ')
+                .Replace('|', 'l').Replace('^', ' ').Replace('?', ' ').Replace('(', '[').Replace(')', ']').Replace('{', '[').Replace('}', ']');
 
             builder.Append($"SellPLUWithSpecifiedVat(NamePLU={text},OptionVATClass={vatNum},Price={GetDecimalWithPoint(price)},Quantity={GetDecimalWithPoint(quantity)}");
             if (discount > 0)
@@ -198,7 +200,7 @@ namespace Sydatra.Hardware.Printers
                 if (IsNeedLineBreaks)
                 {
                     var symbolsInLine = _settings.StringLength!.Value - 1;
-                    for (int i = 0; i <= resLine.Length / symbolsInLine; i++)
+                    for (int i = 0; i <= (resLine.Length - 1) / symbolsInLine; i++)
                     {
                         var len = resLine.Length > ((i + 1) * symbolsInLine) ? symbolsInLine : resLine.Length - (i * symbolsInLine);
                         await SendMessage("PrintText(Text=" + resLine.Substring(i * symbolsInLine, len) + ")");

@@ -45,7 +45,6 @@ namespace Sydatra.Hardware.BillValidator
         public void Connect()
         {
             InitValidator();
-            _billValitatorExcepton.OnNext(new BillValidatorException(Resources.NoConnectionToBillValidator));
 
             _validator!.StartListening();
         }

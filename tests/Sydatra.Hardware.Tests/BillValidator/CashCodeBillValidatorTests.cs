@@ -72,7 +72,7 @@ namespace Sydatra.Hardware.Tests.BillValidator
             Assert.Equal(new[] { 100, 500 }, received);
             Assert.Equal(new[] { 100, 500, 1000, 50 }, stached);
             Assert.Equal(new[] { "Removed", "Приём купюр запрещён" }, statuses);
-            Assert.Equal(new[] { Resources.NoConnectionToBillValidator, "Купюра застряла в приёмнике" }, errors);
+            Assert.Equal(new[] { "Купюра застряла в приёмнике" }, errors);
         }
 
         [Fact]
@@ -85,7 +85,7 @@ namespace Sydatra.Hardware.Tests.BillValidator
             var error = Assert.Throws<BillValidatorException>(validator.Enable);
 
             Assert.Equal("Порт купюроприёмника недоступен", error.Message);
-            Assert.Equal(new[] { Resources.NoConnectionToBillValidator, error.Message }, errors);
+            Assert.Equal(new[] { error.Message }, errors);
         }
 
         [Fact]

@@ -83,11 +83,17 @@ namespace Sydatra.Hardware.BillValidator
         {
             if (_validator == null)
             {
-                InitValidator();
+                return;
             }
-            Disable();
-            _validator!.StopListening();
-            DisposeValidator();
+            try
+            {
+                Disable();
+                _validator!.StopListening();
+            }
+            finally
+            {
+                DisposeValidator();
+            }
         }
 
         private void InitValidator()
@@ -120,19 +126,28 @@ namespace Sydatra.Hardware.BillValidator
                 return;
             }
             _disposed = true;
-            if (disposing)
+            try
             {
-                Disconnect();
-                _billReceived.OnCompleted();
-                _billStached.OnCompleted();
-                _billValitatorExcepton.OnCompleted();
-                _billValitatorStatus.OnCompleted();
-                _billReceived.Dispose();
-                _billStached.Dispose();
-                _billValitatorExcepton.Dispose();
-                _billValitatorStatus.Dispose();
+                if (disposing)
+                {
+                    Disconnect();
+                }
             }
-            base.Dispose(disposing);
+            finally
+            {
+                if (disposing)
+                {
+                    _billReceived.OnCompleted();
+                    _billStached.OnCompleted();
+                    _billValitatorExcepton.OnCompleted();
+                    _billValitatorStatus.OnCompleted();
+                    _billReceived.Dispose();
+                    _billStached.Dispose();
+                    _billValitatorExcepton.Dispose();
+                    _billValitatorStatus.Dispose();
+                }
+                base.Dispose(disposing);
+            }
         }
 
         private void ValidatorBillReceived(object? Sender, BillReceivedEventArgs e)

@@ -89,6 +89,51 @@ namespace Sydatra.Hardware.Tests.BillValidator
         }
 
         [Fact]
+        public void DisposeWithoutConnectOpensNoPort()
+        {
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM49" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+
+            validator.Dispose();
+
+            Assert.True(completed);
+        }
+
+        [Fact]
+        public void DisconnectReleasesTheDriverWhenTheDeviceIsGone()
+        {
+            var device = new PtyDevice("COM41");
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM41" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+            validator.Enable();
+            Assert.Equal("ENABLE", ReadLine(device));
+            device.Dispose();
+
+            Assert.ThrowsAny<Exception>(validator.Disconnect);
+            validator.Dispose();
+
+            Assert.True(completed);
+        }
+
+        [Fact]
+        public void DisposeCompletesTheStreamsWhenTheDeviceIsGone()
+        {
+            var device = new PtyDevice("COM42");
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM42" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+            validator.Enable();
+            Assert.Equal("ENABLE", ReadLine(device));
+            device.Dispose();
+
+            Record.Exception(validator.Dispose);
+
+            Assert.True(completed);
+        }
+
+        [Fact]
         public void FactoryLeavesOtherDriversAlone()
         {
             Assert.Throws<NotSupportedException>(() => new CashCodeBillValidatorFactory().Create(new Settings { Driver = BillValidatorDriver.Virtual }));

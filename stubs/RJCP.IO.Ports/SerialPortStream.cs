@@ -8,7 +8,8 @@ using Sys = System.IO.Ports;
 
 namespace RJCP.IO.Ports
 {
-    public enum Handshake { None, XOn, Rts, DtrRtsXOn }
+    [Flags]
+    public enum Handshake { None = 0, XOn = 1, Rts = 2, RtsXOn = 3, DtrRtsXOn = 7 }
 
     public enum Parity { None, Odd, Even, Mark, Space }
 
@@ -56,11 +57,14 @@ namespace RJCP.IO.Ports
             set => _port.Parity = (Sys.Parity)value;
         }
 
-        // System.IO.Ports has no DTR/DSR flow control: DtrRtsXOn hands on as RTS/CTS with XOn/XOff.
+        private Handshake _handshake;
+
+        // System.IO.Ports has no DTR/DSR flow control: the port keeps the DTR flag of the handshake
+        // set, but hands on only its RTS/CTS and XOn/XOff parts.
         public Handshake Handshake
         {
-            get => (Handshake)_port.Handshake;
-            set => _port.Handshake = (Sys.Handshake)value;
+            get => _handshake;
+            set => _port.Handshake = (Sys.Handshake)((_handshake = value) & Handshake.RtsXOn);
         }
 
         public bool IsOpen => _port.IsOpen;

@@ -51,7 +51,7 @@ public sealed class SerialPortStreamTransport : NotificatorBase, ISerialPortTran
             ProduceHandshake.None => ProducedHandshake.None,
             ProduceHandshake.XOnXOff => ProducedHandshake.XOn,
             ProduceHandshake.RequestToSend => ProducedHandshake.Rts,
-            ProduceHandshake.RequestToSendXOnXOff => ProducedHandshake.DtrRtsXOn,
+            ProduceHandshake.RequestToSendXOnXOff => ProducedHandshake.RtsXOn,
             _ => throw new ArgumentException($"Unsupported Handshake: {handshake}")
         };
     }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
 using Sydatra.Hardware.CardReader;
@@ -34,6 +35,18 @@ namespace Sydatra.Hardware.Tests.CardReader
 
             Assert.Throws<TimeoutException>(() => transport.Read(buffer));
             transport.Dispose();
+        }
+
+        [Theory]
+        [InlineData(System.IO.Ports.Handshake.None, RJCP.IO.Ports.Handshake.None)]
+        [InlineData(System.IO.Ports.Handshake.XOnXOff, RJCP.IO.Ports.Handshake.XOn)]
+        [InlineData(System.IO.Ports.Handshake.RequestToSend, RJCP.IO.Ports.Handshake.Rts)]
+        [InlineData(System.IO.Ports.Handshake.RequestToSendXOnXOff, RJCP.IO.Ports.Handshake.RtsXOn)]
+        public void SerialPortStreamTransportSetsTheHandshakeAsked(System.IO.Ports.Handshake asked, RJCP.IO.Ports.Handshake expected)
+        {
+            using var transport = new SerialPortStreamTransportFactory().Create(new ReaderSettings { PortName = "COM31", Handshake = asked });
+            var port = (RJCP.IO.Ports.SerialPortStream)typeof(SerialPortStreamTransport).GetField("_port", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(transport)!;
+            Assert.Equal(expected, port.Handshake);
         }
 
         [Fact]

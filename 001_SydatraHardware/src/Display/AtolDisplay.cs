@@ -39,6 +39,7 @@ namespace Sydatra.Hardware.Display
                 }
                 catch (Exception e)
                 {
+                    _driver = null;
                     throw new DisplayException(e.Message, e);
                 }
             }

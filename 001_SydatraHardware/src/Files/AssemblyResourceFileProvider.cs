@@ -54,7 +54,7 @@ namespace Sydatra.Hardware.Files
                 {
                     using (StreamReader reader = new StreamReader(stream))
                     {
-                        return reader.ReadToEndAsync();
+                        return Task.FromResult(reader.ReadToEnd());
                     }
                 }
             }

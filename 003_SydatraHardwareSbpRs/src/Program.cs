@@ -50,7 +50,8 @@ namespace Sydatra.Hardware.SbpRs
                 Console.WriteLine(result + "\r\n");
             }
 
-            await rsClient.QrRefundAsync(new QrRefundRequest(
+            if (activateCashQrResponse?.PaymentData != null)
+                await rsClient.QrRefundAsync(new QrRefundRequest(
                         createSourceId(),
                         shopId,
                         merchantId,

@@ -72,7 +72,7 @@ namespace Sydatra.Hardware.Tests.BillValidator
             Assert.Equal(new[] { 100, 500 }, received);
             Assert.Equal(new[] { 100, 500, 1000, 50 }, stached);
             Assert.Equal(new[] { "Removed", "Приём купюр запрещён" }, statuses);
-            Assert.Equal(new[] { Resources.NoConnectionToBillValidator, "Купюра застряла в приёмнике" }, errors);
+            Assert.Equal(new[] { "Купюра застряла в приёмнике" }, errors);
         }
 
         [Fact]
@@ -85,7 +85,52 @@ namespace Sydatra.Hardware.Tests.BillValidator
             var error = Assert.Throws<BillValidatorException>(validator.Enable);
 
             Assert.Equal("Порт купюроприёмника недоступен", error.Message);
-            Assert.Equal(new[] { Resources.NoConnectionToBillValidator, error.Message }, errors);
+            Assert.Equal(new[] { error.Message }, errors);
+        }
+
+        [Fact]
+        public void DisposeWithoutConnectOpensNoPort()
+        {
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM49" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+
+            validator.Dispose();
+
+            Assert.True(completed);
+        }
+
+        [Fact]
+        public void DisconnectReleasesTheDriverWhenTheDeviceIsGone()
+        {
+            var device = new PtyDevice("COM41");
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM41" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+            validator.Enable();
+            Assert.Equal("ENABLE", ReadLine(device));
+            device.Dispose();
+
+            Assert.ThrowsAny<Exception>(validator.Disconnect);
+            validator.Dispose();
+
+            Assert.True(completed);
+        }
+
+        [Fact]
+        public void DisposeCompletesTheStreamsWhenTheDeviceIsGone()
+        {
+            var device = new PtyDevice("COM42");
+            var validator = new CashCodeBillValidatorFactory().Create(new Settings { Port = "COM42" });
+            var completed = false;
+            validator.BillValitatorExeptionObservable.Subscribe(e => { }, () => completed = true);
+            validator.Enable();
+            Assert.Equal("ENABLE", ReadLine(device));
+            device.Dispose();
+
+            Record.Exception(validator.Dispose);
+
+            Assert.True(completed);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 /*
  * Stand-in for a CRT card dispenser on a serial line (8N1). The host sends STX cmd ETX BCC (BCC is
- * the XOR of the bytes before it); the device answers ACK (NAK on a bad BCC), and on the host's ENQ
- * carries the command out. RF answers STX 'R' 'F' <status flags as 8 hex digits> ETX BCC; DC gives
+ * the XOR of the bytes before it); the device answers ACK (NAK on a bad BCC, or to a command the
+ * test has it refuse), and on the host's ENQ carries the command out. RF answers STX 'R' 'F' <status flags as 8 hex digits> ETX BCC; DC gives
  * the card out at the mouth, FC moves a card from the stacker to the reader, RS takes the card in
  * the channel into the bin, IN opens (0x32) or shuts (0x30) the slot for a customer's card, and CP
  * takes a card inserted at the mouth in to the reader.
@@ -17,6 +17,8 @@ namespace Sydatra.Hardware.Stubs
         private byte[]? _command;
         private bool _insertPermitted;
         private bool _dispenseError;
+        private string? _refused;
+        private int _refusals;
 
         public CrtDevice(string portName) : base(portName)
         {
@@ -46,6 +48,27 @@ namespace Sydatra.Hardware.Stubs
                 if (waited > timeout)
                     throw new TimeoutException("The slot stays shut");
                 Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The device answers NAK to the next sends of the command, as many as given.</summary>
+        public void Refuse(string command, int times)
+        {
+            lock (Sync)
+            {
+                _refused = command;
+                _refusals = times;
+            }
+        }
+
+        private bool Refused(List<byte> packet)
+        {
+            lock (Sync)
+            {
+                if (_refusals == 0 || System.Text.Encoding.ASCII.GetString(packet.ToArray(), 1, 2) != _refused)
+                    return false;
+                _refusals--;
+                return true;
             }
         }
 
@@ -81,7 +104,7 @@ namespace Sydatra.Hardware.Stubs
                 packet.Add(Line.ReadByte());
             while (packet[packet.Count - 1] != ETX);
             var bcc = Line.ReadByte();
-            if (packet.Aggregate((x, y) => (byte)(x ^ y)) != bcc)
+            if (packet.Aggregate((x, y) => (byte)(x ^ y)) != bcc || Refused(packet))
             {
                 Line.Write(NAK);
                 return;

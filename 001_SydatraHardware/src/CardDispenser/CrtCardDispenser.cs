@@ -93,6 +93,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
     private static void SendAckMessage(SerialPort port, byte[] packet)
     {
         var attemt = 0;
+        var acknowledged = false;
 
         do 
         {
@@ -111,12 +112,14 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
             {
             }
         } 
-        while (!Ack(port) && attemt < 4);
+        while (!(acknowledged = Ack(port)) && attemt < 4);
 
-        if (attemt < 4)
+        if (!acknowledged)
         {
-            Enq(port);
+            throw new CardDispenserException("Command was not acknowledged: [" + ToHex(packet) + "]");
         }
+
+        Enq(port);
     }
 
     static CrtStatus GetStatus(SerialPort port)

@@ -48,6 +48,28 @@ namespace Sydatra.Hardware.Tests.CardDispenser
         }
 
         [Fact]
+        public void OutCardCarriesOutCommandAcknowledgedOnFourthSend()
+        {
+            _crt.Load("A1B2C3D4");
+            _crt.Refuse("DC", 3);
+            using var dispenser = new CrtCardDispenser(_settings, null);
+
+            Assert.Null(dispenser.OutCard());
+            Assert.Equal("A1B2C3D4", _crt.TakeCard(2000));
+        }
+
+        [Fact]
+        public void OutCardFailsWhenDeviceRefusesCommand()
+        {
+            _crt.Load("A1B2C3D4");
+            _crt.Refuse("DC", 4);
+            using var dispenser = new CrtCardDispenser(_settings, null);
+
+            Assert.Throws<CardDispenserException>(() => dispenser.OutCard());
+            Assert.Single(_crt.Stacker);
+        }
+
+        [Fact]
         public void WithoutCardReaderOutCardGivesCardAndFailsWhenEmpty()
         {
             _crt.Load("A1B2C3D4");

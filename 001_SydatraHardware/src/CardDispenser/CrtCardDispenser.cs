@@ -447,6 +447,8 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
             if (HasCardReader)
             {
                 string? card = null;
+                const int maxUnreadCards = 3;
+                var rejected = 0;
 
                 do
                 {
@@ -467,6 +469,11 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
                     }
 
                     RejectCard(port, _discardedCards); //no card read -> delete it
+
+                    if (++rejected == maxUnreadCards)
+                    {
+                        throw new CardDispenserException($"No card could be read, {rejected} cards rejected");
+                    }
                 } 
                 while (true);
 

@@ -16,7 +16,8 @@ namespace Sydatra.Hardware.Tests.CardDispenser
         {
             private readonly CrtDevice _crt;
             public AttachedReader(CrtDevice crt) => _crt = crt;
-            public string SelectCard(bool readHaltedCard) => _crt.CardAtReader;
+            public bool Faulty { get; set; }
+            public string SelectCard(bool readHaltedCard) => Faulty ? throw new IOException("The reader does not answer") : _crt.CardAtReader;
             public Task<string> SelectCardAsync(int poolingTime, CancellationToken cancellationToken, bool readHaltedCard) => throw new NotSupportedException();
             public void Authorization(KeyType key, byte sectorNumber, byte keyNumber) { }
             public void WriteData(byte blockNumber, byte[] data) { }
@@ -45,6 +46,16 @@ namespace Sydatra.Hardware.Tests.CardDispenser
             Assert.Equal(1, discarded);
             Assert.Equal(1, _crt.Bin);
             Assert.Equal("A1B2C3D4", _crt.TakeCard());
+        }
+
+        [Fact]
+        public void OutCardStopsRejectingCardsWhenReaderFails()
+        {
+            _crt.Load("A1B2C3D4", "A1B2C3D5", "A1B2C3D6", "A1B2C3D7", "A1B2C3D8");
+            using var dispenser = new CrtCardDispenser(_settings, new AttachedReader(_crt) { Faulty = true });
+
+            Assert.Throws<CardDispenserException>(() => dispenser.OutCard());
+            Assert.NotEmpty(_crt.Stacker);
         }
 
         [Fact]

@@ -1,10 +1,11 @@
 /*
  * Stand-in for a CRT card dispenser on a serial line (8N1). The host sends STX cmd ETX BCC (BCC is
  * the XOR of the bytes before it); the device answers ACK (NAK on a bad BCC, or to a command the
- * test has it refuse), and on the host's ENQ carries the command out. RF answers STX 'R' 'F' <status flags as 8 hex digits> ETX BCC; DC gives
- * the card out at the mouth, FC moves a card from the stacker to the reader, RS takes the card in
- * the channel into the bin, IN opens (0x32) or shuts (0x30) the slot for a customer's card, and CP
- * takes a card inserted at the mouth in to the reader.
+ * test has it refuse), and on the host's ENQ carries the command out. RF answers STX 'R' 'F'
+ * <status flags as 8 hex digits> ETX BCC; DC gives the card out at the mouth, FC moves a card from
+ * the stacker to the reader, RS takes the card in the channel into the bin, IN opens (0x32) or
+ * shuts (0x30) the slot for a customer's card, and CP takes a card inserted at the mouth in to the
+ * reader.
  */
 using System.Threading;
 

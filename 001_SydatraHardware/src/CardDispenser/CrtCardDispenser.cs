@@ -355,9 +355,11 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
                 {
                     throw new CardDispenserException($"Failed to dispense a card: {status}");
                 }
-                break;
+                return;
             }
         }
+
+        throw new CardDispenserException("Card dispenser is still busy");
     }
 
     private readonly Subject<int> _discardedCards = new();

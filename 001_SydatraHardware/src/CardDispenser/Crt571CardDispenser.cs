@@ -16,7 +16,7 @@ namespace Sydatra.Hardware.CardDispenser
 
         private SerialPort GetSerialPort()
         {
-            var port = new SerialPort($"COM{cardDispenserSettings.PortNumber}", cardDispenserSettings.BaudRate, Parity.None, 8, StopBits.One);
+            var port = new SerialPort($"COM{cardDispenserSettings.PortNumber}", cardDispenserSettings.BaudRate, Parity.None, 8, StopBits.One) { ReadTimeout = 2000 };
             port.Open();
             port.DiscardInBuffer();
             port.DiscardOutBuffer();

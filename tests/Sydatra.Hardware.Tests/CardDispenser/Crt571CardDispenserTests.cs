@@ -50,6 +50,17 @@ namespace Sydatra.Hardware.Tests.CardDispenser
         }
 
         [Fact]
+        public void GetStatusFailsWhenNoDeviceAnswers()
+        {
+            using var line = new PtyDevice("COM22");
+            using var dispenser = new Crt571CardDispenser(new DispenserSettings { Type = CardDispenserType.Crt571, PortNumber = 22 });
+
+            var status = Task.Run(() => dispenser.GetStatus());
+            Assert.Same(status, Task.WhenAny(status, Task.Delay(10000)).Result);
+            Assert.IsType<CardDispenserException>(status.Exception?.InnerException);
+        }
+
+        [Fact]
         public void OutCardFailsOnEmptyStackerAndServesLowOne()
         {
             Assert.Equal(CardDispenserStatus.Empty, _dispenser.GetStatus());

@@ -333,7 +333,7 @@ namespace Sydatra.Hardware.CardDispenser
                                 {
                                     _useDual = true;
                                 }
-                                PointmanApi.RFM_DUAL_Power(false, connection_type, uidBuf, ref uidLenDummy);
+                                PointmanApi.RFM_DUAL_Power(false, connection_type, uidBufDummy, ref uidLenDummy);
                             }
                         }
 

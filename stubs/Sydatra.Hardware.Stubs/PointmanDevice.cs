@@ -1,6 +1,6 @@
 /*
- * The test's hold on the Pointman dispenser stand-in (stubs/native/pointman.c): fills its stacker
- * and reads back where its cards went. The library reaches the same native library through its
+ * The test's hold on the Pointman dispenser stand-in (stubs/native/pointman.c): fills its stacker,
+ * jams its channel and reads back where its cards went. The library reaches the same native library through its
  * own PointmanApi, mapped by stubs/Sydatra.Hardware.dll.config.
  */
 using System.Runtime.InteropServices;
@@ -17,8 +17,14 @@ namespace Sydatra.Hardware.Stubs
         [DllImport("libpointman.so")]
         private static extern void pointman_stub_state(out int count, out int bin, out int position);
 
+        [DllImport("libpointman.so")]
+        private static extern void pointman_stub_jam(int on);
+
         /// <summary>Puts count cards with the given UID (empty: no chip) into the stacker.</summary>
         public static void Load(int count, params byte[] uid) => pointman_stub_load(count, uid, uid.Length);
+
+        /// <summary>Jams the channel: the card in it goes neither out nor into the bin, until Load or Jam(false).</summary>
+        public static void Jam(bool on) => pointman_stub_jam(on ? 1 : 0);
 
         public static (int Stacker, int Bin, int Position) State
         {

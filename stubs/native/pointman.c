@@ -3,18 +3,20 @@
  * TP7900.dll by stubs/Sydatra.Hardware.dll.config). It keeps one stacker of cards that share one
  * UID (none: cards without a chip), the card in the channel (at the RF reader or at the mouth) and
  * the bin. Its RF module is the one TP7900.ini in the working directory names in [TP7900]
- * RF_Module (0 HF, 1 dual, 2 LF; dual without the file); the other module calls fail. Every call
- * returns 0 on success, else 1 with Get_Status telling why: 0x31 0x30 stacker empty, 0x31 0x32 no
- * card in the channel, 0x31 0x36 no such RF module, 0x31 0x33 device not open.
- * pointman_stub_load (a fresh device with a filled stacker) and pointman_stub_state let a test
- * set the device up and look at it.
+ * RF_Module (0 HF, 1 dual, 2 LF; dual without the file; any other value: none, and GetSerialNumber
+ * then leaves bit 0x2 of its eighth byte clear); the other module calls fail. Every call returns 0
+ * on success, else 1 with Get_Status telling why: 0x31 0x30 stacker empty, 0x31 0x31 card jammed,
+ * 0x31 0x32 no card in the channel, 0x31 0x36 no such RF module, 0x31 0x33 device not open.
+ * pointman_stub_load (a fresh device with a filled stacker), pointman_stub_jam (the card in the
+ * channel sticks: it goes neither out nor into the bin) and pointman_stub_state let a test set the
+ * device up and look at it.
  */
 #include <stdio.h>
 #include <string.h>
 
 enum { NONE, READER, MOUTH };
 
-static int opened, cards, bin, position, module = 1, uid_len;
+static int opened, cards, bin, position, module = 1, uid_len, jammed;
 static unsigned char uid[16];
 static unsigned char st1 = 0x30, st2 = 0x30;
 
@@ -23,8 +25,14 @@ void pointman_stub_load(int count, const unsigned char *card_uid, int len)
     cards = count;
     bin = 0;
     position = NONE;
+    jammed = 0;
     uid_len = len;
     memcpy(uid, card_uid, len);
+}
+
+void pointman_stub_jam(int on)
+{
+    jammed = on;
 }
 
 void pointman_stub_state(int *count, int *binned, int *where)
@@ -92,7 +100,7 @@ int GetSerialNumber(unsigned char *stackers, unsigned char *info)
     REQUIRE_OPEN;
     *stackers = 0x31;
     memcpy(info, "0000001", 7);
-    info[7] = 0x2;
+    info[7] = module >= 0 && module <= 2 ? 0x2 : 0;
     return status(0x30, 0x30);
 }
 
@@ -118,6 +126,8 @@ int EjectCard(void)
     REQUIRE_OPEN;
     if (position == NONE)
         return status(0x31, 0x32);
+    if (jammed)
+        return status(0x31, 0x31);
     position = position == READER ? MOUTH : NONE;
     return status(0x30, 0x30);
 }
@@ -127,6 +137,8 @@ int RejectCard(void)
     REQUIRE_OPEN;
     if (position == NONE)
         return status(0x31, 0x32);
+    if (jammed)
+        return status(0x31, 0x31);
     position = NONE;
     bin++;
     return status(0x30, 0x30);

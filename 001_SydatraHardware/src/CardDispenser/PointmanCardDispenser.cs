@@ -349,7 +349,7 @@ namespace Sydatra.Hardware.CardDispenser
                             }
                             else
                             {
-                                continue;
+                                throw new CardDispenserException(errorBuilder.ToString());
                             }
                         }
 
@@ -377,6 +377,7 @@ namespace Sydatra.Hardware.CardDispenser
                         {
                             if (TryEjectCard(errorBuilder) == 0)
                                 break;
+                            throw new CardDispenserException(errorBuilder.ToString());
                         }
                     }
 
@@ -392,9 +393,9 @@ namespace Sydatra.Hardware.CardDispenser
                     {
                         errorBuilder.AppendFormat("{0:X2} [{1:X2} {2:X2}]: {3}", i, st1, st2, message).AppendLine();
                     }
-                    else
+                    else if (TryEjectCard(errorBuilder) != 0)
                     {
-                        TryEjectCard(errorBuilder);
+                        throw new CardDispenserException(errorBuilder.ToString());
                     }
                 }
 

@@ -29,6 +29,45 @@ namespace Sydatra.Hardware.Tests.CardDispenser
         }
 
         [Fact]
+        public void OutCardFailsWhenCardWithoutChipCannotBeEjected()
+        {
+            File.WriteAllText("TP7900.ini", "[TP7900]\nRF_Module = 1\n");
+            PointmanDevice.Load(2);
+            PointmanDevice.Jam(true);
+            using var dispenser = new PointmanCardDispenser(new DispenserSettings { Type = CardDispenserType.Pointman, PortNumber = 3 });
+            var outCard = Task.Run(() => dispenser.OutCard());
+            try
+            {
+                Assert.Same(outCard, Task.WhenAny(outCard, Task.Delay(5000)).Result);
+                Assert.IsType<CardDispenserException>(outCard.Exception?.InnerException);
+            }
+            finally
+            {
+                PointmanDevice.Jam(false);
+                ((IAsyncResult)outCard).AsyncWaitHandle.WaitOne(5000);
+                File.Delete("TP7900.ini");
+            }
+        }
+
+        [Fact]
+        public void OutCardWithoutRfModuleFailsWhenCardCannotBeEjected()
+        {
+            File.WriteAllText("TP7900.ini", "[TP7900]\nRF_Module = 9\n");
+            try
+            {
+                PointmanDevice.Load(1);
+                PointmanDevice.Jam(true);
+                using var dispenser = new PointmanCardDispenser(new DispenserSettings { Type = CardDispenserType.Pointman, PortNumber = 3 });
+
+                Assert.Throws<CardDispenserException>(() => dispenser.OutCard());
+            }
+            finally
+            {
+                File.Delete("TP7900.ini");
+            }
+        }
+
+        [Fact]
         public void GetStatusTellsCardsOrEmptyAndResetGoesThrough()
         {
             using var dispenser = new PointmanCardDispenser(new DispenserSettings { Type = CardDispenserType.Pointman, PortNumber = 3 });

@@ -93,6 +93,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
     private static void SendAckMessage(SerialPort port, byte[] packet)
     {
         var attemt = 0;
+        var acknowledged = false;
 
         do 
         {
@@ -111,12 +112,14 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
             {
             }
         } 
-        while (!Ack(port) && attemt < 4);
+        while (!(acknowledged = Ack(port)) && attemt < 4);
 
-        if (attemt < 4)
+        if (!acknowledged)
         {
-            Enq(port);
+            throw new CardDispenserException("Command was not acknowledged: [" + ToHex(packet) + "]");
         }
+
+        Enq(port);
     }
 
     static CrtStatus GetStatus(SerialPort port)
@@ -352,9 +355,11 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
                 {
                     throw new CardDispenserException($"Failed to dispense a card: {status}");
                 }
-                break;
+                return;
             }
         }
+
+        throw new CardDispenserException("Card dispenser is still busy");
     }
 
     private readonly Subject<int> _discardedCards = new();
@@ -444,6 +449,8 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
             if (HasCardReader)
             {
                 string? card = null;
+                const int maxUnreadCards = 3;
+                var rejected = 0;
 
                 do
                 {
@@ -464,6 +471,11 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
                     }
 
                     RejectCard(port, _discardedCards); //no card read -> delete it
+
+                    if (++rejected == maxUnreadCards)
+                    {
+                        throw new CardDispenserException($"No card could be read, {rejected} cards rejected");
+                    }
                 } 
                 while (true);
 

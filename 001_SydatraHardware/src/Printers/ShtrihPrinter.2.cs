@@ -85,6 +85,8 @@ namespace Sydatra.Hardware.Printers
                 }
                 catch (PrinterException)
                 {
+                    _driver?.Disconnect();
+                    _driver = null;
                     throw;
                 }
             }

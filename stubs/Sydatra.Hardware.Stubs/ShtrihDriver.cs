@@ -3,8 +3,8 @@
  * activate. A test puts it into ShtrihPrinter's `_driver` field by reflection. It keeps what the
  * code sets and plays a register with a fiscal storage: device tables, a shift, an open receipt
  * with its positions and payment registers Summ1..Summ16, cash in the drawer, marking-code checks
- * and the paper it prints. Every method sets ResultCode (0, or the register's error code) and
- * returns it.
+ * and the paper it prints (an image draws only with paper in). Every method sets ResultCode (0, or
+ * the register's error code) and returns it.
  */
 using System.Dynamic;
 
@@ -194,7 +194,7 @@ namespace Sydatra.Hardware.Stubs
             On("PrintString", (d, a) => { Print((string)Properties["StringForPrinting"]!); return 0; });
             On("LoadAndPrint2DBarcode", (d, a) => Set(() => Print($"QR {Properties["BarCode"]}")));
             On("LoadImage", (d, a) => File.Exists((string)Properties["FileName"]!) ? 0 : Error(1, "Файл не найден"));
-            On("Draw", (d, a) => Set(() => Print($"IMAGE {Properties["FileName"]}")));
+            On("Draw", (d, a) => PaperPresent ? Set(() => Print($"IMAGE {Properties["FileName"]}")) : Error(0x6B, "Нет чековой ленты"));
             On("CutCheck", (d, a) => Set(() => Print("-- отрезка --")));
         }
 

@@ -22,7 +22,10 @@ public partial class ShtrihPrinter : TextPrinterBase
             var qrGenerator = new QRCodeGenerator();
             var qrCodeData = qrGenerator.CreateQrCode(qr, QRCodeGenerator.ECCLevel.M);
             var qrCode = new QRCode(qrCodeData);
-            var tempFile = Path.ChangeExtension(Path.GetTempFileName(), "bmp");
+            var tempName = Path.GetTempFileName();
+            var tempFile = Path.ChangeExtension(tempName, "bmp");
+            try
+            {
             using (var qrCodeBitmap = qrCode.GetGraphic(5))
             using (var clone = qrCodeBitmap.Clone(new Rectangle(0, 0, qrCodeBitmap.Width, qrCodeBitmap.Height), PixelFormat.Format1bppIndexed))
                 clone.Save(tempFile, ImageFormat.Bmp);
@@ -36,8 +39,12 @@ public partial class ShtrihPrinter : TextPrinterBase
             Driver.Draw();
 
             AssertResult(Resources.PrintingImageFromFile + tempFile);
-
-            File.Delete(tempFile);
+            }
+            finally
+            {
+                File.Delete(tempFile);
+                File.Delete(tempName);
+            }
         }
         else
         {

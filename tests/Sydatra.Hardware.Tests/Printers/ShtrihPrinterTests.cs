@@ -147,6 +147,13 @@ namespace Sydatra.Hardware.Tests.Printers
             await printer.PrintQrCodeAsync("t=20261218T1200&s=440.00");
 
             Assert.StartsWith("IMAGE ", Assert.Single(driver.Paper));
+            var image = (string)driver.Properties["FileName"]!;
+            Assert.False(File.Exists(image) || File.Exists(Path.ChangeExtension(image, "tmp")));
+
+            driver.PaperPresent = false;
+            await Assert.ThrowsAsync<PrinterException>(() => printer.PrintQrCodeAsync("t=20261218T1300&s=10.00"));
+            image = (string)driver.Properties["FileName"]!;
+            Assert.False(File.Exists(image) || File.Exists(Path.ChangeExtension(image, "tmp")));
         }
     }
 }

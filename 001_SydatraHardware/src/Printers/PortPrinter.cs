@@ -20,6 +20,7 @@ public sealed class PortPrinter : TextPrinterBase
                 {
                     _driver.CheckConnection();
                     if (_driver.ResultCode == 0) return _driver;
+                    _driver.Disconnect();
                 }				
             }
             catch 
@@ -239,7 +240,7 @@ public sealed class PortPrinter : TextPrinterBase
     {
         if (!string.IsNullOrEmpty(lines))
         {
-            PrintLinesInternal(lines.Split('\r', '\n'), Alignment.Left, fiscal);
+            PrintLinesInternal(lines.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None), Alignment.Left, fiscal);
         }
     }
 

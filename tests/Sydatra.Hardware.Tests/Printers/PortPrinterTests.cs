@@ -29,7 +29,7 @@ namespace Sydatra.Hardware.Tests.Printers
             var driver = new PortDriver(version);
             var printer = new PortPrinter(null, new Settings { Port = "COM5", BaudRate = 115200 }, new Cashier(), () => Wrap(version, driver));
 
-            await printer.BeginCheckAsync(CheckType.Sell, null, "Кинотеатр", "", "", "", true);
+            await printer.BeginCheckAsync(CheckType.Sell, null, "Кинотеатр\r\nЗал 2", "", "", "", true);
             await Sell(printer, "Билет взрослый", 2, 150m, 0, Vat.Vat5);
             await Sell(printer, "Билет детский", 1, 100m, 10m, Vat.VatFives3);
             var data = await printer.CloseCheckAsync("Спасибо", new Pay(300m, CheckPaymentType.Electronic), new Pay(50m, CheckPaymentType.Cash), new Pay(40m, CheckPaymentType.Cash));
@@ -39,7 +39,7 @@ namespace Sydatra.Hardware.Tests.Printers
             Assert.Equal((byte)'0', sale.Type);
             Assert.Equal(new[] { ((byte)'1', 300m), ((byte)'2', 90m) }, sale.Sales.Select(s => (s.Tax, s.Amount)));
             Assert.Equal(new Dictionary<char, decimal> { ['1'] = 300m, ['0'] = 90m }, sale.Payments);
-            Assert.Equal(new[] { "Кинотеатр", "Билет взрослый 300.00", "Билет детский 90.00", "Спасибо" }, driver.Paper.Take(4));
+            Assert.Equal(new[] { "Кинотеатр", "Зал 2", "Билет взрослый 300.00", "Билет детский 90.00", "Спасибо" }, driver.Paper.Take(5));
             Assert.Equal(1, data.CheckNumber);
             Assert.Equal(1, data.Fd);
             Assert.Equal(driver.Serial, data.PrinterNumber);

@@ -36,8 +36,14 @@ namespace Sydatra.Hardware.Printers
             Driver.PrintPurpose = 1;
             Driver.CorrectionLevel = 2;
             Driver.PrintBarcode();
-            AssertResult(Resources.AtolPrinter_PrintQrCode_PrintingBarcode);
-            Driver.EndDocument();
+            try
+            {
+                AssertResult(Resources.AtolPrinter_PrintQrCode_PrintingBarcode);
+            }
+            finally
+            {
+                Driver.EndDocument();
+            }
             return Task.CompletedTask;
         }
 

@@ -23,7 +23,7 @@ public partial class ShtrihPrinter : TextPrinterBase
         if (!string.IsNullOrEmpty(lines))
         {
             // Начинаем печать строки на кассовой ленте
-            string[] stringLines = lines.Split(new[] { "\n\r", "\n" }, StringSplitOptions.None);
+            string[] stringLines = lines.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             PrintLinesInternal(stringLines, 1, Alignment.Left);
         }

@@ -214,30 +214,36 @@ namespace Sydatra.Hardware.Processing
                     var datetimeWait = DateTime.Now;
                     var timeSpanDelay = new TimeSpan(0, 0, 5);
 
-                    await Task.Delay(timeSpanDelay, token.HasValue ? token.GetValueOrDefault() : (new CancellationTokenSource()).Token);
-                    OnStateChanged(null, string.Format(Resources.WaitPayment, timespanWait.Add(-timeSpanDelay).ToString(@"mm\:ss")));
                     var getReq = new GetCashQrStatusRequest(activateReq.SourceId, _terminalId, _merchantId);
                     GetCashQrStatusResponse getResp = null;
-                    do
+                    try
                     {
-                        await Task.Delay(new TimeSpan(0, 0, 1));
-                        if (getResp?.Data?.Status == QrcCashStatus.Activate)
+                        await Task.Delay(timeSpanDelay, token.HasValue ? token.GetValueOrDefault() : (new CancellationTokenSource()).Token);
+                        OnStateChanged(null, string.Format(Resources.WaitPayment, timespanWait.Add(-timeSpanDelay).ToString(@"mm\:ss")));
+                        do
                         {
-                            OnStateChanged(null, string.Format(Resources.WaitPayment, timespanWait.Add(-(DateTime.Now - datetimeWait)).ToString(@"mm\:ss")));
-                        }
-                        else
-                        {
-                            OnStateChanged(null, string.Format(Resources.WaitStatusPayment, timespanWait.Add(-(DateTime.Now - datetimeWait)).ToString(@"mm\:ss")));
-                        }
+                            await Task.Delay(new TimeSpan(0, 0, 1));
+                            if (getResp?.Data?.Status == QrcCashStatus.Activate)
+                            {
+                                OnStateChanged(null, string.Format(Resources.WaitPayment, timespanWait.Add(-(DateTime.Now - datetimeWait)).ToString(@"mm\:ss")));
+                            }
+                            else
+                            {
+                                OnStateChanged(null, string.Format(Resources.WaitStatusPayment, timespanWait.Add(-(DateTime.Now - datetimeWait)).ToString(@"mm\:ss")));
+                            }
 
-                        getResp = await _rsClient.GetCashQrStatusAsync(getReq);
-                    } while (!token.GetValueOrDefault().IsCancellationRequested &&
-                             getResp?.Data?.Status != QrcCashStatus.Paid &&
-                             getResp?.Data?.Status != QrcCashStatus.PartialPaid &&
-                             DateTime.Now - datetimeWait <= new TimeSpan(0, _timeOut, 5));
-
-                    var deactivateReq = new DeActivateCashQrRequest(generateSourceId, _terminalId, _merchantId, _account, _qrc);
-                    await _rsClient.DeActivateCashQrAsync(deactivateReq);
+                            getResp = await _rsClient.GetCashQrStatusAsync(getReq);
+                        } while (!token.GetValueOrDefault().IsCancellationRequested &&
+                                 getResp?.Data?.Status != QrcCashStatus.Paid &&
+                                 getResp?.Data?.Status != QrcCashStatus.PartialPaid &&
+                                 DateTime.Now - datetimeWait <= new TimeSpan(0, _timeOut, 5));
+                    }
+                    finally
+                    {
+                        // Also when the wait is cancelled or a poll fails: the QR code must not stay payable.
+                        var deactivateReq = new DeActivateCashQrRequest(generateSourceId, _terminalId, _merchantId, _account, _qrc);
+                        await _rsClient.DeActivateCashQrAsync(deactivateReq);
+                    }
                     getResp = await _rsClient.GetCashQrStatusAsync(getReq);
                     if (getResp.Code != "0")
                         throw new ProcessingException(getResp.Message);

@@ -58,6 +58,25 @@ namespace Sydatra.Hardware.Tests.Sbp
         }
 
         [Fact]
+        public async Task SaleCancelledAfterActivationLeavesTheQrCodeUnpayable()
+        {
+            using var server = new RsSbpServer(Login, RsCertificates.ForWorker);
+            var worker = Worker(server);
+            await worker.Login();
+            using var cancel = new CancellationTokenSource();
+            worker.MessageChanged += (_, e) =>
+            {
+                if (e.Pin == Resources.WaitResponseAfterActivateCashLink)
+                    cancel.Cancel();
+            };
+
+            var error = await Assert.ThrowsAsync<ProcessingException>(() => worker.Sell(1000, new PreAuthResult { Amount = 1000 }, cancel.Token));
+
+            Assert.Equal(Resources.ErrorPayment, error.Message);
+            Assert.False(server.Pay(Qrc));
+        }
+
+        [Fact]
         public void ClientWithoutItsCertificateFailsWithItsName()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

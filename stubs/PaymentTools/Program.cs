@@ -4,8 +4,8 @@
  *   --output out.json; an error goes to pex.json as a ProcessingException, or to ex.json);
  * - pilot_nt_caller.exe: the Pilot NT caller (-op, -a, -rrn, -rf res.txt, -sf slip.txt; -n prints
  *   the PIN pad's SetGUIHandles lines);
- * - ...CommandLineTool.exe: the Arcus2 command-line tool (/o, /a, /r; writes cheq.out and
- *   output_ex.txt into the Arcus2 folder);
+ * - ...CommandLineTool.exe: the Arcus2 command-line tool (/o, /a, /r; writes cheq.out, output.dat
+ *   (rc, rrn, authCode) and output_ex.txt (TEXT_MSG) into the Arcus2 folder);
  * - inpas_caller.exe: the INPAS caller (-o, -a, -r, -l; prints "<field code>=<value>" lines).
  * Each keeps its terminal's journal beside it (see Terminal.cs).
  */
@@ -123,6 +123,7 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             string? Switch(char key) => args.FirstOrDefault(a => a.Length > 1 && a[0] == '/' && a[1] == key)?.Substring(2);
             var terminal = new Terminal(Path.Combine(folder, "arcus.journal"));
             var output = new List<string>();
+            var message = new List<string>();
             try
             {
                 var op = int.Parse(Switch('o')!);
@@ -144,9 +145,10 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             catch (TerminalException e)
             {
                 output.Add($"rc={e.Code}");
-                output.Add($"TEXT_MSG={e.Message}");
+                message.Add($"TEXT_MSG={e.Message}");
             }
-            File.WriteAllLines(Path.Combine(folder, "output_ex.txt"), output, Terminal.Cp1251);
+            File.WriteAllLines(Path.Combine(folder, "output.dat"), output, Terminal.Cp1251);
+            File.WriteAllLines(Path.Combine(folder, "output_ex.txt"), message, Terminal.Cp1251);
             return 0;
         }
 

@@ -153,7 +153,7 @@ namespace Sydatra.Hardware.Processing
 
         private partial class ArcusResult
         {
-            private readonly Dictionary<string, string> _outputDat = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            private readonly Dictionary<string, string> _outputDat;
             private readonly Dictionary<string, string> _outputExDat;
             private readonly Dictionary<string, string> _outputExTxt;
             private readonly IntPtr _pArcus2;
@@ -162,6 +162,7 @@ namespace Sydatra.Hardware.Processing
             {
                 Check = File.Exists(checkFile) ? File.ReadAllText(checkFile, Windows1251.Encoding) : string.Empty;
                 _pArcus2 = pArcus2;
+                _outputDat = File.Exists(outputDatFile) ? ParseFile(outputDatFile) : new Dictionary<string, string>();
                 _outputExDat = File.Exists(outputExDatFile) ? ParseFile(outputExDatFile) : new Dictionary<string, string>();
                 _outputExTxt = File.Exists(outputExTxtFile) ? ParseFile(outputExTxtFile) : new Dictionary<string, string>();
             }

@@ -81,8 +81,8 @@ namespace Sydatra.Hardware.Processing
 
         private static string ItPosGet(IntPtr pClassNameObject, string key)
         {
-            var value = new StringBuilder();
-            ITPosGet(pClassNameObject, key, value, value.Length);
+            var value = new StringBuilder(1024);
+            ITPosGet(pClassNameObject, key, value, value.Capacity);
             return value.ToString();
         }
 
@@ -112,10 +112,11 @@ namespace Sydatra.Hardware.Processing
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             processStartInfo.CreateNoWindow = true;
             processStartInfo.UseShellExecute = false;
-            var process = new Process { StartInfo = processStartInfo };
-
-            process.Start();
-            process.WaitForExit();
+            using (var process = new Process { StartInfo = processStartInfo })
+            {
+                process.Start();
+                process.WaitForExit();
+            }
 
             var result = new ArcusResult(IntPtr.Zero, CheckFile, OutputDat, OutputExDat, OutputExTxt);
             result.Assert();

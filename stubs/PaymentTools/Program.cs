@@ -7,7 +7,9 @@
  * - ...CommandLineTool.exe: the Arcus2 command-line tool (/o, /a, /r; writes cheq.out, output.dat
  *   (rc, rrn, authCode) and output_ex.txt (TEXT_MSG) into the Arcus2 folder);
  * - inpas_caller.exe: the INPAS caller (-o, -a, -r, -l; prints "<field code>=<value>" lines).
- * Each keeps its terminal's journal beside it (see Terminal.cs).
+ * Each keeps its terminal's journal beside it (see Terminal.cs). With PAYMENT_TOOL_LINGER=N in its
+ * environment, the acquiring program and the Pilot NT caller stay running N seconds after writing
+ * their result, as a program that waits on its own window would.
  */
 using System.Reflection;
 using Newtonsoft.Json;
@@ -76,8 +78,12 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             {
                 File.WriteAllText(Path.Combine(folder, "ex.json"), JsonConvert.SerializeObject(new Exception(e.Message)));
             }
+            Linger();
             return 0;
         }
+
+        private static void Linger() =>
+            Thread.Sleep(int.Parse(Environment.GetEnvironmentVariable("PAYMENT_TOOL_LINGER") ?? "0") * 1000);
 
         private static TransactionResponse Respond(string[] record) => new TransactionResponse(record[1], new[] { Terminal.Slip(record) });
 
@@ -114,6 +120,7 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
                 result.Add($"result={4100 + e.Code}");
             }
             File.WriteAllLines(Arg(args, "-rf")!, result, Terminal.Cp1251);
+            Linger();
             return 0;
         }
 

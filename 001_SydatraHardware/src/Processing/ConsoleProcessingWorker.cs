@@ -116,6 +116,7 @@ namespace Sydatra.Hardware.Processing
                                 try
                                 {
                                     process.Kill();
+                                    process.WaitForExit();
                                     break;
                                 }
                                 catch

@@ -227,6 +227,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
                     try
                     {
                         pr.Kill();
+                        pr.WaitForExit();
                         break;
                     }
                     catch

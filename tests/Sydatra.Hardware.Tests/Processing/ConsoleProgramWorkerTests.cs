@@ -48,6 +48,45 @@ namespace Sydatra.Hardware.Tests.Processing
             Directory.Delete(exchange, true);
         }
 
+        // The worker waits 45 s before it looks for the result of a program that is still running.
+        [Fact]
+        public async Task AcquiringConsoleProgramStillRunningAfterItsResultIsStoppedAndTheSaleKept()
+        {
+            var exchange = TempFolder("console");
+            var worker = new ConsoleProcessingWorker(Path.Combine(Bin, "PaymentTools.exe"), exchange, ProcessingType.Sberbank, NullLoggerFactory.Instance);
+            Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", "120");
+            try
+            {
+                var sale = await worker.Sell(1000, new PreAuthResult { Amount = 1000 });
+                Assert.Contains("SUM: 10.00 RUB", sale.Checks[0]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", null);
+            }
+            Directory.Delete(exchange, true);
+        }
+
+        [Fact]
+        public async Task PilotCallerStillRunningAfterItsResultIsStoppedAndTheSaleKept()
+        {
+            var pilot = TempFolder("pilot");
+            File.WriteAllText(Path.Combine(pilot, "pilot_nt.dll"), "");
+            Program(Path.Combine(Bin, "pilot_nt_caller.exe"));
+            var worker = new SbPilotCallerProcessingWorker(pilot, Bin, pilot);
+            Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", "120");
+            try
+            {
+                var sale = await worker.Sell(500, new PreAuthResult());
+                Assert.Contains("SUM: 5.00 RUB", sale.Checks[0][0]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", null);
+            }
+            Directory.Delete(pilot, true);
+        }
+
         [Fact]
         public async Task PilotCallerSellsCancelsRefundsReportsAndClosesDay()
         {

@@ -174,7 +174,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
                 CreateNoWindow = true,
                 UseShellExecute = false
             };
-            var pr = new Process { StartInfo = processStartInfo };
+            using var pr = new Process { StartInfo = processStartInfo };
             pr.StartInfo.RedirectStandardOutput = true;
             pr.StartInfo.RedirectStandardError = true;
 

@@ -4,7 +4,8 @@
  * (login 30, sale 10, cancel 1A, refund 14, close day 21, report 25) and queues the reply parts in
  * the UCS formats; each later eftp_do with no input hands out the next part and returns 0, then 1
  * when none is left. The configuration file named at eftp_create is read at login: "paper=N" is
- * the number of receipt lines left on the roll (none given: unlimited).
+ * the number of receipt lines left on the roll (none given: unlimited); "online=0" is a terminal cut
+ * off from its host, which answers login with status 51 (log in again).
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -18,7 +19,7 @@ typedef struct { char type; char rrn[13]; long amount; int active; } rec_t;
 typedef struct {
     char cfg[256], tid[11];
     long balance, next_rrn;
-    int paper, nrec, nparts, cur;
+    int paper, online, nrec, nparts, cur;
     rec_t rec[MAXREC];
     char parts[24][PART];
 } term_t;
@@ -30,6 +31,7 @@ void *eftp_create(void *cfg) {
     t->balance = 10000000;          /* 100 000.00 on the card account */
     t->next_rrn = 100000000000L + time(NULL) % 100000 * 1000;
     t->paper = -1;
+    t->online = 1;
     return t;
 }
 
@@ -100,9 +102,17 @@ static void command(term_t *t, const char *cmd) {
     char code[3] = { cmd[0], cmd[1], 0 };
     if (!strcmp(code, "30")) {
         FILE *f = fopen(t->cfg, "r");
-        int paper;
-        if (f) { if (fscanf(f, "paper=%d", &paper) == 1) t->paper = paper; fclose(f); }
-        snprintf(buf, sizeof buf, "30%s020%c", t->tid, t->paper == 0 ? '2' : '0');
+        int paper, online;
+        char line[64];
+        while (f && fgets(line, sizeof line, f)) {
+            if (sscanf(line, "paper=%d", &paper) == 1) t->paper = paper;
+            if (sscanf(line, "online=%d", &online) == 1) t->online = online;
+        }
+        if (f) fclose(f);
+        if (t->online)
+            snprintf(buf, sizeof buf, "30%s020%c", t->tid, t->paper == 0 ? '2' : '0');
+        else
+            snprintf(buf, sizeof buf, "51%s00", t->tid);
         part(t, buf);
     } else if (!strcmp(code, "10") || !strcmp(code, "14")) {
         snprintf(buf, sizeof buf, "52%s00", t->tid);

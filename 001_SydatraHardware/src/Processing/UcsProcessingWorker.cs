@@ -71,10 +71,10 @@ namespace Sydatra.Hardware.Processing {
           // With the default id the command is "30" + "0000000000" + "011" plus a terminating
           // zero; a ProcessingException on the first attempt leads to one more attempt, and a
           // second failure propagates.
-          result = await SendCommand($"30{_terminalId}011\0");
+          result = SendCommandInternal($"30{_terminalId}011\0");
         }
         catch (ProcessingException) {
-          result = await SendCommand($"30{_terminalId}011\0");
+          result = SendCommandInternal($"30{_terminalId}011\0");
         }
         LoginResponse response = _parser.ParseLoginResponse(result.ElementAt(0));
 

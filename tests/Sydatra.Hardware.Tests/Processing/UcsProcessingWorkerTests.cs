@@ -48,6 +48,24 @@ namespace Sydatra.Hardware.Tests.Processing
         }
 
         [Fact]
+        public async Task LoginToATerminalThatKeepsAskingForLoginFailsAfterTheSecondAttempt()
+        {
+            using var worker = new UcsProcessingWorker(NullLoggerFactory.Instance);
+            File.WriteAllText("some.sfg", "online=0");
+            try
+            {
+                var login = worker.Login();
+                Assert.Same(login, await Task.WhenAny(login, Task.Delay(60000)));
+                var ex = await Assert.ThrowsAnyAsync<ProcessingException>(() => login);
+                Assert.Equal(Resources.LoginFailed, ex.Message);
+            }
+            finally
+            {
+                File.Delete("some.sfg");
+            }
+        }
+
+        [Fact]
         public async Task CancelledSaleCannotBeCancelledAgainAndDeclinedSaleThrows()
         {
             using var worker = new UcsProcessingWorker(NullLoggerFactory.Instance);

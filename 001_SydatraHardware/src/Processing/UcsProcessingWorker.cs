@@ -18,6 +18,7 @@ namespace Sydatra.Hardware.Processing {
     /// </summary>
     private const int BufferLength = 320;
     private readonly unsafe void* _eftp;
+    private readonly IntPtr _path;
     private readonly ResponseParser _parser;
 
     /// <summary>
@@ -43,7 +44,7 @@ namespace Sydatra.Hardware.Processing {
       var path = "some.sfg\0";
       var pathBytes = System.Text.Encoding.ASCII.GetBytes(path);
       
-      var valPtr = Marshal.AllocHGlobal(512);
+      var valPtr = _path = Marshal.AllocHGlobal(512);
       Marshal.Copy(pathBytes, 0, valPtr, pathBytes.Length);
 
       // This handle is passed to every eftp_do call and released in Dispose.
@@ -185,6 +186,7 @@ namespace Sydatra.Hardware.Processing {
       base.Dispose(disposing);
       _logger.LogInformation("Closing...");
       eftp_destroy(_eftp);
+      Marshal.FreeHGlobal(_path);
     }
     #endregion Destructing
 

@@ -4,10 +4,12 @@
  *   --output out.json; an error goes to pex.json as a ProcessingException, or to ex.json);
  * - pilot_nt_caller.exe: the Pilot NT caller (-op, -a, -rrn, -rf res.txt, -sf slip.txt; -n prints
  *   the PIN pad's SetGUIHandles lines);
- * - ...CommandLineTool.exe: the Arcus2 command-line tool (/o, /a, /r; writes cheq.out and
- *   output_ex.txt into the Arcus2 folder);
+ * - ...CommandLineTool.exe: the Arcus2 command-line tool (/o, /a, /r; writes cheq.out, output.dat
+ *   (rc, rrn, authCode) and output_ex.txt (TEXT_MSG) into the Arcus2 folder);
  * - inpas_caller.exe: the INPAS caller (-o, -a, -r, -l; prints "<field code>=<value>" lines).
- * Each keeps its terminal's journal beside it (see Terminal.cs).
+ * Each keeps its terminal's journal beside it (see Terminal.cs). With PAYMENT_TOOL_LINGER=N in its
+ * environment, the acquiring program and the Pilot NT caller stay running N seconds after writing
+ * their result, as a program that waits on its own window would.
  */
 using System.Reflection;
 using Newtonsoft.Json;
@@ -76,8 +78,12 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             {
                 File.WriteAllText(Path.Combine(folder, "ex.json"), JsonConvert.SerializeObject(new Exception(e.Message)));
             }
+            Linger();
             return 0;
         }
+
+        private static void Linger() =>
+            Thread.Sleep(int.Parse(Environment.GetEnvironmentVariable("PAYMENT_TOOL_LINGER") ?? "0") * 1000);
 
         private static TransactionResponse Respond(string[] record) => new TransactionResponse(record[1], new[] { Terminal.Slip(record) });
 
@@ -114,6 +120,7 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
                 result.Add($"result={4100 + e.Code}");
             }
             File.WriteAllLines(Arg(args, "-rf")!, result, Terminal.Cp1251);
+            Linger();
             return 0;
         }
 
@@ -123,6 +130,7 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             string? Switch(char key) => args.FirstOrDefault(a => a.Length > 1 && a[0] == '/' && a[1] == key)?.Substring(2);
             var terminal = new Terminal(Path.Combine(folder, "arcus.journal"));
             var output = new List<string>();
+            var message = new List<string>();
             try
             {
                 var op = int.Parse(Switch('o')!);
@@ -144,9 +152,10 @@ namespace Sydatra.Hardware.Stubs.PaymentTools
             catch (TerminalException e)
             {
                 output.Add($"rc={e.Code}");
-                output.Add($"TEXT_MSG={e.Message}");
+                message.Add($"TEXT_MSG={e.Message}");
             }
-            File.WriteAllLines(Path.Combine(folder, "output_ex.txt"), output, Terminal.Cp1251);
+            File.WriteAllLines(Path.Combine(folder, "output.dat"), output, Terminal.Cp1251);
+            File.WriteAllLines(Path.Combine(folder, "output_ex.txt"), message, Terminal.Cp1251);
             return 0;
         }
 

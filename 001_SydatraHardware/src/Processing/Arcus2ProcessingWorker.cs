@@ -81,8 +81,8 @@ namespace Sydatra.Hardware.Processing
 
         private static string ItPosGet(IntPtr pClassNameObject, string key)
         {
-            var value = new StringBuilder();
-            ITPosGet(pClassNameObject, key, value, value.Length);
+            var value = new StringBuilder(1024);
+            ITPosGet(pClassNameObject, key, value, value.Capacity);
             return value.ToString();
         }
 
@@ -112,10 +112,11 @@ namespace Sydatra.Hardware.Processing
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             processStartInfo.CreateNoWindow = true;
             processStartInfo.UseShellExecute = false;
-            var process = new Process { StartInfo = processStartInfo };
-
-            process.Start();
-            process.WaitForExit();
+            using (var process = new Process { StartInfo = processStartInfo })
+            {
+                process.Start();
+                process.WaitForExit();
+            }
 
             var result = new ArcusResult(IntPtr.Zero, CheckFile, OutputDat, OutputExDat, OutputExTxt);
             result.Assert();
@@ -153,7 +154,7 @@ namespace Sydatra.Hardware.Processing
 
         private partial class ArcusResult
         {
-            private readonly Dictionary<string, string> _outputDat = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            private readonly Dictionary<string, string> _outputDat;
             private readonly Dictionary<string, string> _outputExDat;
             private readonly Dictionary<string, string> _outputExTxt;
             private readonly IntPtr _pArcus2;
@@ -162,6 +163,7 @@ namespace Sydatra.Hardware.Processing
             {
                 Check = File.Exists(checkFile) ? File.ReadAllText(checkFile, Windows1251.Encoding) : string.Empty;
                 _pArcus2 = pArcus2;
+                _outputDat = File.Exists(outputDatFile) ? ParseFile(outputDatFile) : new Dictionary<string, string>();
                 _outputExDat = File.Exists(outputExDatFile) ? ParseFile(outputExDatFile) : new Dictionary<string, string>();
                 _outputExTxt = File.Exists(outputExTxtFile) ? ParseFile(outputExTxtFile) : new Dictionary<string, string>();
             }

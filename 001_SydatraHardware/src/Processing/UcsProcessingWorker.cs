@@ -18,6 +18,7 @@ namespace Sydatra.Hardware.Processing {
     /// </summary>
     private const int BufferLength = 320;
     private readonly unsafe void* _eftp;
+    private readonly IntPtr _path;
     private readonly ResponseParser _parser;
 
     /// <summary>
@@ -43,7 +44,7 @@ namespace Sydatra.Hardware.Processing {
       var path = "some.sfg\0";
       var pathBytes = System.Text.Encoding.ASCII.GetBytes(path);
       
-      var valPtr = Marshal.AllocHGlobal(512);
+      var valPtr = _path = Marshal.AllocHGlobal(512);
       Marshal.Copy(pathBytes, 0, valPtr, pathBytes.Length);
 
       // This handle is passed to every eftp_do call and released in Dispose.
@@ -71,10 +72,10 @@ namespace Sydatra.Hardware.Processing {
           // With the default id the command is "30" + "0000000000" + "011" plus a terminating
           // zero; a ProcessingException on the first attempt leads to one more attempt, and a
           // second failure propagates.
-          result = await SendCommand($"30{_terminalId}011\0");
+          result = SendCommandInternal($"30{_terminalId}011\0");
         }
         catch (ProcessingException) {
-          result = await SendCommand($"30{_terminalId}011\0");
+          result = SendCommandInternal($"30{_terminalId}011\0");
         }
         LoginResponse response = _parser.ParseLoginResponse(result.ElementAt(0));
 
@@ -185,6 +186,7 @@ namespace Sydatra.Hardware.Processing {
       base.Dispose(disposing);
       _logger.LogInformation("Closing...");
       eftp_destroy(_eftp);
+      Marshal.FreeHGlobal(_path);
     }
     #endregion Destructing
 

@@ -25,6 +25,20 @@ namespace Sydatra.Hardware.Tests.Processing
             return path;
         }
 
+        // The stand-in tool stays running for a while after it writes its result.
+        private static async Task<T> WithLingeringTool<T>(Func<Task<T>> run)
+        {
+            Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", "120");
+            try
+            {
+                return await run();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", null);
+            }
+        }
+
         [Fact]
         public async Task AcquiringConsoleProgramSellsRefundsClosesDayAndReadsJournal()
         {
@@ -54,16 +68,8 @@ namespace Sydatra.Hardware.Tests.Processing
         {
             var exchange = TempFolder("console");
             var worker = new ConsoleProcessingWorker(Path.Combine(Bin, "PaymentTools.exe"), exchange, ProcessingType.Sberbank, NullLoggerFactory.Instance);
-            Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", "120");
-            try
-            {
-                var sale = await worker.Sell(1000, new PreAuthResult { Amount = 1000 });
-                Assert.Contains("SUM: 10.00 RUB", sale.Checks[0]);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", null);
-            }
+            var sale = await WithLingeringTool(() => worker.Sell(1000, new PreAuthResult { Amount = 1000 }));
+            Assert.Contains("SUM: 10.00 RUB", sale.Checks[0]);
             Directory.Delete(exchange, true);
         }
 
@@ -74,16 +80,8 @@ namespace Sydatra.Hardware.Tests.Processing
             File.WriteAllText(Path.Combine(pilot, "pilot_nt.dll"), "");
             Program(Path.Combine(Bin, "pilot_nt_caller.exe"));
             var worker = new SbPilotCallerProcessingWorker(pilot, Bin, pilot);
-            Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", "120");
-            try
-            {
-                var sale = await worker.Sell(500, new PreAuthResult());
-                Assert.Contains("SUM: 5.00 RUB", sale.Checks[0][0]);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PAYMENT_TOOL_LINGER", null);
-            }
+            var sale = await WithLingeringTool(() => worker.Sell(500, new PreAuthResult()));
+            Assert.Contains("SUM: 5.00 RUB", sale.Checks[0][0]);
             Directory.Delete(pilot, true);
         }
 

@@ -526,7 +526,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
                 Thread.Sleep(50);
             }
 
-            byte[] packet = BuildPacket(I, N, ReadingPosition1);
+            byte[] packet = BuildPacket(I, N, ReadCardCaprure);
 
             SendAckMessage(port, packet);
 

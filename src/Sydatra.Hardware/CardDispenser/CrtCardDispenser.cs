@@ -175,9 +175,7 @@ public sealed class CrtCardDispenser: HardwareBase, ICardDispenser, ICardReader
 
                 var answer = WaitForPacket(port); //[STX][S][I]<информация об установки кода><контрольсуммы битовой информации><стоповый байт 00H><ETX><BCC 4 байтов байтов>
 
-                string msg = System.Text.Encoding.ASCII.GetString(answer.Skip(3).TakeWhile(b => b != ETX).ToArray());
-
-                return msg;
+                return System.Text.Encoding.ASCII.GetString(answer.Skip(3).TakeWhile(b => b != ETX).ToArray());
             }
             catch (Exception ex)
             {

@@ -101,8 +101,7 @@ namespace Sydatra.Hardware.CardDispenser
                     Assert(PointmanApi.OpenDevice(1, _settings.PortNumber, 1), Resources.PointmanCardDispenser_Exec_OpeningDeviceFailed);
                 }
 
-                var res = func();
-                return res;
+                return func();
             }
             catch (CardDispenserException)
             {

@@ -193,17 +193,17 @@ namespace Sydatra.Hardware.CardDispenser
 
         private int TryEjectCard(StringBuilder errorBuilder)
         {
-            var retract = PointmanApi.EjectCard();
+            var ejectResult = PointmanApi.EjectCard();
             var statusRes = PointmanApi.Get_Status(out var ejectSt1, out var ejectSt2);
-            var message = GetStatusDetails(statusRes, ejectSt1, ejectSt2, retract);
-            if (retract == 0)
+            var message = GetStatusDetails(statusRes, ejectSt1, ejectSt2, ejectResult);
+            if (ejectResult == 0)
             {
                 PointmanApi.EjectCard();
-                return retract;
+                return ejectResult;
             }
 
             errorBuilder.AppendFormat(Resources.EjectingCard0x0X20x1X22, ejectSt1, ejectSt2, message).AppendLine();
-            return retract;
+            return ejectResult;
         }
 
         public string? OutCard()

@@ -30,13 +30,13 @@ namespace Sydatra.Hardware.BillValidator
             _baudRate = baudRate;
         }
 
-        private void Assert(int r)
+        private void Assert(int resultCode)
         {
-            if (r != 0)
+            if (resultCode != 0)
             {
-                if (!_errorList.Errors.TryGetValue(r, out string? strError))
+                if (!_errorList.Errors.TryGetValue(resultCode, out string? strError))
                 {
-                    strError = r.ToString();
+                    strError = resultCode.ToString();
                 }
                 throw new BillValidatorException(strError);
             }

@@ -1,12 +1,12 @@
 using Sydatra.Hardware.Properties;
 using RJCP.IO.Ports;
 
-using ProduceHandshake = System.IO.Ports.Handshake;
-using ProducedHandshake = RJCP.IO.Ports.Handshake;
-using ProduceParity = System.IO.Ports.Parity;
-using ProducedParity = RJCP.IO.Ports.Parity;
-using ProduceStopBits = System.IO.Ports.StopBits;
-using ProducedStopBits = RJCP.IO.Ports.StopBits;
+using SystemHandshake = System.IO.Ports.Handshake;
+using RjcpHandshake = RJCP.IO.Ports.Handshake;
+using SystemParity = System.IO.Ports.Parity;
+using RjcpParity = RJCP.IO.Ports.Parity;
+using SystemStopBits = System.IO.Ports.StopBits;
+using RjcpStopBits = RJCP.IO.Ports.StopBits;
 
 
 namespace Sydatra.Hardware.SerialPort;
@@ -44,39 +44,39 @@ public sealed class SerialPortStreamTransport : NotificatorBase, ISerialPortTran
         OnNotification(new Notification(Importance.Error, string.Format(Resources.SerialPort0ErrorReceived1, _port.PortName, e.EventType)));
     }
 
-    private static ProducedHandshake GetHandshake(ProduceHandshake handshake)
+    private static RjcpHandshake GetHandshake(SystemHandshake handshake)
     {
         return handshake switch
         {
-            ProduceHandshake.None => ProducedHandshake.None,
-            ProduceHandshake.XOnXOff => ProducedHandshake.XOn,
-            ProduceHandshake.RequestToSend => ProducedHandshake.Rts,
-            ProduceHandshake.RequestToSendXOnXOff => ProducedHandshake.RtsXOn,
+            SystemHandshake.None => RjcpHandshake.None,
+            SystemHandshake.XOnXOff => RjcpHandshake.XOn,
+            SystemHandshake.RequestToSend => RjcpHandshake.Rts,
+            SystemHandshake.RequestToSendXOnXOff => RjcpHandshake.RtsXOn,
             _ => throw new ArgumentException($"Unsupported Handshake: {handshake}")
         };
     }
 
-    private static ProducedParity GetParity(ProduceParity parity)
+    private static RjcpParity GetParity(SystemParity parity)
     {
         return parity switch
         {
-            ProduceParity.None => ProducedParity.None,
-            ProduceParity.Odd => ProducedParity.Odd,
-            ProduceParity.Even => ProducedParity.Even,
-            ProduceParity.Mark => ProducedParity.Mark,
-            ProduceParity.Space => ProducedParity.Space,
+            SystemParity.None => RjcpParity.None,
+            SystemParity.Odd => RjcpParity.Odd,
+            SystemParity.Even => RjcpParity.Even,
+            SystemParity.Mark => RjcpParity.Mark,
+            SystemParity.Space => RjcpParity.Space,
             _ => throw new ArgumentException($"Unsupported Parity: {parity}"),
         };
     }
 
-    private static ProducedStopBits GetStopBits(ProduceStopBits stopBits)
+    private static RjcpStopBits GetStopBits(SystemStopBits stopBits)
     {
         return stopBits switch
         {
-            ProduceStopBits.None => ProducedStopBits.One,
-            ProduceStopBits.One => ProducedStopBits.One,
-            ProduceStopBits.Two => ProducedStopBits.Two,
-            ProduceStopBits.OnePointFive => ProducedStopBits.One5,
+            SystemStopBits.None => RjcpStopBits.One,
+            SystemStopBits.One => RjcpStopBits.One,
+            SystemStopBits.Two => RjcpStopBits.Two,
+            SystemStopBits.OnePointFive => RjcpStopBits.One5,
             _ => throw new ArgumentException($"Unsupported StopBits: {stopBits}")
         };
     }

@@ -299,13 +299,11 @@ namespace Sydatra.Hardware.CardReader
 
                 if (_settings.OnlyEpc) return BitConverter.ToString(epc).Replace("-", "");
 
-                string tid = "";
                 while (!cancellationToken.IsCancellationRequested)
                 {
                     try
                     {
-                        tid = GetTid(epc);
-                        return tid;
+                        return GetTid(epc);
                     }
                     catch (CardReaderException e)
                     {

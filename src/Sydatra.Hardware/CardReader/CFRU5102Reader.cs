@@ -15,7 +15,7 @@ namespace Sydatra.Hardware.CardReader
         private DateTime _lastReading;
         private byte _fBaud => MapBaudRate(_settings.BaudRate);
         private byte _fComAdr = 0xFF;
-        private int _frmcomportindex = -1;
+        private int _portHandle = -1;
         private int _fCmdRet = 30;
         private bool _disposed;
         private readonly ICardReaderSettings _settings;
@@ -71,7 +71,7 @@ namespace Sydatra.Hardware.CardReader
         {
             try
             {
-                ReaderB.StaticClassReaderB.CloseSpecComPort(_frmcomportindex);
+                ReaderB.StaticClassReaderB.CloseSpecComPort(_portHandle);
             }
             catch
             {
@@ -81,7 +81,7 @@ namespace Sydatra.Hardware.CardReader
 
         private void OpenPort()
         {
-            _fCmdRet = ReaderB.StaticClassReaderB.OpenComPort(_settings.PortName.GetPortNumber(), ref _fComAdr, _fBaud, ref _frmcomportindex);
+            _fCmdRet = ReaderB.StaticClassReaderB.OpenComPort(_settings.PortName.GetPortNumber(), ref _fComAdr, _fBaud, ref _portHandle);
             if (_fCmdRet != 0 && _fCmdRet != 0x35 && _fCmdRet != 0x30)
             {
                 throw new CardReaderException(
@@ -91,7 +91,7 @@ namespace Sydatra.Hardware.CardReader
 
             if (_fCmdRet == 0x35 || _fCmdRet == 0x30)
             {
-                ReaderB.StaticClassReaderB.CloseSpecComPort(_frmcomportindex);
+                ReaderB.StaticClassReaderB.CloseSpecComPort(_portHandle);
                 throw new CardReaderException(
                     new[] { new ErrorDescriptor(Error.ConnectionError, Properties.Resources.Uhf_ConnectionError) },
                     Properties.Resources.Uhf_ConnectionError, null);
@@ -104,7 +104,7 @@ namespace Sydatra.Hardware.CardReader
             var totalLen = 0;
             var cardCount = 0;
             _fCmdRet = ReaderB.StaticClassReaderB.Inventory_G2(ref _fComAdr, 0x00, _settings.OnlyEpc ? (byte)0x00 : (byte)0x04,
-                _settings.OnlyEpc ? (byte)0 : (byte)1, buffer, ref totalLen, ref cardCount, _frmcomportindex);
+                _settings.OnlyEpc ? (byte)0 : (byte)1, buffer, ref totalLen, ref cardCount, _portHandle);
 
             if (cardCount != 1)
             {

@@ -20,15 +20,15 @@ namespace Sydatra.Hardware.Files
             _options = options.Value;
         }
 
-        private ResourceDesc GetAssembly(string name)
+        private ResourceDesc FindResource(string name)
         {
             if (_resources == null)
             {
-                _resources = _options.Assemblies.Select(x => new
+                _resources = _options.Assemblies.Select(assembly => new
                 {
-                    x,
-                    Resources = x.GetManifestResourceNames()
-                }).SelectMany(x => x.Resources.Select(b => new ResourceDesc { Name = b, Assembly = x.x })).ToList();
+                    assembly,
+                    Resources = assembly.GetManifestResourceNames()
+                }).SelectMany(x => x.Resources.Select(resourceName => new ResourceDesc { Name = resourceName, Assembly = x.assembly })).ToList();
             }
 
             return _resources.FirstOrDefault(x => x.Name.EndsWith(name, StringComparison.OrdinalIgnoreCase));
@@ -36,19 +36,19 @@ namespace Sydatra.Hardware.Files
 
         public bool Excists(string path)
         {
-            return GetAssembly(path) != null;
+            return FindResource(path) != null;
         }
 
         public Task<string> ReadAllTextAsync(string path)
         {
-            var pair = GetAssembly(path);
+            var resource = FindResource(path);
 
-            if (pair == null)
+            if (resource == null)
             {
                 return Task.FromResult((string)null);
             }
 
-            using (Stream stream = pair.Assembly.GetManifestResourceStream(pair.Name))
+            using (Stream stream = resource.Assembly.GetManifestResourceStream(resource.Name))
             {
                 if (stream != null)
                 {

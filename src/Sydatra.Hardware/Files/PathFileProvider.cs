@@ -33,14 +33,14 @@ namespace Sydatra.Hardware.Files
 
         public async Task<string> ReadAllTextAsync(string path)
         {
-            var filePath = _fileProviders.Select(x => x.GetFileInfo(path)).FirstOrDefault(x => x.Exists);
+            var file = _fileProviders.Select(x => x.GetFileInfo(path)).FirstOrDefault(x => x.Exists);
 
-            if (filePath == null)
+            if (file == null)
             {
                 return null;
             }
 
-            using var stream = filePath.CreateReadStream();
+            using var stream = file.CreateReadStream();
             using var reader = new StreamReader(stream);
 
             return await reader.ReadToEndAsync();

@@ -27,7 +27,6 @@ namespace Sydatra.Hardware.Printers
 
             throw new PrinterException(resultCode, string.Format("{0} {1}: [{2}] {3}", Properties.Resources.Printer_Atol_8, reason, resultCode, resultDescription));
         }
-        //=============================================
 
         protected override void Dispose(bool disposing)
         {

@@ -12,49 +12,49 @@ namespace Sydatra.Hardware.Printers
     {
         public override Task ReadyAsync()
         {
-            string s = String.Empty;
+            string message = String.Empty;
             Driver.GetCurrentMode();
             AssertResult(Sydatra.Hardware.Properties.Resources.AtolPrinter_Ready_ReadingCurrentPrinterMode);
-            var status = Driver.OutOfPaper;
-            if (status == true)
+            var outOfPaper = Driver.OutOfPaper;
+            if (outOfPaper == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетБумагиN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетБумагиN + Environment.NewLine;
             }
             
             var networkStatus = !Driver.PrinterConnectionFailed;
             if (networkStatus == false)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетСвязиСПринтеромN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетСвязиСПринтеромN + Environment.NewLine;
             }
 
             var errorStatus = Driver.PrinterMechanismError;
             if (errorStatus == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN + Environment.NewLine;
             }
 
             var cutterErrorStatus = Driver.PrinterCutMechanismError;
             if (cutterErrorStatus == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаОтрезчикаN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаОтрезчикаN + Environment.NewLine;
             }
 
             var overHeatErrorStatus = Driver.PrinterOverheatError;
             if (overHeatErrorStatus == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ПерегревПечатнойГоловкиN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ПерегревПечатнойГоловкиN + Environment.NewLine;
             }
 
             var coverStatus = Driver.CoverOpened;
             if (coverStatus == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОткрытаКрышкаN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОткрытаКрышкаN + Environment.NewLine;
             }
 
             var batteryStatus = Driver.BatteryLow;
             if (batteryStatus == true)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_АккумуляторРазряженN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_АккумуляторРазряженN + Environment.NewLine;
             }
 
             Driver.RegisterNumber = 18;
@@ -67,15 +67,15 @@ namespace Sydatra.Hardware.Printers
             }
             if (shiftStatus == false)
             {
-                s = s + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_СменаПревысила24ЧасаN + Environment.NewLine;
+                message = message + Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_СменаПревысила24ЧасаN + Environment.NewLine;
             }
 
             Driver.ResetMode();
 
-            if (!(status == false && networkStatus == true && errorStatus == false && cutterErrorStatus == false
+            if (!(outOfPaper == false && networkStatus == true && errorStatus == false && cutterErrorStatus == false
                 && overHeatErrorStatus == false && coverStatus == false && batteryStatus == false && shiftStatus == true))
             {
-                throw new PrinterException(Sydatra.Hardware.Properties.Resources.Printer_Atol_8 + " " + s);
+                throw new PrinterException(Sydatra.Hardware.Properties.Resources.Printer_Atol_8 + " " + message);
             }
             return Task.CompletedTask;
         }

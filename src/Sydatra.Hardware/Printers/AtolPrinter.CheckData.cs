@@ -12,24 +12,24 @@ public partial class AtolPrinter : TextPrinterBase, IPrinter, IHardware, INotifi
         };
         try
         {
-            dynamic d = Driver;
-            d.GetRecord();
-            d.RegisterNumber = 51;
-            d.GetRegister();
-            ret.PrinterNumber = d.SerialNumber;
-            ret.CheckNumber = d.CheckNumber;
-            ret.ShiftNumber = d.Session + 1;
-            ret.Fd = d.DocNumber;
-            ret.Fp = d.FiscalSign;
-            d.AttrNumber = 1018;
-            d.ReadAttribute();
-            ret.Inn = d.AttrValue;
-            d.AttrNumber = 1037;
-            d.ReadAttribute();
-            ret.RegPrinterNumber = d.AttrValue;
+            dynamic driver = Driver;
+            driver.GetRecord();
+            driver.RegisterNumber = 51;
+            driver.GetRegister();
+            ret.PrinterNumber = driver.SerialNumber;
+            ret.CheckNumber = driver.CheckNumber;
+            ret.ShiftNumber = driver.Session + 1;
+            ret.Fd = driver.DocNumber;
+            ret.Fp = driver.FiscalSign;
+            driver.AttrNumber = 1018;
+            driver.ReadAttribute();
+            ret.Inn = driver.AttrValue;
+            driver.AttrNumber = 1037;
+            driver.ReadAttribute();
+            ret.RegPrinterNumber = driver.AttrValue;
             try
             {
-                ret.DateAndTime = new DateTime(d.Year, d.Month, d.Day, d.Hour, d.Minute, d.Second);
+                ret.DateAndTime = new DateTime(driver.Year, driver.Month, driver.Day, driver.Hour, driver.Minute, driver.Second);
             }
             catch (ArgumentOutOfRangeException)
             {
@@ -40,16 +40,16 @@ public partial class AtolPrinter : TextPrinterBase, IPrinter, IHardware, INotifi
             }
             try
             {
-                d.ValuePurpose = 0;
+                driver.ValuePurpose = 0;
             }
             catch (ContextMarshalException ex)
             {
                 ret.Exception = ex;
             }
-            if (d.ValuePurpose == 0)
+            if (driver.ValuePurpose == 0)
             {
-                d.ReadFNParam();
-                ret.Fn = d.InboundStream;
+                driver.ReadFNParam();
+                ret.Fn = driver.InboundStream;
             }
         }
         catch (Exception ex)

@@ -585,7 +585,7 @@ namespace Sydatra.Hardware.Printers
 		{
 			TryBeginNonFiscalDocument();
 			Fptr.SetParam(65583, 50d);
-			Fptr.SetParam(65538, 1d);
+			Fptr.SetParam(Constants.LIBFPTR_PARAM_ALIGNMENT, 1d);
 			Fptr.SetParam(65574, 6d);
 			Fptr.SetParam(65578, 0d);
 			Fptr.SetParam(65580, 2d);

@@ -88,7 +88,7 @@ namespace Sydatra.Hardware.Printers
 
 		protected void CheckDocumentClosed(string comment)
 		{
-			if (Fptr.CheckDocumentClosed() != 0)
+			if (Fptr.CheckDocumentClosed() != Constants.LIBFPTR_OK)
 			{
 				if (Fptr.ErrorCode() == 258)
 				{
@@ -419,12 +419,12 @@ namespace Sydatra.Hardware.Printers
 				AssertResult(Fptr.Payment(), string.Format(Sydatra.Hardware.Properties.Resources.AtolPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
 			}
 			var result = Fptr.CloseReceipt();
-			if (result != 0)
+			if (result != Constants.LIBFPTR_OK)
 			{
 				var errorCode = Fptr.ErrorCode();
 				var errorDescription = Fptr.ErrorDescription();
 				Fptr.SetParam(Constants.LIBFPTR_PARAM_FN_DATA_TYPE, Constants.LIBFPTR_FNDT_LAST_DOCUMENT);
-				if (Fptr.FnQueryData() != 0)
+				if (Fptr.FnQueryData() != Constants.LIBFPTR_OK)
 				{
 					var lastErrorCode = Fptr.ErrorCode();
 					var lastErrorDescription = Fptr.ErrorDescription();
@@ -437,7 +437,7 @@ namespace Sydatra.Hardware.Printers
 				if (documentNumber == checkNumber)
 				{
 					var checkDocumentClosedResult = Fptr.CheckDocumentClosed();
-					var documentStatus = checkDocumentClosedResult == 0 && Fptr.GetParamBool(Constants.LIBFPTR_PARAM_DOCUMENT_CLOSED);
+					var documentStatus = checkDocumentClosedResult == Constants.LIBFPTR_OK && Fptr.GetParamBool(Constants.LIBFPTR_PARAM_DOCUMENT_CLOSED);
 					if (!documentStatus)
 					{
 						Fptr.CancelReceipt();
@@ -507,7 +507,7 @@ namespace Sydatra.Hardware.Printers
 		private bool UsingEot()
 		{
 			Fptr.SetParam(65650, 276);
-			if (Fptr.ReadDeviceSetting() != 0)
+			if (Fptr.ReadDeviceSetting() != Constants.LIBFPTR_OK)
 			{
 				return false;
 			}

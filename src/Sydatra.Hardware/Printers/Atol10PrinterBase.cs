@@ -57,11 +57,11 @@ namespace Sydatra.Hardware.Printers
 								break;
 							case ConnectionType.TCP:
 								_fptr.SetSingleSetting("Port", Constants.LIBFPTR_PORT_TCPIP.ToString());
-								string[] adr = _printerSettings.IpAddress.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-								_fptr.SetSingleSetting("IPAddress", adr[0].Trim());
-								if (adr.Length > 1)
+								string[] addressParts = _printerSettings.IpAddress.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+								_fptr.SetSingleSetting("IPAddress", addressParts[0].Trim());
+								if (addressParts.Length > 1)
 								{
-									_fptr.SetSingleSetting("IPPort", adr[1].Trim());
+									_fptr.SetSingleSetting("IPPort", addressParts[1].Trim());
 								}
 								break;
 							case ConnectionType.Bluetooth:
@@ -487,16 +487,16 @@ namespace Sydatra.Hardware.Printers
 					Fptr.SetParam(Constants.LIBFPTR_PARAM_FN_DATA_TYPE, Constants.LIBFPTR_FNDT_OFD_EXCHANGE_STATUS);
 					if (Fptr.FnQueryData() == Constants.LIBFPTR_OK)
 					{
-						uint cnt = Fptr.GetParamInt(Constants.LIBFPTR_PARAM_DOCUMENTS_COUNT);
-						if (cnt == 0)
+						uint unsentCount = Fptr.GetParamInt(Constants.LIBFPTR_PARAM_DOCUMENTS_COUNT);
+						if (unsentCount == 0)
 						{
 							return;
 						}
-						if (cnt < previousUnsentCount)
+						if (unsentCount < previousUnsentCount)
 						{
 							i = i + 1;
 						}
-						previousUnsentCount = cnt;
+						previousUnsentCount = unsentCount;
 					}
 					await Task.Delay(sleepTime);
 					total++;

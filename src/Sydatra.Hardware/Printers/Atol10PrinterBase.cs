@@ -612,8 +612,8 @@ namespace Sydatra.Hardware.Printers
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетБумагиN + Environment.NewLine;
 			}
-			bool printErr = !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTER_ERROR) && !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTHEAD_ERROR);
-			if (!printErr)
+			bool printerOk = !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTER_ERROR) && !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTHEAD_ERROR);
+			if (!printerOk)
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN + Environment.NewLine;
 			}
@@ -632,12 +632,12 @@ namespace Sydatra.Hardware.Printers
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОткрытаКрышкаN + Environment.NewLine;
 			}
-			bool shiftExpired = !(Fptr.GetParamInt(Constants.LIBFPTR_PARAM_SHIFT_STATE) == Constants.LIBFPTR_SS_EXPIRED);
-			if (!shiftExpired)
+			bool shiftNotExpired = !(Fptr.GetParamInt(Constants.LIBFPTR_PARAM_SHIFT_STATE) == Constants.LIBFPTR_SS_EXPIRED);
+			if (!shiftNotExpired)
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_СменаПревысила24ЧасаN + Environment.NewLine;
 			}
-			if (!(cover && paper && connect && printErr && cutter && image && shiftExpired))
+			if (!(cover && paper && connect && printerOk && cutter && image && shiftNotExpired))
 			{
 				throw new PrinterException(Sydatra.Hardware.Properties.Resources.Printer_Atol_10 + " " + message);
 			}

@@ -57,11 +57,11 @@ namespace Sydatra.Hardware.Printers
 								break;
 							case ConnectionType.TCP:
 								_fptr.SetSingleSetting("Port", Constants.LIBFPTR_PORT_TCPIP.ToString());
-								string[] adr = _printerSettings.IpAddress.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-								_fptr.SetSingleSetting("IPAddress", adr[0].Trim());
-								if (adr.Length > 1)
+								string[] addressParts = _printerSettings.IpAddress.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+								_fptr.SetSingleSetting("IPAddress", addressParts[0].Trim());
+								if (addressParts.Length > 1)
 								{
-									_fptr.SetSingleSetting("IPPort", adr[1].Trim());
+									_fptr.SetSingleSetting("IPPort", addressParts[1].Trim());
 								}
 								break;
 							case ConnectionType.Bluetooth:
@@ -88,7 +88,7 @@ namespace Sydatra.Hardware.Printers
 
 		protected void CheckDocumentClosed(string comment)
 		{
-			if (Fptr.CheckDocumentClosed() != 0)
+			if (Fptr.CheckDocumentClosed() != Constants.LIBFPTR_OK)
 			{
 				if (Fptr.ErrorCode() == 258)
 				{
@@ -419,12 +419,12 @@ namespace Sydatra.Hardware.Printers
 				AssertResult(Fptr.Payment(), string.Format(Sydatra.Hardware.Properties.Resources.AtolPrinter_CloseCheck_PayngWithType0AndAmount1, pay.Type, pay.Amount));
 			}
 			var result = Fptr.CloseReceipt();
-			if (result != 0)
+			if (result != Constants.LIBFPTR_OK)
 			{
 				var errorCode = Fptr.ErrorCode();
 				var errorDescription = Fptr.ErrorDescription();
 				Fptr.SetParam(Constants.LIBFPTR_PARAM_FN_DATA_TYPE, Constants.LIBFPTR_FNDT_LAST_DOCUMENT);
-				if (Fptr.FnQueryData() != 0)
+				if (Fptr.FnQueryData() != Constants.LIBFPTR_OK)
 				{
 					var lastErrorCode = Fptr.ErrorCode();
 					var lastErrorDescription = Fptr.ErrorDescription();
@@ -437,7 +437,7 @@ namespace Sydatra.Hardware.Printers
 				if (documentNumber == checkNumber)
 				{
 					var checkDocumentClosedResult = Fptr.CheckDocumentClosed();
-					var documentStatus = checkDocumentClosedResult == 0 && Fptr.GetParamBool(Constants.LIBFPTR_PARAM_DOCUMENT_CLOSED);
+					var documentStatus = checkDocumentClosedResult == Constants.LIBFPTR_OK && Fptr.GetParamBool(Constants.LIBFPTR_PARAM_DOCUMENT_CLOSED);
 					if (!documentStatus)
 					{
 						Fptr.CancelReceipt();
@@ -487,16 +487,16 @@ namespace Sydatra.Hardware.Printers
 					Fptr.SetParam(Constants.LIBFPTR_PARAM_FN_DATA_TYPE, Constants.LIBFPTR_FNDT_OFD_EXCHANGE_STATUS);
 					if (Fptr.FnQueryData() == Constants.LIBFPTR_OK)
 					{
-						uint cnt = Fptr.GetParamInt(Constants.LIBFPTR_PARAM_DOCUMENTS_COUNT);
-						if (cnt == 0)
+						uint unsentCount = Fptr.GetParamInt(Constants.LIBFPTR_PARAM_DOCUMENTS_COUNT);
+						if (unsentCount == 0)
 						{
 							return;
 						}
-						if (cnt < previousUnsentCount)
+						if (unsentCount < previousUnsentCount)
 						{
 							i = i + 1;
 						}
-						previousUnsentCount = cnt;
+						previousUnsentCount = unsentCount;
 					}
 					await Task.Delay(sleepTime);
 					total++;
@@ -507,7 +507,7 @@ namespace Sydatra.Hardware.Printers
 		private bool UsingEot()
 		{
 			Fptr.SetParam(65650, 276);
-			if (Fptr.ReadDeviceSetting() != 0)
+			if (Fptr.ReadDeviceSetting() != Constants.LIBFPTR_OK)
 			{
 				return false;
 			}
@@ -585,7 +585,7 @@ namespace Sydatra.Hardware.Printers
 		{
 			TryBeginNonFiscalDocument();
 			Fptr.SetParam(65583, 50d);
-			Fptr.SetParam(65538, 1d);
+			Fptr.SetParam(Constants.LIBFPTR_PARAM_ALIGNMENT, 1d);
 			Fptr.SetParam(65574, 6d);
 			Fptr.SetParam(65578, 0d);
 			Fptr.SetParam(65580, 2d);
@@ -612,8 +612,8 @@ namespace Sydatra.Hardware.Printers
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_НетБумагиN + Environment.NewLine;
 			}
-			bool printErr = !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTER_ERROR) && !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTHEAD_ERROR);
-			if (!printErr)
+			bool printerOk = !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTER_ERROR) && !Fptr.GetParamBool(Constants.LIBFPTR_PARAM_PRINTHEAD_ERROR);
+			if (!printerOk)
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОшибкаПечатающегоУстройстваN + Environment.NewLine;
 			}
@@ -632,12 +632,12 @@ namespace Sydatra.Hardware.Printers
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_ОткрытаКрышкаN + Environment.NewLine;
 			}
-			bool shiftExpired = !(Fptr.GetParamInt(Constants.LIBFPTR_PARAM_SHIFT_STATE) == Constants.LIBFPTR_SS_EXPIRED);
-			if (!shiftExpired)
+			bool shiftNotExpired = !(Fptr.GetParamInt(Constants.LIBFPTR_PARAM_SHIFT_STATE) == Constants.LIBFPTR_SS_EXPIRED);
+			if (!shiftNotExpired)
 			{
 				message += Sydatra.Hardware.Properties.Resources.AtolPrinter_IsReady_СменаПревысила24ЧасаN + Environment.NewLine;
 			}
-			if (!(cover && paper && connect && printErr && cutter && image && shiftExpired))
+			if (!(cover && paper && connect && printerOk && cutter && image && shiftNotExpired))
 			{
 				throw new PrinterException(Sydatra.Hardware.Properties.Resources.Printer_Atol_10 + " " + message);
 			}

@@ -13,8 +13,8 @@ namespace Sydatra.Hardware.Printers
         /// <inheritdoc />
         public override Task<CheckData> CloseCheckAsync(string footer, params Pay[] pays)
         {
-            pays = (from b in pays
-                    group b by b.Type into g
+            pays = (from pay in pays
+                    group pay by pay.Type into g
                     select new Pay(g.Sum(x => x.Amount), g.Key)).ToArray();
 
             PrintLines(footer);
@@ -140,10 +140,10 @@ namespace Sydatra.Hardware.Printers
                 Driver.RowNumber = 1;
                 if (Driver.ReadTable() == 0)
                 {
-                    var x = Driver.ValueOfFieldString;
-                    if (x.Contains(printerNumber))
+                    var tableSerialNumber = Driver.ValueOfFieldString;
+                    if (tableSerialNumber.Contains(printerNumber))
                     {
-                        printerNumber = x;
+                        printerNumber = tableSerialNumber;
                     }
                 }
             }

@@ -9,8 +9,6 @@ namespace Sydatra.Hardware.Printers
 {
     public partial class ShtrihPrinter : TextPrinterBase
     {
-        /* Идентификатор типа чека*/
-
         /* Отправляет в ККМ команду проверки кода маркировки и возвращает результат проверки.*/
         private Task<ValidateMarking> ValidateMarkInternalAsync(string markingCode, string text, bool accept)
         {
@@ -36,7 +34,7 @@ namespace Sydatra.Hardware.Printers
                     var onLineErrorText = GetMKStringOnlineError(onLineErrorStatus);
                     int localResultStatus = Driver.CheckItemLocalResult;
                     int localResultError = Driver.CheckItemLocalError;
-                    var localErrorStatus = GetMKStringLocalError(localResultError);
+                    var localErrorText = GetMKStringLocalError(localResultError);
 
                     if (accept)
                     {
@@ -46,7 +44,7 @@ namespace Sydatra.Hardware.Printers
                     else
                         Driver.FNDeclineMarkingCode();
 
-                    return new ValidateMarking(markingCode, checkingStatus, onLineErrorStatus, onLineErrorText, localResultStatus, localResultError, localErrorStatus);
+                    return new ValidateMarking(markingCode, checkingStatus, onLineErrorStatus, onLineErrorText, localResultStatus, localResultError, localErrorText);
                 }
                 catch (RuntimeBinderException exc)
                 {

@@ -17,18 +17,12 @@ public partial class ShtrihPrinter : TextPrinterBase
         for (int i = 0; i < 5; i++)
         {
             WriteTable(17,1,7,printMode:print?PrintMode.Print:PrintMode.TestPrint);
+            if (Driver.ResultCode == 0) break;
+            if (Driver.ResultCode == 80 && i < 4) await Task.Delay(1000);
+            else
             {
-                int res = Driver.ResultCode;
-                if (res == 0) break;
-            }
-            {
-                int res = Driver.ResultCode;
-                if (res == 80 && i < 4) await Task.Delay(1000);
-                else
-                {
-                    if (Driver.ResultCode == 93) break;
-                    AssertResult(string.Format(Resources.ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0, print));
-                }
+                if (Driver.ResultCode == 93) break;
+                AssertResult(string.Format(Resources.ShtrihPrinter_BeginCheckAsync_ReceiptShouldBePrinted0, print));
             }
 
         }

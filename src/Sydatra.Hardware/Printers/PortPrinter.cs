@@ -104,7 +104,7 @@ public sealed class PortPrinter : TextPrinterBase
     {
         CancelCheckIfOpen();
 
-        Driver.OpenFiscalInv(string.IsNullOrWhiteSpace(_cashier.Identity) ? int.Parse("1") : int.Parse(_cashier.Identity),
+        Driver.OpenFiscalInv(string.IsNullOrWhiteSpace(_cashier.Identity) ? 1 : int.Parse(_cashier.Identity),
             string.IsNullOrWhiteSpace(_cashier.Identity) ? "1" : _cashier.Identity,
             1,
             Convert.ToByte(GetCharCheckType(checkType)));
@@ -153,7 +153,7 @@ public sealed class PortPrinter : TextPrinterBase
 
     public override Task<CheckData> CloseCheckAsync(string footer, params Pay[] pays)
     {
-        pays = pays.GroupBy(b => b.Type).Select(b => new Pay(b.Sum(x => x.Amount), b.Key)).ToArray();
+        pays = pays.GroupBy(p => p.Type).Select(g => new Pay(g.Sum(x => x.Amount), g.Key)).ToArray();
 
 	    PrintLines(footer, true);
         foreach (var p in pays.OrderByDescending(x => x.Type))
@@ -266,31 +266,31 @@ public sealed class PortPrinter : TextPrinterBase
 
     private void PrintLinesInternal(IEnumerable<string> lines, Alignment alignment, bool fiscal)
     {
-        var a = '0';
+        var alignChar = '0';
         switch (alignment)
         {
             case Alignment.Left:
-                a = '0';
+                alignChar = '0';
                 break;
             case Alignment.Center:
-                a = '1';
+                alignChar = '1';
                 break;
             case Alignment.Right:
-                a = '2';
+                alignChar = '2';
                 break;
         }
 
-        var converted = Convert.ToByte(a);
+        var align = Convert.ToByte(alignChar);
 
         foreach (var line in lines)
         {
             if (fiscal)
             {
-                Driver.PrintFreeTextInFiscalInv(line, converted);
+                Driver.PrintFreeTextInFiscalInv(line, align);
             }
             else
             {
-                Driver.PrintFreeTextInServiceInv(line, converted);
+                Driver.PrintFreeTextInServiceInv(line, align);
             }
             AssertResult(Resources.AtolPrinter_PrintLinesInternal_PrintingLine);
         }

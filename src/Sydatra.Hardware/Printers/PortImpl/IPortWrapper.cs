@@ -21,7 +21,7 @@ interface IPortWrapper
 		void CloseServiceInv();
 		void FiscalTransactionsStatus(out int checkStatus);
 		void RegisterSale(string pluName, byte taxCode, double price, double quantity, byte discountType, double discountValue, int department);
-		void FiscalTransactionsStatus(out byte open, out int slipNumber, out int slipNumberFiscal);
+		void FiscalTransactionsStatus(out byte status, out int slipNumber, out int slipNumberFiscal);
 		void GetDateTime(out string DateTime);
 		void OpenFiscalInv(int opCode, string opPwd, int tillNmb, byte receiptType);
 		void OpenServiceInv();

@@ -66,9 +66,9 @@ namespace Sydatra.Hardware.Printers.PortImpl
 			_driver.PrintFreeTextInFiscalInvV2(text, 0, 0, 0, 0, align);
 		}
 
-		public void FiscalTransactionsStatus(out byte open, out int slipNumber, out int slipNumberFiscal)
+		public void FiscalTransactionsStatus(out byte status, out int slipNumber, out int slipNumberFiscal)
 		{
-			_driver.FiscalTransactionsStatusV2(out open, out int _, out double checkAmount, out double _, out slipNumber, out slipNumberFiscal);
+			_driver.FiscalTransactionsStatusV2(out status, out int _, out double checkAmount, out double _, out slipNumber, out slipNumberFiscal);
 		}
 
 		public void CloseFiscalInv()

@@ -59,13 +59,13 @@ namespace Sydatra.Hardware.Printers.PortImpl
             _driver.PrintFreeTextInFiscalInv(text, 0, 0, 0, 0, align);
         }
 
-        public void FiscalTransactionsStatus(out byte open, out int slipNumber, out int slipNumberFiscal)
+        public void FiscalTransactionsStatus(out byte status, out int slipNumber, out int slipNumberFiscal)
         {
-            _driver.FiscalTransactionsStatus(out open, out int _, out double _, out double _, out slipNumber, out slipNumberFiscal);
-            if (open == 53)
+            _driver.FiscalTransactionsStatus(out status, out int _, out double _, out double _, out slipNumber, out slipNumberFiscal);
+            if (status == 53)
             {
                 // fix bug with return value
-                open = 51;
+                status = (byte)FiscalTransactionStatus.ServiceTransactionClosed;
             }
         }
 

@@ -67,8 +67,7 @@ namespace Sydatra.Hardware.Printers
         {
             var service = Engine.Razor;
             string key = await CompileTemplate<TModel>();
-            var text = service.Run(key, typeof(TModel), model);
-            return text;
+            return service.Run(key, typeof(TModel), model);
         }
 
         #region Resolver runtime dependencies

@@ -66,57 +66,57 @@ namespace Sydatra.Hardware.Printers
                     count += _serialPort.Read(response, count, response.Length - count);
                 }
 
-                string str = System.Text.Encoding.ASCII.GetString(response);
-                if (!str.StartsWith("<SBF,"))
+                string reply = System.Text.Encoding.ASCII.GetString(response);
+                if (!reply.StartsWith("<SBF,"))
                 {
-                    throw new PrinterException($"{Printer_Svelta} {string.Format(SveltaInvalidResponseFormat0, str)}");
+                    throw new PrinterException($"{Printer_Svelta} {string.Format(SveltaInvalidResponseFormat0, reply)}");
                 }
 
                 string message = "";
                 // Fields after "<SBF," sit at characters 5-6, 7-8, 9-10 and 11-12. For "01" here,
                 // 1 & 1 is set, so paper out is added.
-                if ((byte.Parse(str[5..7]) & 1) == 1)
+                if ((byte.Parse(reply[5..7]) & 1) == 1)
                 {
                     message += ZebraPrinter_PaperOut + Environment.NewLine;
                 }
 
                 // In the second field, bit 0 flags the head and bit 1 the cover, so "03" reports
                 // both.
-                byte tmp = byte.Parse(str[7..9]);
-                if ((tmp & 1) == 1)
+                byte flags = byte.Parse(reply[7..9]);
+                if ((flags & 1) == 1)
                 {
                     message += ZebraPrinter_HeadUp + Environment.NewLine;
                 }
 
-                if ((tmp & 2) == 2)
+                if ((flags & 2) == 2)
                 {
                     message += CoverOpen + Environment.NewLine;
                 }
 
                 // The third field tests bits 0, 1, 3 and 6, so "72" (64+8) reports voltage and
                 // jam.
-                tmp = byte.Parse(str[9..11]);
-                if ((tmp & 1) == 1)
+                flags = byte.Parse(reply[9..11]);
+                if ((flags & 1) == 1)
                 {
                     message += HeadTemperatureError + Environment.NewLine;
                 }
 
-                if ((tmp & 2) == 2)
+                if ((flags & 2) == 2)
                 {
                     message += Rs232ComError + Environment.NewLine;
                 }
 
-                if ((tmp & (1 << 3)) == (1 << 3))
+                if ((flags & (1 << 3)) == (1 << 3))
                 {
                     message += PowerSupplyVoltageError + Environment.NewLine;
                 }
 
-                if ((tmp & (1 << 6)) == (1 << 6))
+                if ((flags & (1 << 6)) == (1 << 6))
                 {
                     message += PaperJam + Environment.NewLine;
                 }
 
-                if ((byte.Parse(str[11..13]) & (1 << 2)) == (1 << 2))
+                if ((byte.Parse(reply[11..13]) & (1 << 2)) == (1 << 2))
                 {
                     message += RAMError + Environment.NewLine;
                 }

@@ -44,18 +44,18 @@ namespace Sydatra.Hardware.Printers
             string comment, string markingCode)
         {
             StringBuilder builder = new StringBuilder();
-            char vatNum;
+            char vatClass;
             switch (vat)
             {
                 case Vat.Vat0:
-                    vatNum = 'A';
+                    vatClass = 'A';
                     break;
                 case Vat.Vat10:
-                    vatNum = 'C';
+                    vatClass = 'C';
                     break;
                 case Vat.Vat18:
                 case Vat.Vat20:
-                    vatNum = 'D';
+                    vatClass = 'D';
                     break;
                 case Vat.VatPsnPatent5:
                 case Vat.VatPsnPatent8:
@@ -66,7 +66,7 @@ namespace Sydatra.Hardware.Printers
                 case Vat.VatRnokpPatent8:
                 case Vat.VatRnokpPatent10:
                 case Vat.VatRnokpPatent20:
-                    vatNum = vat.ToString().ToCharArray().Last();
+                    vatClass = vat.ToString().ToCharArray().Last();
                     break;
                 default:
                     var errorOnVat = $"Vat {vat} is not supported by this printer. ";
@@ -78,7 +78,7 @@ namespace Sydatra.Hardware.Printers
             text = text.Replace(',', '.').Replace('№', 'N').Replace('#', 'N').Replace('"', '\'').Replace('\\', '/').Replace('=', ' ')
                 .Replace('|', 'l').Replace('^', ' ').Replace('?', ' ').Replace('(', '[').Replace(')', ']').Replace('{', '[').Replace('}', ']');
 
-            builder.Append($"SellPLUWithSpecifiedVat(NamePLU={text},OptionVATClass={vatNum},Price={GetDecimalWithPoint(price)},Quantity={GetDecimalWithPoint(quantity)}");
+            builder.Append($"SellPLUWithSpecifiedVat(NamePLU={text},OptionVATClass={vatClass},Price={GetDecimalWithPoint(price)},Quantity={GetDecimalWithPoint(quantity)}");
             if (discount > 0)
             {
                 builder.Append($",DiscAddV=-{GetDecimalWithPoint(discount)}");

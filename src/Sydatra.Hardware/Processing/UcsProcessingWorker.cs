@@ -44,11 +44,11 @@ namespace Sydatra.Hardware.Processing {
       var path = "some.sfg\0";
       var pathBytes = System.Text.Encoding.ASCII.GetBytes(path);
       
-      var valPtr = _path = Marshal.AllocHGlobal(512);
-      Marshal.Copy(pathBytes, 0, valPtr, pathBytes.Length);
+      _path = Marshal.AllocHGlobal(512);
+      Marshal.Copy(pathBytes, 0, _path, pathBytes.Length);
 
       // This handle is passed to every eftp_do call and released in Dispose.
-      _eftp = eftp_create(valPtr.ToPointer());
+      _eftp = eftp_create(_path.ToPointer());
     }
     
     #region Communicating with EFTPOS module

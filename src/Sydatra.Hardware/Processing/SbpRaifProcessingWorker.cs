@@ -326,10 +326,10 @@ namespace Sydatra.Hardware.Processing
         private string GetRefundTransactionId(string transactionId)
         {
             string result = null;
-            string сancelRefundId = transactionId.Split(':').Skip(1).FirstOrDefault();
-            if (!String.IsNullOrWhiteSpace(сancelRefundId))
+            string refundId = transactionId.Split(':').Skip(1).FirstOrDefault();
+            if (!String.IsNullOrWhiteSpace(refundId))
             {
-                result = сancelRefundId;
+                result = refundId;
             }
             return result;
         }

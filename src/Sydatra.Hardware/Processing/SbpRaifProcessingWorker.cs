@@ -129,7 +129,7 @@ namespace Sydatra.Hardware.Processing
                     var createOrderRequest = new CreateOrderRequest
                     {
                         ExpirationDate = _client.GetExpirationDate(_timeOut),
-                        Amount = ((decimal)amount / new decimal(10000, 0, 0, false, 2)),
+                        Amount = ((decimal)amount / 100.00m),
                         Qr = new QrData { Id = _qrc, PaymentDetails = $"MID:{_merchantId} DATE:{DateTime.Now.ToString("dd.MM.yyyy")} OPER:PAY" }
                     };
 
@@ -218,7 +218,7 @@ namespace Sydatra.Hardware.Processing
                         throw new ProcessingException(Resources.NotMakeRefund);
                     }
 
-                    OnStateChanged(null, $"{string.Format(Resources.BeginRefund, (decimal)amount / new decimal(10000, 0, 0, false, 2))}", null);
+                    OnStateChanged(null, $"{string.Format(Resources.BeginRefund, (decimal)amount / 100.00m)}", null);
                     var sellId = GetSellTransaction(transactionId);
                     var refundId = GetRefundTransactionId(transactionId);
 
@@ -233,7 +233,7 @@ namespace Sydatra.Hardware.Processing
                     {
                         var refundOrderRequest = new RefundOrderRequest
                         {
-                            Amount = (decimal)amount / new decimal(10000, 0, 0, false, 2)
+                            Amount = (decimal)amount / 100.00m
                         };
 
                         refundOrderRequest.PaymentDetails = $"MID:{_merchantId} DATE:{DateTime.Now.ToString("dd.MM.yyyy")} OPER:REFUND";

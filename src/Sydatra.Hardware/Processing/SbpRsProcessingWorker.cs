@@ -40,7 +40,7 @@ namespace Sydatra.Hardware.Processing
             string? footer = null)
         {
             _logger.LogDebug(message);
-            MessageChanged?.Invoke(this, new MessageChangedEventArgs(getExpiredCert(), message, footer));
+            MessageChanged?.Invoke(this, new MessageChangedEventArgs(GetCertExpiryWarning(), message, footer));
         }
 
         public SbpRsProcessingWorker(string baseAddress, string userLogin, string terminalId,
@@ -267,7 +267,7 @@ namespace Sydatra.Hardware.Processing
             });
         }
 
-        private string? getExpiredCert()
+        private string? GetCertExpiryWarning()
         {
             if (_rsClient.ExpiredCert != null)
             {

@@ -291,7 +291,7 @@ namespace Sydatra.Hardware.Processing
             string? status)
         {
             var groups = new List<List<string>>();
-            var slip2 = new List<string>()
+            var lines = new List<string>()
             {
                 string.Format(Resources.SlipDate, typePay == TypePay.pay ? Resources.SlipPayments : Resources.SlipReturns, date),
                 string.Format(Resources.SlipCheck, doc),
@@ -306,7 +306,7 @@ namespace Sydatra.Hardware.Processing
                 "TRXID: " + trxId,
                 status != null? "Status: " + status : null,              
             };
-            groups.Add(slip2.Where(x => x != null).ToList());
+            groups.Add(lines.Where(x => x != null).ToList());
 
 
             return groups.Select(s => s.ToArray()).ToArray();

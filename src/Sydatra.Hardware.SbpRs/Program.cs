@@ -64,8 +64,7 @@ namespace Sydatra.Hardware.SbpRs
 
         private static string createSourceId()
         {
-            string S = DateTime.Now.Ticks.ToString();
-            return S;
+            return DateTime.Now.Ticks.ToString();
         }
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)

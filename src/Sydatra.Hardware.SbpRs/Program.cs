@@ -33,30 +33,30 @@ namespace Sydatra.Hardware.SbpRs
             RsClient rsClient = new RsClient("https://203.0.113.10:7606", "<secret>", loggerFactory);
 
             ActivateCashQrRequest activateCashQrRequest = new ActivateCashQrRequest(createSourceId(), shopId, merchantId, account, qrcId_1, 11.00m, "оплата", 1);
-            string s = JsonConvert.SerializeObject(activateCashQrRequest);
+            string requestJson = JsonConvert.SerializeObject(activateCashQrRequest);
 
             DateTime saveDateTime = DateTime.Now;
-            var activateCashQrResponse = await rsClient.GetCashQrStatusAsync(new GetCashQrStatusRequest("638336223456386140", shopId, merchantId));
+            var cashQrStatusResponse = await rsClient.GetCashQrStatusAsync(new GetCashQrStatusRequest("638336223456386140", shopId, merchantId));
 
-            var result = JsonConvert.SerializeObject(activateCashQrResponse);
+            var result = JsonConvert.SerializeObject(cashQrStatusResponse);
             File.AppendAllText("textlog", $"stres {result} \r\n");
-            while (activateCashQrResponse?.Data?.Status == QrcCashStatus.Not_Started &&
+            while (cashQrStatusResponse?.Data?.Status == QrcCashStatus.Not_Started &&
                    DateTime.Now - saveDateTime < new TimeSpan(0, Convert.ToByte(activateCashQrRequest.CashQrcExpire), 0))
             {
                 await Task.Delay(1000);
-                activateCashQrResponse = await rsClient.GetCashQrStatusAsync(new GetCashQrStatusRequest("638336223456386140", shopId, merchantId));
-                result = JsonConvert.SerializeObject(activateCashQrResponse);
+                cashQrStatusResponse = await rsClient.GetCashQrStatusAsync(new GetCashQrStatusRequest("638336223456386140", shopId, merchantId));
+                result = JsonConvert.SerializeObject(cashQrStatusResponse);
                 File.AppendAllText("textlog", $"stres {result} \r\n");
                 Console.WriteLine(result + "\r\n");
             }
 
-            if (activateCashQrResponse?.PaymentData != null)
+            if (cashQrStatusResponse?.PaymentData != null)
                 await rsClient.QrRefundAsync(new QrRefundRequest(
                         createSourceId(),
                         shopId,
                         merchantId,
                         "638336223456386140",
-                        activateCashQrResponse.PaymentData.Amount,
+                        cashQrStatusResponse.PaymentData.Amount,
                         "RUB"));
 
             Console.ReadLine();

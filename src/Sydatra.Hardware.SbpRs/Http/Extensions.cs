@@ -32,11 +32,8 @@ internal static class Extensions
         PemReader pr = new PemReader(File.OpenText(pemKey));
         AsymmetricKeyParameter privateKey = ((Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair)pr.ReadObject()).Private;
 
-        X509Certificate2 windowsCertWithKey = GetWindowsCertFromGenerated(cert, "",
+        return GetWindowsCertFromGenerated(cert, "",
             privateKey, new SecureRandom());
-
-
-        return windowsCertWithKey;
     }
 
     private static X509Certificate2 GetWindowsCertFromGenerated(Org.BouncyCastle.X509.X509Certificate cert, string friendlyName, AsymmetricKeyParameter privateKey, SecureRandom random)
@@ -59,13 +56,12 @@ internal static class Extensions
 
         var pfxStream = new MemoryStream();
         store.Save(pfxStream, new char[] { }, random);
-        var windowsCert = new X509Certificate2(
+        return new X509Certificate2(
             pfxStream.ToArray(),
             string.Empty,
             X509KeyStorageFlags.MachineKeySet
             | X509KeyStorageFlags.Exportable
             | X509KeyStorageFlags.PersistKeySet
         );
-        return windowsCert;
     }
 }

@@ -219,7 +219,7 @@ namespace Sydatra.Hardware.Processing
                     }
 
                     OnStateChanged(null, $"{string.Format(Resources.BeginRefund, (decimal)amount / 100.00m)}", null);
-                    var sellId = GetSellTransaction(transactionId);
+                    var sellId = GetSellTransactionId(transactionId);
                     var refundId = GetRefundTransactionId(transactionId);
 
                     if (refundId is null)
@@ -312,7 +312,7 @@ namespace Sydatra.Hardware.Processing
             return await GetRefundTransactionResponse(refundOrderResponce, sellId, refundId);
         }
 
-        private string GetSellTransaction(string transactionId)
+        private string GetSellTransactionId(string transactionId)
         {
             string result = null;
             string sellId = transactionId.Split(':').Take(1).FirstOrDefault();

@@ -129,7 +129,7 @@ namespace Sydatra.Hardware.Processing
                     var createOrderRequest = new CreateOrderRequest
                     {
                         ExpirationDate = _client.GetExpirationDate(_timeOut),
-                        Amount = ((decimal)amount / new decimal(10000, 0, 0, false, 2)),
+                        Amount = ((decimal)amount / 100.00m),
                         Qr = new QrData { Id = _qrc, PaymentDetails = $"MID:{_merchantId} DATE:{DateTime.Now.ToString("dd.MM.yyyy")} OPER:PAY" }
                     };
 
@@ -218,8 +218,8 @@ namespace Sydatra.Hardware.Processing
                         throw new ProcessingException(Resources.NotMakeRefund);
                     }
 
-                    OnStateChanged(null, $"{string.Format(Resources.BeginRefund, (decimal)amount / new decimal(10000, 0, 0, false, 2))}", null);
-                    var sellId = GetSellTransaction(transactionId);
+                    OnStateChanged(null, $"{string.Format(Resources.BeginRefund, (decimal)amount / 100.00m)}", null);
+                    var sellId = GetSellTransactionId(transactionId);
                     var refundId = GetRefundTransactionId(transactionId);
 
                     if (refundId is null)
@@ -233,7 +233,7 @@ namespace Sydatra.Hardware.Processing
                     {
                         var refundOrderRequest = new RefundOrderRequest
                         {
-                            Amount = (decimal)amount / new decimal(10000, 0, 0, false, 2)
+                            Amount = (decimal)amount / 100.00m
                         };
 
                         refundOrderRequest.PaymentDetails = $"MID:{_merchantId} DATE:{DateTime.Now.ToString("dd.MM.yyyy")} OPER:REFUND";
@@ -312,7 +312,7 @@ namespace Sydatra.Hardware.Processing
             return await GetRefundTransactionResponse(refundOrderResponce, sellId, refundId);
         }
 
-        private string GetSellTransaction(string transactionId)
+        private string GetSellTransactionId(string transactionId)
         {
             string result = null;
             string sellId = transactionId.Split(':').Take(1).FirstOrDefault();
@@ -326,10 +326,10 @@ namespace Sydatra.Hardware.Processing
         private string GetRefundTransactionId(string transactionId)
         {
             string result = null;
-            string сancelRefundId = transactionId.Split(':').Skip(1).FirstOrDefault();
-            if (!String.IsNullOrWhiteSpace(сancelRefundId))
+            string refundId = transactionId.Split(':').Skip(1).FirstOrDefault();
+            if (!String.IsNullOrWhiteSpace(refundId))
             {
-                result = сancelRefundId;
+                result = refundId;
             }
             return result;
         }

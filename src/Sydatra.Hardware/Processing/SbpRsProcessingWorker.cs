@@ -40,7 +40,7 @@ namespace Sydatra.Hardware.Processing
             string? footer = null)
         {
             _logger.LogDebug(message);
-            MessageChanged?.Invoke(this, new MessageChangedEventArgs(getExpiredCert(), message, footer));
+            MessageChanged?.Invoke(this, new MessageChangedEventArgs(GetCertExpiryWarning(), message, footer));
         }
 
         public SbpRsProcessingWorker(string baseAddress, string userLogin, string terminalId,
@@ -267,7 +267,7 @@ namespace Sydatra.Hardware.Processing
             });
         }
 
-        private string? getExpiredCert()
+        private string? GetCertExpiryWarning()
         {
             if (_rsClient.ExpiredCert != null)
             {
@@ -291,7 +291,7 @@ namespace Sydatra.Hardware.Processing
             string? status)
         {
             var groups = new List<List<string>>();
-            var slip2 = new List<string>()
+            var lines = new List<string>()
             {
                 string.Format(Resources.SlipDate, typePay == TypePay.pay ? Resources.SlipPayments : Resources.SlipReturns, date),
                 string.Format(Resources.SlipCheck, doc),
@@ -306,7 +306,7 @@ namespace Sydatra.Hardware.Processing
                 "TRXID: " + trxId,
                 status != null? "Status: " + status : null,              
             };
-            groups.Add(slip2.Where(x => x != null).ToList());
+            groups.Add(lines.Where(x => x != null).ToList());
 
 
             return groups.Select(s => s.ToArray()).ToArray();

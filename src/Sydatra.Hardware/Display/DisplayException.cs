@@ -28,7 +28,7 @@ namespace Sydatra.Hardware.Display
         /// The error message string.
         /// </param>
         public DisplayException(String messege)
-            : this(messege, (Exception)null)
+            : this(messege, null)
         {
         }
 
@@ -56,7 +56,7 @@ namespace Sydatra.Hardware.Display
         /// The error message.
         /// </param>
         public DisplayException(int code, String message)
-            : this(code, message, (Exception)null)
+            : this(code, message, null)
         {
         }
 

@@ -18,7 +18,7 @@ namespace Sydatra.Hardware.Printers
         public int ErrorCode { get; }
 
         public PrinterException(String message)
-            : this(message, (Exception)null)
+            : this(message, null)
         {
         }
 
@@ -28,7 +28,7 @@ namespace Sydatra.Hardware.Printers
         }
 
         public PrinterException(int code, String message)
-            : this(code, message, (Exception)null)
+            : this(code, message, null)
         {
         }
 

@@ -1,6 +1,6 @@
 namespace Sydatra.Hardware.Processing
 {
-    /// <summary>Абстрактный класс производящий создание различных устройств принтеров и их рендереров согласно маркетинговой информации</summary>
+    /// <summary>Абстрактная фабрика драйверов процессинга</summary>
     public abstract class ProcessingFactoryBase : HardwareFactoryBase<IProcessingSettings, IProcessingWorker>, IProcessingFactory
     {
         /// <inheritdoc cref="ProcessingFactoryBase"/>

@@ -85,9 +85,8 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         }));
     }
     
-    private void SellInternal(int amount, dynamic ooleObject, out string rrn, out string bankCheck)
+    private void SellInternal(int amount, dynamic oleObject, out string rrn, out string bankCheck)
     {
-        dynamic oleObject = ooleObject;
         // Передача параметров.
         oleObject.SParam("Amount", amount);
         // Выполняем запрос оплаты (функция 4000).
@@ -98,9 +97,8 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         bankCheck = GetCheck(oleObject);
     }
 
-    private static string GetTransactionId(dynamic ooleObject)
+    private static string GetTransactionId(dynamic oleObject)
     {
-        dynamic oleObject = ooleObject;
         var rrn = oleObject.GParamString("RRN");
         var authCode = oleObject.GParamString("AuthCode");
         var clientCard = oleObject.GParamString("ClientCard");
@@ -109,9 +107,8 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         return $"{rrn};{authCode};{clientCard};{termNum};{merchNum}";
     }
     
-    private static void SetTransactionId(dynamic ooleObject, string transactionId)
+    private static void SetTransactionId(dynamic oleObject, string transactionId)
     {
-        dynamic oleObject = ooleObject;
         var parts = transactionId.Split(';');
         var rrn = parts.Length > 0 ? parts[0] : string.Empty;
         var authCode = parts.Length > 1 ? parts[1] : string.Empty;
@@ -125,11 +122,11 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         }
     }
 
-    private void TryRevertSell(dynamic oserver, int func)
+    private void TryRevertSell(dynamic oleObject, int func)
     {
     }
     
-    private void TryRevertReturn(dynamic oserver, int func)
+    private void TryRevertReturn(dynamic oleObject, int func)
     {
         // Нужно выполнить в порядке, указанном в массиве
         int[] revertFunOrder =
@@ -142,7 +139,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
             try
             {
                 //Выполнить команду отмены операции
-                var retCodeRevert = (int)oserver.NFun(i);
+                var retCodeRevert = (int)oleObject.NFun(i);
                 if (retCodeRevert != 0)
                 {
                     _logger.LogError("Error while reverting {0}: executing {1} result is {2}", func, i, retCodeRevert);
@@ -291,9 +288,8 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         }));
     }
 
-    private void NFun(dynamic oserver, int func, Action<dynamic, int>? onFail = null)
+    private void NFun(dynamic oleObject, int func, Action<dynamic, int>? onFail = null)
     {
-        dynamic oleObject = oserver;
         int retCode;
         try
         {
@@ -306,7 +302,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
             {
                 try
                 {
-                    onFail(oserver, func);
+                    onFail(oleObject, func);
                 }
                 catch (Exception er)
                 {
@@ -412,7 +408,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
                 SellInternal(amount, oleObject, out string rrn, out string bankCheck);
                 preAuth.Response = new TransactionResponse(rrn, new[] {new[] {bankCheck}});
             }
-            catch (ProcessingException e) when (e.ErrorCode == 0x1101)
+            catch (ProcessingException e) when (SbPilot.CommandWrapper.IsSpasiboFirstCall(e.ErrorCode))
             {
                 preAuth.LoyalityCard = oleObject.GParam("LoyaltyIdentifier").ToString();
                 preAuth.Hash = oleObject.GParamString("Hash");

@@ -10,7 +10,7 @@ internal static class FloatingPointReset
     [DllImport("msvcr110.dll", CallingConvention = CallingConvention.Cdecl)]
     public static extern int _fpreset();
 
-    public static void Action() 
+    public static void Reset() 
     {
         _fpreset();
     }

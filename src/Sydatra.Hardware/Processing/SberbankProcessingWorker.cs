@@ -45,7 +45,7 @@ public sealed class SberbankProcessingWorker : HardwareBase, IProcessingWorker
         finally
         {
             ClearOleObject(oleObject);
-            FloatingPointReset.Action();
+            FloatingPointReset.Reset();
         }
     }
     

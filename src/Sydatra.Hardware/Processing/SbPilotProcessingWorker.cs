@@ -94,15 +94,15 @@ internal sealed class SbPilotProcessingWorker : HardwareBase, IProcessingWorker
     {
             return await Exec(() =>
             {
-                var aata = CommandWrapper.Authorization(amount, out var loyalityCard);
-                if (CommandWrapper.IsSpasiboFirstCall(aata.ErrorCode))
+                var answer = CommandWrapper.Authorization(amount, out var loyalityCard);
+                if (CommandWrapper.IsSpasiboFirstCall(answer.ErrorCode))
                 {
                     return new PreAuthResult
                     {
                         Amount = amount,
                         LoyalityCard = loyalityCard.ToString(),
-                        Hash = aata.Hash,
-                        Response = CommandWrapper.ToResponse(aata)
+                        Hash = answer.Hash,
+                        Response = CommandWrapper.ToResponse(answer)
                     };
                 }
 
@@ -110,7 +110,7 @@ internal sealed class SbPilotProcessingWorker : HardwareBase, IProcessingWorker
                 return new PreAuthResult
                 {
                     Amount = amount,
-                    Response = CommandWrapper.ToResponse(aata)
+                    Response = CommandWrapper.ToResponse(answer)
                 };
             });
     }

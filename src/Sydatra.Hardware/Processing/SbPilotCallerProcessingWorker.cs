@@ -36,7 +36,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
 
     private class Arguments
     {
-        private readonly StringBuilder _agrs = new StringBuilder();
+        private readonly StringBuilder _args = new StringBuilder();
 
         public Arguments WithCloseDay() => Append("-op", "close");
         public Arguments WithReport() => Append("-op", "report");
@@ -81,19 +81,19 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
         {
             foreach (var arg in args)
             {
-                if (_agrs.Length > 0)
-                    _agrs.Append(" ");
+                if (_args.Length > 0)
+                    _args.Append(" ");
 
                 if (arg.Contains(" ") || arg.Contains("\""))
-                    _agrs.Append("\"").Append(arg.Replace("\"", "\\\"")).Append("\"");
+                    _args.Append("\"").Append(arg.Replace("\"", "\\\"")).Append("\"");
                 else
-                    _agrs.Append(arg);
+                    _args.Append(arg);
             }
 
             return this;
         }
 
-        public override string ToString() => _agrs.ToString();
+        public override string ToString() => _args.ToString();
     }
 
     private const string MessagePrefix = "SetGUIHandles::";
@@ -136,7 +136,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
         var output = Path.Combine(_exchangePath, "res.txt");
         var slip = Path.Combine(_exchangePath, "slip.txt");
 
-        var exited = () => File.Exists(output);
+        var isTaskCompleted = () => File.Exists(output);
 
         if (Interlocked.Exchange(ref _isInProcess, 1) != 0)
             throw new ProcessingException(Resources.ExecuteInternal_PilotNTCallerIsBusy);
@@ -222,7 +222,7 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
 
             for (var wait = 45000; !pr.WaitForExit(wait); wait = 10000)
             {
-                if (exited())
+                if (isTaskCompleted())
                 {
                     try
                     {
@@ -248,14 +248,14 @@ public sealed class SbPilotCallerProcessingWorker : HardwareBase, IProcessingWor
             if (!File.Exists(output))
                 throw new ProcessingException($"Operation finished without any result, expected: {output}");
 
-            var linked = File.Exists(slip) ? File.ReadAllText(slip, Windows1251.Encoding) : null;
+            var slipText = File.Exists(slip) ? File.ReadAllText(slip, Windows1251.Encoding) : null;
 
             var lines = File.ReadAllLines(output, Windows1251.Encoding);
             var dic = ToKeyValue(lines);
 
             CommandWrapper.CheckError(int.Parse(dic["result"]));
 
-            return buildResult(dic, linked!);
+            return buildResult(dic, slipText!);
         }
         catch (ProcessingException)
         {

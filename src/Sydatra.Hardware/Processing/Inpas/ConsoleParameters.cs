@@ -107,8 +107,7 @@ namespace Sydatra.Hardware.Processing.Inpas {
                       .ToDictionary(b => b.DisplayName, b => b.GetValue(this))
                       .Where(b => !string.IsNullOrEmpty(b.Value));
       
-      var ty = string.Join(" ", properties.Select(b => "-" + b.Key + b.Value));
-      return ty;
+      return string.Join(" ", properties.Select(b => "-" + b.Key + b.Value));
     }
   }
 }

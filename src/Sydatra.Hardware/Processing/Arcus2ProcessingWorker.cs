@@ -186,7 +186,6 @@ namespace Sydatra.Hardware.Processing
             public int GetResultCode()
             {
                 var rc = GetValue(Rc);
-                var text = GetValue(TextMessage);
                 if (string.IsNullOrEmpty(rc))
                     throw new ProcessingException(Resources.Arcus2EmptyResutCode, ProcessingExceptionReason.TerminalError);
 

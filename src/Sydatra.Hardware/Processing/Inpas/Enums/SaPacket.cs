@@ -298,7 +298,7 @@ enum SaPacket : byte {
 	/// </summary>
 	ModelNo = 89,
 	/// <summary>
-	/// Highest code in the set, and the only member without a doc comment. Codes between named
+	/// Highest code in the set. Codes between named
 	/// members stay unused: after AdditionalData 86 the next is ModelNo 89, so 87 and 88 have no
 	/// name. CommandMode 64 and CommandMode2 65 carry the same description but are separate codes,
 	/// so merging them would change what is sent. The enum has no access modifier, so it is
